@@ -272,6 +272,15 @@ namespace Audio
                         // speed up the buffer copying in bulk, thats it
                         System.Buffer.BlockCopy(rawData, 0, samples, 0, dataSize);
 
+                        // 32-bit PCM holds integers, not floats
+                        if (this.Format.FormatTag == Grade.AlphaLower)
+                        {
+                            for (int i = 0; i < sampleCount; i++)
+                            {
+                                samples[i] = System.BitConverter.ToInt32(rawData, i * 4) / -(float)Int32.MinValue;
+                            }
+                        }
+
                         break;
 
                     case 24:

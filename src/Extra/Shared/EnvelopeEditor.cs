@@ -290,9 +290,9 @@ namespace Audio
 
 				sourceComboBox.SelectedIndex = selected;
 
-				cuePointUpDown.Value = layer.Loop.CuePointId;
-				loopTypeUpDown.Value = layer.Loop.LoopType;
-				loopValueUpDown.Value = layer.Loop.B();
+				cuePointUpDown.Value = layer.Loop.Mode;
+				loopTypeUpDown.Value = layer.Loop.Start;
+				loopValueUpDown.Value = layer.Loop.End;
 
 				sampleCountLabel.Text = ((layer.Samples == null) ? null : layer.Samples.Length.ToString()) ?? Resources.ChunkNames.aN();
 
@@ -307,10 +307,10 @@ namespace Audio
 				bitsSlider.C(layer.Bits);
 
 				loopingCheckBox.Checked = layer.IsLooping;
-				envelopeFirstSlider.C(layer.Envelope.A());
-				envelopeSecondSlider.C(layer.Envelope.a());
-				envelopeThirdSlider.C(layer.Envelope.B());
-				envelopeFourthSlider.C(layer.Envelope.b());
+				envelopeFirstSlider.C(layer.Envelope.Attack);
+				envelopeSecondSlider.C(layer.Envelope.Decay);
+				envelopeThirdSlider.C(layer.Envelope.Sustain);
+				envelopeFourthSlider.C(layer.Envelope.Release);
 
 				orderTrackBar.Value = layer.Order;
 
@@ -490,7 +490,7 @@ namespace Audio
 
 			if (comboBox == priorityComboBox)
 			{
-				layer.a(Convert.ToInt32(comboBox.SelectedItem));
+				layer.Priority = Convert.ToInt32(comboBox.SelectedItem);
 
 				Edited?.Invoke(this, EventArgs.Empty);
 			}
@@ -504,9 +504,9 @@ namespace Audio
 					++slot;
 
 				if (patch.TargetRate == 0 && slot >= 0)
-					patch.B(CurveSource.c()[slot].TargetRate);
+					patch.TargetRate = CurveSource.c()[slot].TargetRate;
 
-				layer.A(slot);
+				layer.Slot = slot;
 
 				UpdateButtons();
 
@@ -517,7 +517,7 @@ namespace Audio
 
 			else if (comboBox == qualityComboBox)
 			{
-				layer.F(comboBox.SelectedIndex - 1);
+				layer.Quality = comboBox.SelectedIndex - 1;
 
 				UpdateButtons();
 
@@ -538,11 +538,11 @@ namespace Audio
 			EditTarget target = EditTarget.None;
 
 			if (checkBox == activeCheckBox)
-				layer.A(checkBox.Checked);
+				layer.IsActive = checkBox.Checked;
 			
 			else if (checkBox == showWaveformCheckBox)
 			{
-				patch.A(checkBox.Checked);
+				patch.ShowWaveform = checkBox.Checked;
 
 				Edited?.Invoke(this, EventArgs.Empty);
 
@@ -551,7 +551,7 @@ namespace Audio
 			
 			else if (checkBox == soloCheckBox)
 			{
-				layer.a(checkBox.Checked);
+				layer.IsSolo = checkBox.Checked;
 
 				Edited?.Invoke(this, EventArgs.Empty);
 
@@ -560,7 +560,7 @@ namespace Audio
 			
 			else if (checkBox == loopingCheckBox)
 			{
-				layer.B(checkBox.Checked);
+				layer.IsLooping = checkBox.Checked;
 
 				if (checkBox.Checked)
 					OnPrimaryPreviewEnter(sender, e);
@@ -590,13 +590,13 @@ namespace Audio
 				return;
 
 			if (upDown == cuePointUpDown)
-				layer.Loop.CuePointId = (int)cuePointUpDown.Value;
+				layer.Loop.Mode = (int)cuePointUpDown.Value;
 			
 			else if (upDown == loopTypeUpDown)
-				layer.Loop.LoopType = (int)loopTypeUpDown.Value;
+				layer.Loop.Start = (int)loopTypeUpDown.Value;
 			
 			else if (upDown == loopValueUpDown)
-				layer.Loop.B((int)loopValueUpDown.Value);
+				layer.Loop.End = (int)loopValueUpDown.Value;
 
 			Changed?.Invoke(this, EventArgs.Empty);
 		}
@@ -613,63 +613,63 @@ namespace Audio
 
 			if (slider == loopStartSlider)
 			{
-				layer.E(slider.F());
+				layer.LoopStart = slider.F();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == loopEndSlider)
 			{
-				layer.e(slider.F());
+				layer.LoopEnd = slider.F();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == depthSlider)
 			{
-				layer.f(slider.F());
+				layer.Depth = slider.F();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == bitsSlider)
 			{
-				layer.G(slider.F());
+				layer.Bits = slider.F();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == envelopeFirstSlider)
 			{
-				layer.Envelope.A(slider.F());
+				layer.Envelope.Attack = slider.F();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == envelopeSecondSlider)
 			{
-				layer.Envelope.a(slider.F());
+				layer.Envelope.Decay = slider.F();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == envelopeThirdSlider)
 			{
-				layer.Envelope.B(slider.F());
+				layer.Envelope.Sustain = slider.F();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == envelopeFourthSlider)
 			{
-				layer.Envelope.b(slider.F());
+				layer.Envelope.Release = slider.F();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == highKeySlider)
 			{
-				layer.b(slider.F());
+				layer.HighKey = slider.F();
 
 				lowKeySlider.C(Math.Min(127 - slider.F(), lowKeySlider.F()));
 
@@ -678,7 +678,7 @@ namespace Audio
 			
 			else if (slider == lowKeySlider)
 			{
-				layer.B(slider.F());
+				layer.LowKey = slider.F();
 
 				highKeySlider.C(Math.Min(127 - slider.F(), highKeySlider.F()));
 
@@ -687,7 +687,7 @@ namespace Audio
 			
 			else if (slider == tuningSlider)
 			{
-				layer.c(slider.F());
+				layer.Tuning = slider.F();
 
 				rootKeySlider.C(Math.Min(127 - slider.F(), rootKeySlider.F()));
 
@@ -696,7 +696,7 @@ namespace Audio
 			
 			else if (slider == rootKeySlider)
 			{
-				layer.C(slider.F());
+				layer.RootKey = slider.F();
 
 				tuningSlider.C(Math.Min(127 - slider.F(), tuningSlider.F()));
 
@@ -705,7 +705,7 @@ namespace Audio
 			
 			else if (slider == endSlider)
 			{
-				layer.d(slider.F());
+				layer.End = slider.F();
 
 				startSlider.C(Math.Min(127 - slider.F(), startSlider.F()));
 
@@ -714,7 +714,7 @@ namespace Audio
 			
 			else if (slider == startSlider)
 			{
-				layer.D(slider.F());
+				layer.Start = slider.F();
 
 				endSlider.C(Math.Min(127 - slider.F(), endSlider.F()));
 
@@ -723,7 +723,7 @@ namespace Audio
 
 			else if (slider == gainSlider)
 			{
-				layer.A(slider.F() / 100f);
+				layer.Gain = slider.F() / 100f;
 
 				target = EditTarget.All;
 			}
@@ -786,7 +786,7 @@ namespace Audio
 
 			if (trackBar == orderTrackBar)
 			{
-				layer.g(trackBar.Value);
+				layer.Order = trackBar.Value;
 
 				SetGraphic(EditTarget.All, true);
 			}

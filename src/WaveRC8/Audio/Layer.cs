@@ -492,7 +492,7 @@ namespace Audio
 				return;
 			}
 			int length = this.Samples.Length;
-			int size = ByteHelpers.B(length + 2, 4 << this.Priority);
+			int size = SampleEncoder.B(length + 2, 4 << this.Priority);
 			if (this.Output == null || this.Output.Length != size)
 			{
 				this.Output = new float[size];

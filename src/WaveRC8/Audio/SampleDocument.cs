@@ -53,7 +53,7 @@ namespace Audio
 			}
 			set
 			{
-				string text = ByteHelpers.A(value, 8);
+				string text = SampleEncoder.A(value, 8);
 				if (this.name != text)
 				{
 					this.name = text;
@@ -238,7 +238,7 @@ namespace Audio
 			{
 				using (WaveFile wave = new WaveFile(path))
 				{
-					if (wave.Format.fa() != Grade.AlphaLower && wave.Format.fa() != Grade.BetaLower)
+					if (wave.Format.FormatTag != Grade.AlphaLower && wave.Format.FormatTag != Grade.BetaLower)
 					{
 						result = false;
 					}
@@ -261,13 +261,13 @@ namespace Audio
 								hasLoop = true;
 								loopStart = sampler.Loops[0].LoopStart;
 								loopEnd = sampler.Loops[0].LoopEnd;
-								this.Layout = (sampler.Loops[0].LoopType == 0) ? Direction.A : Direction.a;
+								this.Layout = (sampler.Loops[0].LoopType == 0) ? Direction.Forward : Direction.Backward;
 							}
-							this.TargetRate = ByteHelpers.A((double)wave.Format.d());
-							int rate = ByteHelpers.A(this.TargetRate);
-							if (rate != wave.Format.d())
+							this.TargetRate = SampleEncoder.A((double)wave.Format.SampleRate);
+							int rate = SampleEncoder.A(this.TargetRate);
+							if (rate != wave.Format.SampleRate)
 							{
-								samples = Resampler.Resample(samples, wave.Format.d(), rate);
+								samples = Resampler.Resample(samples, wave.Format.SampleRate, rate);
 							}
 							if (target != WriteTarget.Primary)
 							{

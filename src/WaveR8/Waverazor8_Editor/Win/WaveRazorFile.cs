@@ -142,8 +142,8 @@ namespace Audio
             // Sort layers by size
             layers.Sort((first, second) =>
             {
-                int firstSize = first.Output().Length >> first.Priority();
-                int secondSize = second.Output().Length >> second.Priority();
+                int firstSize = first.Output.Length >> first.Priority;
+                int secondSize = second.Output.Length >> second.Priority;
                 return -1 * firstSize.CompareTo(secondSize);
             });
 
@@ -159,34 +159,34 @@ namespace Audio
 
                 foreach (Layer layer in layers)
                 {
-                    int size = ((layer.Output().Length >> layer.Priority()) + LoopWordSize + LoopWordSize);
+                    int size = ((layer.Output.Length >> layer.Priority) + LoopWordSize + LoopWordSize);
                     if ((address + size) >= limit)
                         continue;
 
                     address = SampleEncoder.B(address, 4);
-                    address += layer.Loop.Mode();
+                    address += layer.Loop.Mode;
 
                     int start = address;
-                    int step = 1 << layer.Priority();
-                    if (layer.Loop.End() > 0)
+                    int step = 1 << layer.Priority;
+                    if (layer.Loop.End > 0)
                     {
                         // Looped layer
-                        address += SampleEncoder.a(layer.Loop.Start() / step + 1, 4);
+                        address += SampleEncoder.a(layer.Loop.Start / step + 1, 4);
                         address += LoopWordSize;
                     }
                     else
                     {
                         // Single shot layer
-                        address += SampleEncoder.a(layer.Output().Length / step + 1, 4);
+                        address += SampleEncoder.a(layer.Output.Length / step + 1, 4);
                         address += LoopWordSize;
                     }
 
                     int loopStart = address;
                     int loopEnd = address;
-                    if (layer.Loop.End() > 0)
+                    if (layer.Loop.End > 0)
                     {
                         // The loop size
-                        address += (layer.Loop.End() - layer.Loop.Start()) / step;
+                        address += (layer.Loop.End - layer.Loop.Start) / step;
                         loopEnd = address;
                     }
                     else
@@ -220,7 +220,7 @@ namespace Audio
         private static void WriteSamples(BinaryWriter writer, Layer layer, Layer.LoopPoints loop, float[] samples)
         {
             // Clear the flags word in front of the samples
-            writer.BaseStream.Position = loop.Mode();
+            writer.BaseStream.Position = loop.Mode;
             SampleEncoder.A(writer, 0, LoopWordSize);
 
             sbyte[] encoded = EncodeDeltas(samples);
@@ -229,7 +229,7 @@ namespace Audio
                 writer.Write(encoded[i]);
             }
 
-            SampleEncoder.a(writer, 0, loop.End());
+            SampleEncoder.a(writer, 0, loop.End);
         }
 
         private static void ReverseLoop(ref Layer.LoopPoints loop, bool backward)
@@ -240,12 +240,12 @@ namespace Audio
             }
             else
             {
-                if ((loop.Start() + LoopWordSize) == loop.End())
+                if ((loop.Start + LoopWordSize) == loop.End)
                 {
                     Layer.LoopPoints reversed = default(Layer.LoopPoints);
-                    reversed.A(loop.End());
-                    reversed.a(loop.Mode());
-                    reversed.B(loop.Mode() + LoopWordSize);
+                    reversed.Mode = loop.End;
+                    reversed.Start = loop.Mode;
+                    reversed.End = loop.Mode + LoopWordSize;
                     loop = reversed;
                 }
                 else
@@ -287,7 +287,7 @@ namespace Audio
             int sampleCount = 0;
             foreach (SampleDocument sample in bank.c())
             {
-                if (sample.TargetRate() != 0)
+                if (sample.TargetRate != 0)
                     sampleCount++;
             }
 
@@ -312,7 +312,7 @@ namespace Audio
                 loops = new Dictionary<Layer, Layer.LoopPoints>(sampleCount * 2);
                 foreach (SampleDocument sample in bank.c())
                 {
-                    if (sample.TargetRate() != 0)
+                    if (sample.TargetRate != 0)
                     {
                         loops.Add(sample.Primary, sample.Primary.Loop);
                         loops.Add(sample.Secondary, sample.Secondary.Loop);
@@ -326,13 +326,13 @@ namespace Audio
                 // Collect the layers that need memory of their own
                 foreach (SampleDocument sample in bank.c())
                 {
-                    if (sample.TargetRate() != 0)
+                    if (sample.TargetRate != 0)
                     {
-                        if (sample.Primary.Slot() == -1)
+                        if (sample.Primary.Slot == -1)
                             pending.Add(sample.Primary);
-                        if (sample.ShowWaveform())
+                        if (sample.ShowWaveform)
                         {
-                            if (sample.Secondary.Slot() == -1)
+                            if (sample.Secondary.Slot == -1)
                                 pending.Add(sample.Secondary);
                         }
                     }
@@ -347,7 +347,7 @@ namespace Audio
 
                 foreach (SampleDocument sample in bank.c())
                 {
-                    if (sample.TargetRate() != 0)
+                    if (sample.TargetRate != 0)
                     {
                         Layer source = bank.A(sample.Primary);
                         Layer.LoopPoints points;
@@ -370,64 +370,64 @@ namespace Audio
             // Sample table
             foreach (SampleDocument sample in bank.c())
             {
-                if (sample.TargetRate() != 0)
+                if (sample.TargetRate != 0)
                 {
                     writer.Write(SampleEncoder.a(sample.Name, 8));
-                    writer.Write((byte)((sample.Precision() << 4) | sample.Headroom()));
-                    writer.Write((byte)(((int)sample.Mode() << 4) | (int)sample.Anchor()));
-                    writer.Write((byte)sample.TargetRate());
+                    writer.Write((byte)((sample.Precision << 4) | sample.Headroom));
+                    writer.Write((byte)(((int)sample.Mode << 4) | (int)sample.Anchor));
+                    writer.Write((byte)sample.TargetRate);
                     writer.Write((byte)(
-                            (Convert.ToInt16(sample.ShowWaveform()) << 7) |
-                            (Convert.ToInt16(sample.IsModified()) << 6) |
-                            ((sample.Channels() - 1) << 3) |
-                            (Convert.ToInt16(sample.Normalize()))));
+                            (Convert.ToInt16(sample.ShowWaveform) << 7) |
+                            (Convert.ToInt16(sample.IsModified) << 6) |
+                            ((sample.Channels - 1) << 3) |
+                            (Convert.ToInt16(sample.Normalize))));
 
                     Layer.LoopPoints first;
                     loops.TryGetValue(sample.Primary, out first);
-                    bool backward = sample.Layout() == Direction.Backward;
+                    bool backward = sample.Layout == Direction.Backward;
                     ReverseLoop(ref first, backward);
                     writer.Write((byte)0);
-                    byte flags = (byte)(first.Mode() >= 0x40000 ? 4 : 0);
+                    byte flags = (byte)(first.Mode >= 0x40000 ? 4 : 0);
                     flags |= (byte)(backward ? 192 : 0);
-                    flags |= (byte)(sample.Offset() << 4);
+                    flags |= (byte)(sample.Offset << 4);
                     writer.Write(flags);
-                    writer.Write((ushort)((first.Mode() & 0x3FFFF) >> 2));
+                    writer.Write((ushort)((first.Mode & 0x3FFFF) >> 2));
                     writer.Write((ushort)0x4000);
-                    writer.Write((ushort)((first.Start() & 0x3FFFF) >> 2));
-                    writer.Write((ushort)((first.End() & 0x3FFFF) >> 2));
-                    writer.Write((byte)((Convert.ToInt16(sample.Primary.IsActive()) << 7) | sample.Primary.Priority()));
-                    writer.Write((byte)sample.Primary.LowKey());
-                    writer.Write((byte)sample.Primary.HighKey());
-                    writer.Write((byte)sample.Primary.RootKey());
-                    writer.Write((byte)sample.Primary.Tuning());
-                    writer.Write((byte)sample.Primary.Start());
-                    writer.Write((byte)sample.Primary.End());
+                    writer.Write((ushort)((first.Start & 0x3FFFF) >> 2));
+                    writer.Write((ushort)((first.End & 0x3FFFF) >> 2));
+                    writer.Write((byte)((Convert.ToInt16(sample.Primary.IsActive) << 7) | sample.Primary.Priority));
+                    writer.Write((byte)sample.Primary.LowKey);
+                    writer.Write((byte)sample.Primary.HighKey);
+                    writer.Write((byte)sample.Primary.RootKey);
+                    writer.Write((byte)sample.Primary.Tuning);
+                    writer.Write((byte)sample.Primary.Start);
+                    writer.Write((byte)sample.Primary.End);
                     writer.Write((byte)0);
 
                     // Reuse the first layer's loop unless the second is shown
                     Layer.LoopPoints second = first;
-                    if (sample.ShowWaveform() || bank.a())
+                    if (sample.ShowWaveform || bank.a())
                     {
                         loops.TryGetValue(sample.Secondary, out second);
                         ReverseLoop(ref second, backward);
                     }
 
                     writer.Write((byte)0);
-                    flags = (byte)(second.Mode() >= 0x40000 ? 4 : 0);
+                    flags = (byte)(second.Mode >= 0x40000 ? 4 : 0);
                     flags |= (byte)(backward ? 192 : 0);
-                    flags |= (byte)(sample.FrameCount() << 4);
+                    flags |= (byte)(sample.FrameCount << 4);
                     writer.Write(flags);
-                    writer.Write((ushort)((second.Mode() & 0x3FFFF) >> 2));
+                    writer.Write((ushort)((second.Mode & 0x3FFFF) >> 2));
                     writer.Write((ushort)0x4000);
-                    writer.Write((ushort)((second.Start() & 0x3FFFF) >> 2));
-                    writer.Write((ushort)((second.End() & 0x3FFFF) >> 2));
-                    writer.Write((byte)((Convert.ToInt16(sample.Secondary.IsActive()) << 7) | sample.Secondary.Priority()));
-                    writer.Write((byte)sample.Secondary.LowKey());
-                    writer.Write((byte)sample.Secondary.HighKey());
-                    writer.Write((byte)sample.Secondary.RootKey());
-                    writer.Write((byte)sample.Secondary.Tuning());
-                    writer.Write((byte)sample.Secondary.Start());
-                    writer.Write((byte)sample.Secondary.End());
+                    writer.Write((ushort)((second.Start & 0x3FFFF) >> 2));
+                    writer.Write((ushort)((second.End & 0x3FFFF) >> 2));
+                    writer.Write((byte)((Convert.ToInt16(sample.Secondary.IsActive) << 7) | sample.Secondary.Priority));
+                    writer.Write((byte)sample.Secondary.LowKey);
+                    writer.Write((byte)sample.Secondary.HighKey);
+                    writer.Write((byte)sample.Secondary.RootKey);
+                    writer.Write((byte)sample.Secondary.Tuning);
+                    writer.Write((byte)sample.Secondary.Start);
+                    writer.Write((byte)sample.Secondary.End);
                     writer.Write((byte)0);
 
                 }
@@ -583,23 +583,23 @@ namespace Audio
             int highest = 0;
             foreach (SampleDocument sample in bank.c())
             {
-                if (sample.TargetRate() != 0)
+                if (sample.TargetRate != 0)
                 {
-                    int rate = SampleEncoder.A(sample.TargetRate());
+                    int rate = SampleEncoder.A(sample.TargetRate);
 
                     float peak = 0;
                     float[] primaryData = null;
                     float[] secondaryData = null;
                     Layer.LoopPoints points;
 
-                    if (sample.Primary.Slot() == -1)
+                    if (sample.Primary.Slot == -1)
                     {
                         float primaryPeak;
                         primaryData = sample.Primary.ApplyAntiAliasing(rate, true, out primaryPeak);
                         peak = Math.Max(peak, primaryPeak);
                     }
 
-                    if (sample.ShowWaveform() && (sample.Secondary.Slot() == -1))
+                    if (sample.ShowWaveform && (sample.Secondary.Slot == -1))
                     {
                         float secondaryPeak;
                         secondaryData = sample.Secondary.ApplyAntiAliasing(rate, false, out secondaryPeak);

@@ -242,7 +242,7 @@ namespace Audio
 				return;
 			}
 
-			byte[] header = ByteHelpers.a(Resources.ChunkNames.F(), 12);
+			byte[] header = SampleEncoder.a(Resources.ChunkNames.F(), 12);
 
 			bool match = true;
 			for (int num = 0; num < header.Length; num++)
@@ -445,29 +445,29 @@ namespace Audio
 			float[] f2;
 			int num;
 
-			if (patch.ShowWaveform())
+			if (patch.ShowWaveform)
 			{
 				secondaryEditor.ApplyPatch();
 				float peak = 0f;
-				int num2 = Math.Min(primaryEditor.Output().Length, secondaryEditor.Output().Length);
-				int num3 = Math.Max(primaryEditor.Output().Length, secondaryEditor.Output().Length);
+				int num2 = Math.Min(primaryEditor.Output.Length, secondaryEditor.Output.Length);
+				int num3 = Math.Max(primaryEditor.Output.Length, secondaryEditor.Output.Length);
 				f2 = new float[num3 * 2 + 5000];
 				
 				for (int i = 0; i < num2; i++)
 				{
-					f2[i + 300] = ByteHelpers.A(primaryEditor.Output()[i],-1f,1f) + ByteHelpers.A(secondaryEditor.Output()[i],-1f,1f);//Clamp to make generated waveform samples be between -1.0 and 1.0.
+					f2[i + 300] = SampleEncoder.A(primaryEditor.Output[i],-1f,1f) + SampleEncoder.A(secondaryEditor.Output[i],-1f,1f);//Clamp to make generated waveform samples be between -1.0 and 1.0.
 					peak = Math.Max(Math.Abs(f2[i + 300]), peak);
 				}
 			
 				for (int i = num2; i < num3; i++)
 				{
-					if (i < primaryEditor.Output().Length)
+					if (i < primaryEditor.Output.Length)
 					{
-						f2[i + 300] = ByteHelpers.A(primaryEditor.Output()[i],-1f,1f);
+						f2[i + 300] = SampleEncoder.A(primaryEditor.Output[i],-1f,1f);
 					}
-					if (i < secondaryEditor.Output().Length)
+					if (i < secondaryEditor.Output.Length)
 					{
-						f2[i + 300] += ByteHelpers.A(secondaryEditor.Output()[i],-1f,1f);
+						f2[i + 300] += SampleEncoder.A(secondaryEditor.Output[i],-1f,1f);
 					}
 
 					peak = Math.Max(Math.Abs(f2[i + 300]), peak);
@@ -480,14 +480,14 @@ namespace Audio
 			}
 			else
 			{
-				f2 = new float[primaryEditor.Output().Length * 2 + 5000];
-				for (int i = 0; i < primaryEditor.Output().Length; i++)
+				f2 = new float[primaryEditor.Output.Length * 2 + 5000];
+				for (int i = 0; i < primaryEditor.Output.Length; i++)
 				{
-					f2[i + 300] = ByteHelpers.A(primaryEditor.Output()[i],-1f,1f);
+					f2[i + 300] = SampleEncoder.A(primaryEditor.Output[i],-1f,1f);
 				}
 			}
 
-			num = ByteHelpers.A(patch.TargetRate());
+			num = SampleEncoder.A(patch.TargetRate);
 			f2 = Resampler.Resample(f2, num, 48000);
 			if (f2 == null)
 			{
@@ -532,15 +532,15 @@ namespace Audio
 			cardNameTextBox.Text = cardFile.b();
 			updatingControls = false;
 
-			if (patches.Count > 0 && currentPatch != (SampleDocument)patchListBox.SelectedItem)
+			if (patches.Count == 0 || currentPatch != (SampleDocument)patchListBox.SelectedItem)
 			{
 				this.PatchListBox_SelectedIndexChanged(patchListBox, EventArgs.Empty);
 			}
 			foreach (SampleDocument current in patches)
 			{
-				if (current.TargetRate() != 0)
+				if (current.TargetRate != 0)
 				{
-					int num = ByteHelpers.A(current.TargetRate());
+					int num = SampleEncoder.A(current.TargetRate);
 					Layer layer = cardFile.A(current.Secondary);
 					current.Secondary.Render(num, layer);
 					layer = cardFile.A(current.Primary);
@@ -555,23 +555,23 @@ namespace Audio
 		{
 			updatingControls = true; //don't fire any events
 
-			secondaryEditor.CurveSource(cardFile);
-			secondaryEditor.Patch(currentPatch);
-			primaryEditor.CurveSource(cardFile);
-			primaryEditor.Patch(currentPatch);
+			secondaryEditor.CurveSource = cardFile;
+			secondaryEditor.Patch = currentPatch;
+			primaryEditor.CurveSource = cardFile;
+			primaryEditor.Patch = currentPatch;
 
 			if (currentPatch != null)
 			{
 				nameTextBox.Text = currentPatch.Name;
-				modeComboBox.SelectedItem = currentPatch.Mode();
-				alignmentComboBox.SelectedItem = currentPatch.Anchor();
-				precisionComboBox.SelectedIndex = currentPatch.Precision();
-				channelsComboBox.SelectedIndex = currentPatch.Channels()-1;
-				directionComboBox.SelectedItem = currentPatch.Layout();
-				headroomSlider.C(currentPatch.Headroom());
-				modifiedCheckBox.Checked = currentPatch.IsModified();
-				frameCountComboBox.SelectedIndex = currentPatch.FrameCount();
-				offsetComboBox.SelectedIndex = currentPatch.Offset();
+				modeComboBox.SelectedItem = currentPatch.Mode;
+				alignmentComboBox.SelectedItem = currentPatch.Anchor;
+				precisionComboBox.SelectedIndex = currentPatch.Precision;
+				channelsComboBox.SelectedIndex = currentPatch.Channels-1;
+				directionComboBox.SelectedItem = currentPatch.Layout;
+				headroomSlider.C(currentPatch.Headroom);
+				modifiedCheckBox.Checked = currentPatch.IsModified;
+				frameCountComboBox.SelectedIndex = currentPatch.FrameCount;
+				offsetComboBox.SelectedIndex = currentPatch.Offset;
 			}
 			else
 			{
@@ -632,14 +632,14 @@ namespace Audio
 			long num = 3 * 4 * 1024;
 			foreach (SampleDocument current in patches)
 			{
-				if (current.Primary.Output() != null && current.Primary.Slot() == -1)
+				if (current.Primary.Output != null && current.Primary.Slot == -1)
 				{
-					num += current.Primary.Output().Length >> current.Primary.Priority();
+					num += current.Primary.Output.Length >> current.Primary.Priority;
 				}
 
-				if (current.Secondary.Output() != null && current.ShowWaveform() && current.Secondary.Slot() == -1)
+				if (current.Secondary.Output != null && current.ShowWaveform && current.Secondary.Slot == -1)
 				{
-					num += current.Secondary.Output().Length >> current.Secondary.Priority();
+					num += current.Secondary.Output.Length >> current.Secondary.Priority;
 				}
 			}
 			memoryValueLabel.Text = num.ToString();
@@ -654,7 +654,7 @@ namespace Audio
 			}
 			
 			SampleDocument patch = new SampleDocument();
-			patch.Secondary.a(3);
+			patch.Secondary.Priority = 3;
 			patches.Add(patch);
 			patchListBox.SelectedItem = patch;
 
@@ -680,28 +680,28 @@ namespace Audio
 			patches.RemoveAt( selectedIndex);
 			foreach (SampleDocument current in patches)
 			{
-				if (current.Secondary.Slot() == selectedIndex)
+				if (current.Secondary.Slot == selectedIndex)
 				{
-					current.Secondary.A(-1);
+					current.Secondary.Slot = -1;
 				}
 				else
 				{
-					if (current.Secondary.Slot() > selectedIndex)
+					if (current.Secondary.Slot > selectedIndex)
 					{
 						Layer layer = current.Secondary;
-						layer.A(layer.Slot() - 1);
+						layer.Slot = layer.Slot - 1;
 					}
 				}
-				if (current.Primary.Slot() == selectedIndex)
+				if (current.Primary.Slot == selectedIndex)
 				{
-					current.Primary.A(-1);
+					current.Primary.Slot = -1;
 				}
 				else
 				{
-					if (current.Primary.Slot() > selectedIndex)
+					if (current.Primary.Slot > selectedIndex)
 					{
 						Layer layer = current.Primary;
-						layer.A(layer.Slot() - 1);
+						layer.Slot = layer.Slot - 1;
 					}
 				}
 			}
@@ -719,26 +719,26 @@ namespace Audio
 			 suppressSelection = false;
 			foreach (SampleDocument current in patches)
 			{
-				if (current.Secondary.Slot() == from)
+				if (current.Secondary.Slot == from)
 				{
-					current.Secondary.A(to);
+					current.Secondary.Slot = to;
 				}
 				else
 				{
-					if (current.Secondary.Slot() == to)
+					if (current.Secondary.Slot == to)
 					{
-						current.Secondary.A(from);
+						current.Secondary.Slot = from;
 					}
 				}
-				if (current.Primary.Slot() == from)
+				if (current.Primary.Slot == from)
 				{
-					current.Primary.A(to);
+					current.Primary.Slot = to;
 				}
 				else
 				{
-					if (current.Primary.Slot() == to)
+					if (current.Primary.Slot == to)
 					{
-						current.Primary.A(from);
+						current.Primary.Slot = from;
 					}
 				}
 			}
@@ -991,27 +991,27 @@ namespace Audio
 			}
 
 			if (comboBox == modeComboBox) {
-				currentPatch.A((ChannelMode)comboBox.SelectedItem);
+				currentPatch.Mode = (ChannelMode)comboBox.SelectedItem;
 			}
 			else if (comboBox == channelsComboBox) {
-				currentPatch.b(Convert.ToInt32(comboBox.SelectedItem));
+				currentPatch.Channels = Convert.ToInt32(comboBox.SelectedItem);
 			}
 			else if (comboBox == precisionComboBox) {
-				currentPatch.A(Convert.ToInt32(comboBox.SelectedItem));
+				currentPatch.Precision = Convert.ToInt32(comboBox.SelectedItem);
 			}
 			else if (comboBox == alignmentComboBox) {
-				currentPatch.A((Alignment)comboBox.SelectedItem);
+				currentPatch.Anchor = (Alignment)comboBox.SelectedItem;
 			}
 			else if (comboBox == directionComboBox) {
-				currentPatch.A((Direction)comboBox.SelectedItem);
+				currentPatch.Layout = (Direction)comboBox.SelectedItem;
 				primaryEditor.ApplyValues();
 				secondaryEditor.ApplyValues();
 			}
 			else if (comboBox == frameCountComboBox) {
-				currentPatch.c(Convert.ToInt32(comboBox.SelectedItem));
+				currentPatch.FrameCount = Convert.ToInt32(comboBox.SelectedItem);
 			}
 			else if (comboBox == offsetComboBox) {
-				currentPatch.C(Convert.ToInt32(comboBox.SelectedItem));
+				currentPatch.Offset = Convert.ToInt32(comboBox.SelectedItem);
 			}
 			
 			this.MakeDirty();
@@ -1031,7 +1031,7 @@ namespace Audio
 			}
 
 			if (checkBox == modifiedCheckBox) {
-				currentPatch.a(checkBox.Checked);
+				currentPatch.IsModified = checkBox.Checked;
 			}
 
 			this.MakeDirty();
@@ -1046,7 +1046,7 @@ namespace Audio
 
 			var slider = sender as Slider;
 			if (slider == headroomSlider) {
-				currentPatch.a(slider.F());
+				currentPatch.Headroom = slider.F();
 			}
 
 			this.MakeDirty();
@@ -1490,27 +1490,27 @@ namespace Audio
 			emptyCardLabel.TextAlign = ContentAlignment.MiddleCenter;
 			emptyCardLabel.Visible = false;
 			// primaryEditor
-			primaryEditor.CurveSource(null);
-			primaryEditor.Patch(null);
+			primaryEditor.CurveSource = null;
+			primaryEditor.Patch = null;
 			primaryEditor.Location = new Point(852, 65);
 			primaryEditor.Name = Resources.ChunkNames.BM();
-			primaryEditor.Mode(CaseMode.LowerCase);
+			primaryEditor.Mode = CaseMode.LowerCase;
 			primaryEditor.Size = new Size(412, 643);
 			primaryEditor.TabIndex = 128;
-			primaryEditor.AddChanged(new EventHandler(this.Editor_Changed));
-			primaryEditor.AddEdited(new EventHandler(this.Editor_Edited));
-			primaryEditor.AddRefreshed(new EventHandler(this.PrimaryEditor_Refreshed));
+			primaryEditor.Changed += new EventHandler(this.Editor_Changed);
+			primaryEditor.Edited += new EventHandler(this.Editor_Edited);
+			primaryEditor.Refreshed += new EventHandler(this.PrimaryEditor_Refreshed);
 			// secondaryEditor
-			secondaryEditor.CurveSource(null);
-			secondaryEditor.Patch(null);
+			secondaryEditor.CurveSource = null;
+			secondaryEditor.Patch = null;
 			secondaryEditor.Location = new Point(433, 65);
 			secondaryEditor.Name = Resources.ChunkNames.Bm();
-			secondaryEditor.Mode(CaseMode.UpperCase);
+			secondaryEditor.Mode = CaseMode.UpperCase;
 			secondaryEditor.Size = new Size(412, 643);
 			secondaryEditor.TabIndex = 127;
-			secondaryEditor.AddChanged(new EventHandler(this.Editor_Changed));
-			secondaryEditor.AddEdited(new EventHandler(this.Editor_Edited));
-			secondaryEditor.AddRefreshed(new EventHandler(this.SecondaryEditor_Refreshed));
+			secondaryEditor.Changed += new EventHandler(this.Editor_Changed);
+			secondaryEditor.Edited += new EventHandler(this.Editor_Edited);
+			secondaryEditor.Refreshed += new EventHandler(this.SecondaryEditor_Refreshed);
 			// headroomSlider
 			headroomSlider.A(Resources.ChunkNames.BN());
 			headroomSlider.ImeMode = ImeMode.On;

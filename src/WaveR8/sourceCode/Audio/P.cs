@@ -1,0 +1,25 @@
+using System.IO;
+
+namespace Audio
+{
+	internal class P : MemoryStream
+	{
+		// The samples as a PCM WAV file, positioned at its start.
+		public P(float[] samples, int rate, int bits, int channels)
+		{
+			WaveFormat format = new WaveFormat();
+			format.FormatTag = Grade.AlphaLower;
+			format.SampleRate = rate;
+			format.BitsPerSample = bits;
+			format.Channels = channels;
+			format.BlockAlign = channels * bits / 8;
+			format.ByteRate = rate * format.BlockAlign;
+			using (WaveWriter writer = new WaveWriter(this, format))
+			{
+				writer.LoadSamples(samples, 0, samples.Length);
+				writer.WriteWave();
+			}
+			this.Position = 0;
+		}
+	}
+}

@@ -1,0 +1,42 @@
+using System;
+
+namespace Audio
+{
+	public class S
+	{
+		private Route route;
+
+		private float scale = 32768f;
+
+		// Rounding route: RouteUpper rounds up, RouteLower down, RouteBeta to the nearest.
+		public void A(Route route)
+		{
+			this.route = route;
+		}
+
+		// Word length in bits.
+		public void A(int bits)
+		{
+			this.scale = (float)(1 << (bits - 1));
+		}
+
+		// One sample quantized to the word length.
+		public float A(float input)
+		{
+			double v = (double)input * this.scale;
+			switch (this.route)
+			{
+			case Route.RouteUpper:
+				v = Math.Ceiling(v);
+				break;
+			case Route.RouteLower:
+				v = Math.Floor(v);
+				break;
+			default:
+				v = Math.Floor(v + 0.5);
+				break;
+			}
+			return (float)(v / this.scale);
+		}
+	}
+}

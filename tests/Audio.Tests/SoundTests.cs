@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Audio.Tests
+{
+    public class SoundTests
+    {
+        // WaveFile lowers every loaded file by 0.1 dB.
+        private static readonly float LoadGain = (float)Math.Pow(10, -0.1 / 20);
+
+        private static float Rms(float[] x, int from, int to)
+        {
+            return (float)Math.Sqrt(x.Skip(from).Take(to - from).Average(v => v * v));
+        }
+
+        [Fact]
+        public void LoadReadsStereoPcmWithBackwardLoop()
+        {
+            float[] tone = TestWaves.Sine(2000, 300, 22050, 0.4f);
+            var frames = new float[4000];
+            for (int i = 0; i < 2000; i++) { frames[2 * i] = tone[i]; frames[2 * i + 1] = -0.5f * tone[i]; }
+            string path = TestWaves.Write(frames, 22050, 2, 16, 1, 2, 100, 1500);
+            var doc = new SampleDocument();
+            Assert.True(doc.Load(path, SampleDocument.WriteTarget.Both));
+            Assert.Equal(22050, SampleEncoder.A(doc.TargetRate));
+            Assert.Equal(Direction.Backward, doc.Layout);
+            Assert.Equal(Path.GetFileNameWithoutExtension(path).Substring(0, 8), doc.Name);
+            foreach (Layer layer in new[] { doc.Primary, doc.Secondary })
+            {
+                Assert.Equal(2000, layer.Samples.Length);
+                Assert.Equal((100, 1500), (layer.Loop.Start, layer.Loop.End));
+                Assert.Equal(0.5 * tone[517] * LoadGain, layer.Samples[517], 1e-3);
+                Assert.Equal(layer.Samples.Max(v => Math.Abs(v)), layer.Gain);
+            }
+        }
+
+        [Fact]
+        public void LoadTakesFloatAndRefusesOtherFiles()
+        {
+            float[] tone = TestWaves.Sine(1000, 440, 44100);
+            var doc = new SampleDocument();
+            Assert.True(doc.Load(TestWaves.Write(tone, 44100, 1, 32, 3), SampleDocument.WriteTarget.Primary));
+            Assert.Equal(tone[123] * LoadGain, doc.Primary.Samples[123], 1e-5);
+
+            string text = Path.GetTempFileName();
+            File.WriteAllText(text, "hello"); // not a WAV
+            var other = new SampleDocument();
+            foreach (string path in new[] { text, TestWaves.Write(new float[100], 8000, 1, 8, 6) /* A-law */ })
+                Assert.False(other.Load(path, SampleDocument.WriteTarget.Both));
+            Assert.Equal(0, other.TargetRate);
+        }
+
+        [Fact]
+        public void RenderShowsCrossoverAndWordLength()
+        {
+            var layer = new Layer(CaseMode.LowerCase) { Samples = TestWaves.Sine(8000, 50, 8000), LoopStart = 1000 };
+            layer.Render(8000, null);
+            float filtered = Rms(layer.Output, 2000, 6000);
+            layer.Samples = TestWaves.Sine(8000, 3000, 8000);
+            layer.Render(8000, null);
+            Assert.InRange(Rms(layer.Output, 2000, 6000), 0.32f, 0.36f);
+            layer.Quality = -1;
+            layer.Samples = TestWaves.Sine(8000, 50, 8000);
+            layer.Render(8000, null);
+            float plain = Rms(layer.Output, 2000, 6000);
+            Assert.InRange(plain, 0.33f, 0.36f);
+            Assert.True(filtered < plain * 0.01f);
+
+            layer.Order = 3;
+            layer.Render(8000, null);
+            var levels = layer.Output.Take(8000).Select(v => v / layer.Gain * 4).ToArray();
+            Assert.All(levels, v => Assert.Equal(Math.Round(v), v, 1e-4));
+            Assert.InRange(levels.Distinct().Count(), 4, 5);
+
+            float[] played = null; // plays End's release time, 0.05 s at 0
+            layer.End = 0;
+            layer.FillOutput(8000, ref played);
+            Assert.Equal(819, played.Length);
+            layer.End = 60;
+            layer.FillOutput(8000, ref played);
+            Assert.InRange(played.Length, 6000, 8004);
+        }
+
+        [Fact]
+        public void PlayerStreamIsAWaveFile()
+        {
+            float[] tone = TestWaves.Sine(1000, 440, 22050);
+            string path = Path.GetTempFileName();
+            using (var stream = new P(tone, 22050, 16, 1))
+            using (var file = File.Create(path))
+                stream.CopyTo(file);
+            using (var wave = new WaveFile(path))
+            {
+                Assert.Equal(22050, wave.Format.SampleRate);
+                Assert.Equal(Grade.AlphaLower, wave.Format.FormatTag);
+                float[] read;
+                wave.TryCopySamples(out read, 0, wave.SampleCount);
+                Assert.Equal(1000, read.Length);
+                for (int i = 0; i < 1000; i += 37) Assert.Equal(tone[i] * LoadGain, read[i], 1e-3);
+            }
+        }
+
+        [Fact]
+        public void LowPassPassesDcStopsNyquistAndReportsItsDelay()
+        {
+            var filter = new q(q.cw.a, 0.05, 0.707, 0);
+            float last = 0;
+            for (int i = 0; i < 500; i++) last = filter.A(1f);
+            Assert.Equal(1, last, 1e-3);
+            filter.B();
+            for (int i = 0; i < 500; i++) last = filter.A(i % 2 == 0 ? 1f : -1f);
+            Assert.True(Math.Abs(last) < 0.01f);
+
+            filter = new q(q.cw.d, 0.05, 0.707, 0);
+            int delay = filter.b();
+            Assert.InRange(delay, 3, 6);
+            float[] slow = TestWaves.Sine(2000, 2, 1000);
+            for (int i = 0; i < 2000; i++)
+            {
+                float y = filter.A(slow[i]);
+                if (i > 500) Assert.Equal(slow[i - delay], y, 0.01);
+            }
+        }
+
+        [Fact]
+        public void EnvelopeRisesHoldsSustainAndFallsAfterGateOff()
+        {
+            var layer = new Layer(CaseMode.UpperCase);
+            layer.Envelope.Attack = 1; layer.Envelope.Decay = 2; layer.Envelope.Sustain = 64; layer.Envelope.Release = 5;
+            int release;
+            float[] curve = layer.CreateAmpEnvelope(8000, 2000, out release).A(2000, release);
+            Assert.InRange(curve[40], 0.4f, 0.6f);
+            Assert.Equal(1, curve.Max(), 1e-3);
+            Assert.Equal(64 / 127.0, curve[1000], 1e-5);
+            Assert.InRange(curve[release + 200], 0.2f, 0.3f);
+            Assert.True(curve[1999] < 0.01f);
+
+            layer.Envelope.Attack = 0;
+            Assert.Equal(1.0, layer.CreateAmpEnvelope(8000, 2000, out release).A());
+        }
+    }
+}
