@@ -38,14 +38,12 @@ namespace Audio.Tests
             bool result = false;
             using (ManualResetEvent done = new ManualResetEvent(false))
             {
-                ProgressChangedEventHandler progress = (s, e) => { };
                 RunWorkerCompletedEventHandler completed = (s, e) => { result = (bool)e.Result; done.Set(); };
-                uploader.AddProgressChanged(progress);
+                uploader.AddProgressChanged((s, e) => { });  // kept: progress may still arrive after completion
                 uploader.AddWorkCompleted(completed);
                 uploader.StartUpload(image);
                 Assert.True(done.WaitOne(20000));
                 uploader.RemoveWorkCompleted(completed);
-                uploader.RemoveProgressChanged(progress);
             }
             return result;
         }

@@ -94,6 +94,9 @@ namespace Audio
 			int width = ClientSize.Width;
 			float middle = ClientSize.Height / 2f;
 
+			using (Pen pen = new Pen(axisColor))
+				g.DrawLine(pen, 0f, middle, width, middle);
+
 			if (wave != null && wave.Length > 0)
 			{
 				// One column per pixel, from the lowest to the highest value that falls in it.
@@ -117,9 +120,6 @@ namespace Audio
 					}
 				}
 			}
-
-			using (Pen pen = new Pen(axisColor))
-				g.DrawLine(pen, 0f, middle, width, middle);
 
 			if (showCurve && curve != null && curve.Length > 1 && width > 1)
 			{
