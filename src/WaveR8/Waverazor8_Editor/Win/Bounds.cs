@@ -6,7 +6,7 @@ namespace Audio
         private readonly int minimum = 0;
         private readonly int maximum = 15;
 
-        public int GetMinimum() => minimum;
-        public int GetMaximum() => maximum;
+        public int GetMinimum() { return minimum; }
+        public int GetMaximum() { return maximum; }
     }
 }

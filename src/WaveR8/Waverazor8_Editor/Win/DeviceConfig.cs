@@ -16,17 +16,17 @@ namespace Audio
         private readonly bool visible = false;
         private readonly string title = string.Empty;
 
-        public int GetWidth() => width;
-        public int GetHeight() => height;
-        public int GetDepth() => depth;
-        public int GetChannels() => channels;
-        public int GetMode() => mode;
-        public int GetOffset() => offset;
-        public int GetLimit() => limit;
-        public int GetTimeout() => timeout;
-        public int GetPriority() => priority;
-        public bool GetEnabled() => enabled;
-        public bool GetVisible() => visible;
-        public string GetTitle() => title;
+        public int GetWidth() { return width; }
+        public int GetHeight() { return height; }
+        public int GetDepth() { return depth; }
+        public int GetChannels() { return channels; }
+        public int GetMode() { return mode; }
+        public int GetOffset() { return offset; }
+        public int GetLimit() { return limit; }
+        public int GetTimeout() { return timeout; }
+        public int GetPriority() { return priority; }
+        public bool GetEnabled() { return enabled; }
+        public bool GetVisible() { return visible; }
+        public string GetTitle() { return title; }
     }
 }

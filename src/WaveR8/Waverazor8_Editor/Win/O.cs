@@ -12,8 +12,8 @@ namespace Audio
             private readonly int first = 0;
             private readonly int second = 0;
 
-            public int A() => first;
-            public int a() => second;
+            public int A() { return first; }
+            public int a() { return second; }
         }
 
         // A rate (written as its reciprocal, never 0) and a 4-bit value
@@ -22,8 +22,8 @@ namespace Audio
             private readonly float rate = 1f;
             private readonly int value = 0;
 
-            public float A() => rate;
-            public int a() => value;
+            public float A() { return rate; }
+            public int a() { return value; }
         }
 
         // One part of an entry
@@ -36,11 +36,11 @@ namespace Audio
 
             public readonly cu ps = new cu();
 
-            public int A() => first;
-            public int a() => second;
-            public byte B() => level;
+            public int A() { return first; }
+            public int a() { return second; }
+            public byte B() { return level; }
             // -2..1
-            public int b() => range;
+            public int b() { return range; }
         }
 
         // A part's pitch and flags
@@ -52,14 +52,14 @@ namespace Audio
             private readonly int amount = 0;
             private readonly int detail = 0;
 
-            public int a() => cents;
+            public int a() { return cents; }
             // 0..7
-            public int A() => shape;
-            public bool B() => flag;
+            public int A() { return shape; }
+            public bool B() { return flag; }
             // 7 bits
-            public int b() => amount;
+            public int b() { return amount; }
             // 4 bits
-            public int C() => detail;
+            public int C() { return detail; }
         }
 
         private readonly string name = string.Empty;
@@ -75,18 +75,18 @@ namespace Audio
         public readonly Rate pc = new Rate();
         public readonly Rate pd = new Rate();
 
-        public string A() => name;
-        public int a() => first;
-        public int B() => second;
-        public int C() => third;
-        public int c() => fourth;
+        public string A() { return name; }
+        public int a() { return first; }
+        public int B() { return second; }
+        public int C() { return third; }
+        public int c() { return fourth; }
         // Parts in use
-        public int b() => parts.Count;
+        public int b() { return parts.Count; }
         // Steps this entry takes (100 entries' steps must fit 164 bytes)
-        public int D() => steps;
+        public int D() { return steps; }
         // Start index the writer assigns
-        public void A(int index) => start = index;
+        public void A(int index) { start = index; }
         // The parts (capacity 8)
-        public List<ct> d() => parts;
+        public List<ct> d() { return parts; }
     }
 }

@@ -26,28 +26,28 @@ namespace Audio
 		private bool closed = true;
 
 		// The patches (one list for the card's whole life)
-		public List<SampleDocument> c() => this.patches;
+		public List<SampleDocument> c() { return this.patches; }
 
 		// Card name
-		public string b() => this.name;
+		public string b() { return this.name; }
 
 		// Sets the card name (8 characters at most)
-		public void A(string value) => this.name = SampleEncoder.A(value, 8);
+		public void A(string value) { this.name = SampleEncoder.A(value, 8); }
 
 		// The second serial field
-		public string C() => this.serial;
+		public string C() { return this.serial; }
 
 		// Sets the second serial field
-		public void C(string value) => this.serial = value;
+		public void C(string value) { this.serial = value; }
 
 		// The number written (less one) at 0x80
-		public int A() => this.count;
+		public int A() { return this.count; }
 
 		// Preview image: the layers keep their own loop points
-		public bool a() => this.preview;
+		public bool a() { return this.preview; }
 
 		// True while no card is open
-		public bool B() => this.closed;
+		public bool B() { return this.closed; }
 
 		// Starts a new empty card in place, with a new serial
 		public void e()
@@ -82,12 +82,12 @@ namespace Audio
 		}
 
 		// The 10 device configurations
-		public DeviceConfig[] D() => this.configs;
+		public DeviceConfig[] D() { return this.configs; }
 
 		// The 16 key bounds
-		public Bounds[] d() => this.bounds;
+		public Bounds[] d() { return this.bounds; }
 
 		// The 100 entries
-		public O[] E() => this.entries;
+		public O[] E() { return this.entries; }
 	}
 }
