@@ -54,7 +54,7 @@ namespace Audio.Tests
             string card = Plug("card");
             Plug("other", "1155 41634");
             byte[] image = new byte[512 * 1024];
-            new Random(7).NextBytes(image);
+            Assert.True(BankWriter.WriteBank(new CurveData(), image, true));
 
             DeviceUploader uploader = new DeviceUploader();
             Assert.Single(uploader.GetDevices());
