@@ -2,7 +2,6 @@
 // WINUSBDEV_DIR holds one subfolder per plugged-in device (its file "id" holds "vendorId productId" in decimal);
 // what is sent to a device is recorded in its folder: control requests as lines of control.txt, bulk data as pipeN.bin.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -11,7 +10,6 @@ namespace WinUsbDev
     public sealed class UsbDevice
     {
         private readonly string path;
-        private readonly Dictionary<byte, int> timeouts = new Dictionary<byte, int>();
 
         private UsbDevice(string path)
         {
@@ -49,11 +47,10 @@ namespace WinUsbDev
             return device;
         }
 
-        // Sets how long a transfer on a pipe may take
+        // Sets how long a transfer on a pipe may take (the stand-in's transfers never wait)
         public void SetPipeTimeout(byte pipe, int milliseconds)
         {
             Check();
-            timeouts[pipe] = milliseconds;
         }
 
         // Sends a control request (recorded as "out|in request value index data-hex"); the stand-in answers an IN request with no data
