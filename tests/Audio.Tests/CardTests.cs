@@ -133,6 +133,17 @@ namespace Audio.Tests
         }
 
         [Fact]
+        public void APatchWithASampleInOneLayerOnlyIsWritten()
+        {
+            CurveData card = Card();
+            SampleDocument patch = new SampleDocument();
+            card.c().Add(patch);
+            Assert.True(patch.Load(TestWaves.Write(TestWaves.Sine(1000, 440, 8000), 8000, 1, 16), SampleDocument.WriteTarget.Primary));
+            Render(card);
+            Assert.True(BankWriter.WriteBank(card, new byte[524288], false));
+        }
+
+        [Fact]
         public void CardWhoseSamplesDoNotFitIsRefused()
         {
             CurveData card = Card(300000);

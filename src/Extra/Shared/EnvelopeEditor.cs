@@ -506,6 +506,8 @@ namespace Audio
 				if (patch.TargetRate == 0 && slot >= 0)
 					patch.TargetRate = CurveSource.c()[slot].TargetRate;
 
+				patch.EnsureBuffers();
+
 				layer.Slot = slot;
 
 				UpdateButtons();

@@ -297,6 +297,7 @@ namespace Audio
 							{
 								this.Name = Path.GetFileNameWithoutExtension(path).Replace(Resources.ChunkNames.BT(), Resources.ChunkNames.Bt());
 							}
+							this.EnsureBuffers();
 							result = true;
 						}
 					}

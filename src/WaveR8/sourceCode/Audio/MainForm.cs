@@ -888,13 +888,9 @@ namespace Audio
 			AppSettings.Default.Save();
 			if (currentPatch.Load(text, target))
 			{
-				if (target != SampleDocument.WriteTarget.Primary) {
-					secondaryEditor.RefreshLayout();
-				}
-
-				if (target != SampleDocument.WriteTarget.Secondary) {
-					primaryEditor.RefreshLayout();
-				}
+				// both layers: the one without a sample of its own gets an empty one
+				secondaryEditor.RefreshLayout();
+				primaryEditor.RefreshLayout();
 
 				this.UpdateSize();
 				this.MakeDirty();
@@ -930,6 +926,8 @@ namespace Audio
 		//Update the memory size display
 		private void Editor_Edited(object sender, EventArgs e)
 		{
+			// a link may give the patch its rate: render and show the other layer too
+			((sender == primaryEditor) ? secondaryEditor : primaryEditor).RefreshLayout();
 			this.UpdateSize();
 		}
 
