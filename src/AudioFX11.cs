@@ -191,7 +191,7 @@ namespace Audio
                         {
                             ascii.GetString(reader.ReadBytes(4));
                             int entrySize = reader.ReadInt32();
-                            ascii.GetString(reader.ReadBytes(entrySize));
+                            ascii.GetString(reader.ReadBytes(entrySize + entrySize % 2));
                         }
 
                         this.Chunks.Add(list);
@@ -380,6 +380,16 @@ namespace Audio
 
                     this.Samples = Resampler.Resample(this.Samples, this.Format.SampleRate, 44100);
 
+                    // the loop points follow the samples to the new rate
+                    foreach (SamplerChunk sampler in this.Chunks.OfType<SamplerChunk>())
+                    {
+                        foreach (SampleLoop loop in sampler.Loops)
+                        {
+                            loop.LoopStart = (int)((long)loop.LoopStart * 44100 / this.Format.SampleRate);
+                            loop.LoopEnd = (int)((long)loop.LoopEnd * 44100 / this.Format.SampleRate);
+                        }
+                    }
+
                     this.Format.SampleRate = 44100;
                 }
 
@@ -494,12 +504,13 @@ namespace Audio
             {
                 writer.Write(new char[] { 'f', 'm', 't', ' ' });
                 writer.Write(System.Convert.ToInt32(16));
-                writer.Write(System.Convert.ToInt16(this.Format.FormatTag));
-                writer.Write(System.Convert.ToInt16(this.Format.Channels));
+                // the samples are written as they are held: mono 16-bit PCM
+                writer.Write(System.Convert.ToInt16(Grade.AlphaLower));
+                writer.Write(System.Convert.ToInt16(1));
                 writer.Write(System.Convert.ToInt32(this.Format.SampleRate));
-                writer.Write(System.Convert.ToInt32(this.Format.ByteRate));
-                writer.Write(System.Convert.ToInt16(this.Format.BlockAlign));
-                writer.Write(System.Convert.ToInt16(this.Format.BitsPerSample));
+                writer.Write(System.Convert.ToInt32(this.Format.SampleRate * 2));
+                writer.Write(System.Convert.ToInt16(2));
+                writer.Write(System.Convert.ToInt16(16));
             }
             else if (chunk.ChunkId.ToLower() == Resources.ChunkNames.Sampler())
             {

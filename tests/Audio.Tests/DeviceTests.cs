@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -63,6 +64,11 @@ namespace Audio.Tests
             Assert.True(Upload(uploader, image));
             Assert.Equal(image, File.ReadAllBytes(Path.Combine(card, "pipe1.bin")));
             Assert.Equal(new[] { "out 2 0 0", "out 3 0 0" }, File.ReadAllLines(Path.Combine(card, "control.txt")));
+
+            byte[] file = new byte[10000];   // an image file shorter than a card
+            new Random(1).NextBytes(file);
+            Assert.True(Upload(uploader, file));
+            Assert.Equal(image.Concat(file), File.ReadAllBytes(Path.Combine(card, "pipe1.bin")));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Xunit;
 
 namespace Audio.Tests
@@ -34,6 +35,41 @@ namespace Audio.Tests
                 Assert.Equal(0.5 * tone[517] * LoadGain, layer.Samples[517], 1e-3);
                 Assert.Equal(layer.Samples.Max(v => Math.Abs(v)), layer.Gain);
             }
+
+            // a LIST chunk whose first text entry has an odd length, so a pad byte follows it
+            var list = new BinaryWriter(new MemoryStream());
+            list.Write(Encoding.ASCII.GetBytes("LIST")); list.Write(1034);
+            list.Write(Encoding.ASCII.GetBytes("INFOINAM")); list.Write(3); list.Write(Encoding.ASCII.GetBytes("ab\0\0ISFT")); list.Write(1); list.Write((short)'x');
+            list.Write(Encoding.ASCII.GetBytes("ICMT")); list.Write(1000); list.Write(Enumerable.Repeat((byte)0xE9, 1000).ToArray());
+            byte[] wav = File.ReadAllBytes(path).Concat(((MemoryStream)list.BaseStream).ToArray()).ToArray();
+            BitConverter.GetBytes(wav.Length - 8).CopyTo(wav, 4);
+            File.WriteAllBytes(path, wav);
+            Assert.True(new SampleDocument().Load(path, SampleDocument.WriteTarget.Both));
+
+            // the format chunk it writes is that of the mono 16-bit samples it holds
+            using (var wave = new WaveFile(path))
+            {
+                byte[] fmt = wave.SerializeChunk(new Chunk { ChunkId = "fmt " });
+                Assert.Equal(new[] { 1, 1, 22050 * 2, 2, 16 }, new[] { BitConverter.ToInt16(fmt, 8), BitConverter.ToInt16(fmt, 10), BitConverter.ToInt32(fmt, 16), BitConverter.ToInt16(fmt, 20), BitConverter.ToInt16(fmt, 22) });
+            }
+        }
+
+        [Fact]
+        public void LoadResamplesToASupportedRateWithItsLoop()
+        {
+            foreach (int rate in new[] { 24000, 48000 })    // to 22050 by SampleDocument, to 44100 by WaveFile
+            {
+                var doc = new SampleDocument();
+                Assert.True(doc.Load(TestWaves.Write(TestWaves.Sine(rate / 10, 300, rate), rate, 1, 16, 1, 0, rate / 100, rate / 12), SampleDocument.WriteTarget.Both));
+                int target = SampleEncoder.A(doc.TargetRate);
+                Assert.Equal((target / 100, target / 12), (doc.Primary.Loop.Start, doc.Primary.Loop.End));
+            }
+
+            // eleven minutes at 24 kHz: the sample count times the up factor 147 is past int's range
+            var minutes = Enumerable.Repeat(0.5f, 24000 * 660).ToArray();
+            float[] resampled = Resampler.Resample(minutes, 24000, 22050);
+            Assert.Equal(22050 * 660, resampled.Length);
+            Assert.Equal(0.5f, resampled[resampled.Length - 10000], 2);
         }
 
         [Fact]
@@ -81,6 +117,12 @@ namespace Audio.Tests
             layer.End = 60;
             layer.FillOutput(8000, ref played);
             Assert.InRange(played.Length, 6000, 8004);
+
+            var upper = new Layer(CaseMode.UpperCase) { Samples = TestWaves.Sine(8000, 50, 8000), Quality = -1, IsSolo = true };
+            upper.Render(8000, null);
+            upper.IsSolo = false;   // rendered again into the same buffer, 47 samples later
+            upper.Render(8000, null);
+            Assert.All(upper.Output.Take(47), v => Assert.Equal(0f, v));
         }
 
         [Fact]

@@ -42,6 +42,7 @@ namespace Audio.Tests
                 string wav = TestWaves.Write(TestWaves.Sine(1000, 440, 8000), 8000, 1, 16);
                 var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { wav }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
                 typeof(MainForm).GetMethod("PatchListBox_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, drop });
+                Assert.EndsWith(" *", form.Text);
                 ((Button)find("addButton")).PerformClick();
 
                 // The second patch's low layer is linked to the first: its high layer gets an empty sample

@@ -82,15 +82,15 @@ namespace Audio
             }
 
             // Number of destination samples
-            int count = samples.Length * up / down;
+            int count = (int)((long)samples.Length * up / down);
             if (count < 0)
                 count = 0;
 
             float[] output = new float[count];
             for (int n = 0; n < count; n++)
             {
-                int first = (n * down - halfLength) / up;
-                int phase = n * down - (first * up + halfLength);
+                long first = ((long)n * down - halfLength) / up;
+                int phase = (int)((long)n * down - (first * up + halfLength));
                 float sum = 0;
                 for (int j = 0; j < length / up; j++)
                 {

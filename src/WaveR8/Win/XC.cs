@@ -113,13 +113,13 @@ namespace Audio
 
                         GetSelectedDevice().A(false, 2, 0, 0, (byte[])null);
 
-                        // Send the payload in fixed-size blocks
+                        // Send the payload in fixed-size blocks, the last one holding the rest
                         const int blockSize = 8192;
-                        int blockCount = job.Payload.Length / blockSize;
+                        int blockCount = (job.Payload.Length + blockSize - 1) / blockSize;
                         for (int block = 0; block < blockCount; block++)
                         {
-                            byte[] buffer = new byte[blockSize];
-                            System.Array.Copy(job.Payload, block * blockSize, buffer, 0, blockSize);
+                            byte[] buffer = new byte[Math.Min(blockSize, job.Payload.Length - block * blockSize)];
+                            System.Array.Copy(job.Payload, block * blockSize, buffer, 0, buffer.Length);
                             GetSelectedDevice().a((byte)1, buffer);
 
                             ProgressInfo info = new ProgressInfo();
@@ -150,7 +150,7 @@ namespace Audio
         /// <param name="e"></param>
         private void OnProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            progressChanged(this, e);
+            progressChanged?.Invoke(this, e);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace Audio
         /// <param name="e"></param>
         private void OnWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            workCompleted(this, e);
+            workCompleted?.Invoke(this, e);
         }
     }
 }

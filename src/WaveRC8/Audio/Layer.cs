@@ -499,7 +499,7 @@ namespace Audio
 			}
 			else
 			{
-				Array.Clear(this.Output, this.Samples.Length, size - this.Samples.Length);
+				Array.Clear(this.Output, 0, size);
 			}
 			if (this.IsSolo)
 			{

@@ -268,6 +268,8 @@ namespace Audio
 							if (rate != wave.Format.SampleRate)
 							{
 								samples = Resampler.Resample(samples, wave.Format.SampleRate, rate);
+								loopStart = (int)((long)loopStart * rate / wave.Format.SampleRate);
+								loopEnd = (int)((long)loopEnd * rate / wave.Format.SampleRate);
 							}
 							if (target != WriteTarget.Primary)
 							{

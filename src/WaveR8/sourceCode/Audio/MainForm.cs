@@ -852,6 +852,10 @@ namespace Audio
 					{
 						flag = true;
 					}
+					else
+					{
+						this.MakeDirty();
+					}
 				}
 			}
 			
