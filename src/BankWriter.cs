@@ -19,7 +19,7 @@ namespace Audio
             for (int i = 0; i < samples.Length; i++)
             {
                 // Convert to 12-bit integer centered on 0
-                int target = (int)(SampleEncoder.A(samples[i], -1.0f, 1.0f) * 2047);
+                int target = (int)(SampleEncoder.Clamp(samples[i], -1.0f, 1.0f) * 2047);
 
                 // Subtract last sample to create delta, clip to range
                 int delta = Math.Max(-1984, Math.Min(target - current, 1984));
@@ -163,7 +163,7 @@ namespace Audio
                     if ((address + size) >= limit)
                         continue;
 
-                    address = SampleEncoder.B(address, 4);
+                    address = SampleEncoder.RoundUp(address, 4);
                     address += layer.Loop.Mode;
 
                     int start = address;
@@ -171,13 +171,13 @@ namespace Audio
                     if (layer.Loop.End > 0)
                     {
                         // Looped layer
-                        address += SampleEncoder.a(layer.Loop.Start / step + 1, 4);
+                        address += SampleEncoder.RoundDown(layer.Loop.Start / step + 1, 4);
                         address += LoopWordSize;
                     }
                     else
                     {
                         // Single shot layer
-                        address += SampleEncoder.a(layer.Output.Length / step + 1, 4);
+                        address += SampleEncoder.RoundDown(layer.Output.Length / step + 1, 4);
                         address += LoopWordSize;
                     }
 
@@ -221,7 +221,7 @@ namespace Audio
         {
             // Clear the flags word in front of the samples
             writer.BaseStream.Position = loop.Mode;
-            SampleEncoder.A(writer, 0, LoopWordSize);
+            SampleEncoder.Fill(writer, 0, LoopWordSize);
 
             sbyte[] encoded = EncodeDeltas(samples);
             for (int i = 0; i < encoded.Length; i++)
@@ -229,7 +229,7 @@ namespace Audio
                 writer.Write(encoded[i]);
             }
 
-            SampleEncoder.a(writer, 0, loop.End);
+            SampleEncoder.FillTo(writer, 0, loop.End);
         }
 
         private static void ReverseLoop(ref Layer.LoopPoints loop, bool backward)
@@ -268,24 +268,24 @@ namespace Audio
             writer.BaseStream.Position = 0;
 
             // Header fields default to 0xFF
-            SampleEncoder.A(writer, 0xFF, 144);
+            SampleEncoder.Fill(writer, 0xFF, 144);
 
             // Key: 12 id bytes, 4 fixed bytes and two 8-byte serial fields
             byte[] key = new byte[32];
-            System.Array.Copy(SampleEncoder.a(Resources.ChunkNames.F(), 12), 0, key, 0, 12);
+            System.Array.Copy(SampleEncoder.ToBytes(Resources.ChunkNames.CardImageId(), 12), 0, key, 0, 12);
             key[12] = 0x00;     // placeholder
             key[13] = 0x00;     // placeholder
             key[14] = 0x00;     // placeholder
             key[15] = 0x00;     // placeholder
-            System.Array.Copy(SampleEncoder.a(bank.b(), 8), 0, key, 16, 8);
-            System.Array.Copy(SampleEncoder.a(bank.C(), 8), 0, key, 24, 8);
+            System.Array.Copy(SampleEncoder.ToBytes(bank.GetName(), 8), 0, key, 16, 8);
+            System.Array.Copy(SampleEncoder.ToBytes(bank.GetSerial(), 8), 0, key, 24, 8);
 
             // Store the key with the alternate bit permutation
             PackInto(key, buffer);
 
             // Count samples
             int sampleCount = 0;
-            foreach (SampleDocument sample in bank.c())
+            foreach (SampleDocument sample in bank.GetPatches())
             {
                 if (sample.TargetRate != 0)
                     sampleCount++;
@@ -293,7 +293,7 @@ namespace Audio
 
             // Header
             writer.BaseStream.Position = 0x80;
-            writer.Write((byte)(bank.A() - 1));
+            writer.Write((byte)(bank.GetCount() - 1));
             writer.Write((byte)sampleCount);
 
             writer.BaseStream.Position = 0x90;
@@ -303,14 +303,14 @@ namespace Audio
             }
 
             writer.BaseStream.Position = 0x000000C4;
-            SampleEncoder.A(writer, 0xFF, 60);
+            SampleEncoder.Fill(writer, 0xFF, 60);
 
             Dictionary<Layer, Layer.LoopPoints> loops;
-            if (bank.a())
+            if (bank.IsPreview())
             {
                 // Preview, use the layers' own loop points
                 loops = new Dictionary<Layer, Layer.LoopPoints>(sampleCount * 2);
-                foreach (SampleDocument sample in bank.c())
+                foreach (SampleDocument sample in bank.GetPatches())
                 {
                     if (sample.TargetRate != 0)
                     {
@@ -324,7 +324,7 @@ namespace Audio
                 List<Layer> pending = new List<Layer>(sampleCount * 2);
 
                 // Collect the layers that need memory of their own
-                foreach (SampleDocument sample in bank.c())
+                foreach (SampleDocument sample in bank.GetPatches())
                 {
                     if (sample.TargetRate != 0)
                     {
@@ -345,18 +345,18 @@ namespace Audio
                     return false;
                 }
 
-                foreach (SampleDocument sample in bank.c())
+                foreach (SampleDocument sample in bank.GetPatches())
                 {
                     if (sample.TargetRate != 0)
                     {
-                        Layer source = bank.A(sample.Primary);
+                        Layer source = bank.GetLinkedLayer(sample.Primary);
                         Layer.LoopPoints points;
                         if ((source != null) && loops.TryGetValue(source, out points))
                         {
                             loops.Add(sample.Primary, points);
                         }
 
-                        source = bank.A(sample.Secondary);
+                        source = bank.GetLinkedLayer(sample.Secondary);
                         if ((source != null) && loops.TryGetValue(source, out points))
                         {
                             loops.Add(sample.Secondary, points);
@@ -368,11 +368,11 @@ namespace Audio
             writer.BaseStream.Position = 0x00000100;
 
             // Sample table
-            foreach (SampleDocument sample in bank.c())
+            foreach (SampleDocument sample in bank.GetPatches())
             {
                 if (sample.TargetRate != 0)
                 {
-                    writer.Write(SampleEncoder.a(sample.Name, 8));
+                    writer.Write(SampleEncoder.ToBytes(sample.Name, 8));
                     writer.Write((byte)((sample.Precision << 4) | sample.Headroom));
                     writer.Write((byte)(((int)sample.Mode << 4) | (int)sample.Anchor));
                     writer.Write((byte)sample.TargetRate);
@@ -406,7 +406,7 @@ namespace Audio
 
                     // Reuse the first layer's loop unless the second is shown
                     Layer.LoopPoints second = first;
-                    if (sample.ShowWaveform || bank.a())
+                    if (sample.ShowWaveform || bank.IsPreview())
                     {
                         loops.TryGetValue(sample.Secondary, out second);
                         ReverseLoop(ref second, backward);
@@ -433,9 +433,9 @@ namespace Audio
                 }
             }
 
-            SampleEncoder.a(writer, 0xFF, 1536);
+            SampleEncoder.FillTo(writer, 0xFF, 1536);
             writer.BaseStream.Position = 0x00000600;
-            foreach (DeviceConfig config in bank.D())
+            foreach (DeviceConfig config in bank.GetConfigs())
             {
                 writer.Write((byte)config.GetWidth());
                 writer.Write((byte)config.GetHeight());
@@ -450,35 +450,35 @@ namespace Audio
 
                 writer.Write((byte)config.GetTimeout());
                 writer.Write((byte)config.GetPriority());
-                writer.Write(SampleEncoder.a(config.GetTitle(), 8));
+                writer.Write(SampleEncoder.ToBytes(config.GetTitle(), 8));
             }
 
             // Index table
             writer.BaseStream.Position = 1706;
-            foreach (Bounds bounds in bank.d())
+            foreach (Bounds bounds in bank.GetBounds())
             {
                 writer.Write((byte)((bounds.GetMinimum() << 4) + bounds.GetMaximum()));
             }
 
-            SampleEncoder.a(writer, 0, 2048);
+            SampleEncoder.FillTo(writer, 0, 2048);
             writer.BaseStream.Position = 3848;
-            SampleEncoder.a(writer, 0, 3866);
+            SampleEncoder.FillTo(writer, 0, 3866);
             writer.BaseStream.Position = 3866;
-            SampleEncoder.A(writer, 0xF5, 164);
+            SampleEncoder.Fill(writer, 0xF5, 164);
 
             int startIndex = 0;
             int counter = 0;
             writer.BaseStream.Position = 3866;
-            int usedCount = bank.E().Where(item => item.b() > 0).Count();
-            foreach (O item in bank.E().Where(entry => entry.b() > 0))
+            int usedCount = bank.GetEntries().Where(item => item.GetPartCount() > 0).Count();
+            foreach (Entry item in bank.GetEntries().Where(entry => entry.GetPartCount() > 0))
             {
                 // Assign a start index
-                item.A(startIndex);
+                item.SetStart(startIndex);
 
                 // Write repeat bytes
-                for (int index = startIndex; index < startIndex + item.D(); index++)
+                for (int index = startIndex; index < startIndex + item.GetSteps(); index++)
                 {
-                    if ((index == (startIndex + item.D() - 1)) &&    // Last time round
+                    if ((index == (startIndex + item.GetSteps() - 1)) &&    // Last time round
                         (usedCount > 1))                        // More than one in use
                     {
                         counter++;
@@ -488,35 +488,35 @@ namespace Audio
                         writer.Write((byte)(++counter));
                 }
 
-                startIndex += item.D();
+                startIndex += item.GetSteps();
             }
 
             writer.BaseStream.Position = 2048;
-            foreach (O item in bank.E())
+            foreach (Entry item in bank.GetEntries())
             {
-                writer.Write(SampleEncoder.a(item.A(), 8));
-                writer.Write((byte)item.a());
-                writer.Write((byte)item.oz.A());
-                writer.Write((byte)(item.oz.a() >> 2));
-                writer.Write((byte)item.B());
-                writer.Write((byte)item.b());
+                writer.Write(SampleEncoder.ToBytes(item.GetName(), 8));
+                writer.Write((byte)item.GetFirst());
+                writer.Write((byte)item.pair.GetFirst());
+                writer.Write((byte)(item.pair.GetSecond() >> 2));
+                writer.Write((byte)item.GetSecond());
+                writer.Write((byte)item.GetPartCount());
                 writer.Write((byte)0);
-                writer.Write((byte)((int)(1.0f / item.pc.A()) << 4 | item.pc.a()));
-                writer.Write((byte)((int)(1.0f / item.pd.A()) << 4 | item.pd.a()));
-                writer.Write((byte)item.C());
-                writer.Write((byte)item.c());
+                writer.Write((byte)((int)(1.0f / item.firstRate.GetRate()) << 4 | item.firstRate.GetValue()));
+                writer.Write((byte)((int)(1.0f / item.secondRate.GetRate()) << 4 | item.secondRate.GetValue()));
+                writer.Write((byte)item.GetThird());
+                writer.Write((byte)item.GetFourth());
             }
 
             writer.BaseStream.Position = 4030;
-            SampleEncoder.A(writer, 0, 164);
+            SampleEncoder.Fill(writer, 0, 164);
             writer.BaseStream.Position = 4030;
 
             byte[] levels = new byte[164];
             int levelIndex = 0;
-            foreach (O item in bank.E())
+            foreach (Entry item in bank.GetEntries())
             {
-                byte remaining = (byte)item.b();
-                for (int step = 0; step < item.D(); step++)
+                byte remaining = (byte)item.GetPartCount();
+                for (int step = 0; step < item.GetSteps(); step++)
                 {
                     if (remaining > 16)
                     {
@@ -533,59 +533,59 @@ namespace Audio
             }
 
             writer.BaseStream.Position = 4194;
-            foreach (O item in bank.E())
+            foreach (Entry item in bank.GetEntries())
             {
-                writer.Write(Convert.ToByte(item.D()));
+                writer.Write(Convert.ToByte(item.GetSteps()));
             }
 
-            SampleEncoder.a(writer, 0, 4295);
+            SampleEncoder.FillTo(writer, 0, 4295);
             writer.BaseStream.Position = 4295;
-            foreach (O item in bank.E())
+            foreach (Entry item in bank.GetEntries())
             {
-                foreach (O.ct entry in item.d())
+                foreach (Entry.Part entry in item.GetParts())
                 {
-                    writer.Write((byte)entry.A());
-                    writer.Write((byte)entry.a());
-                    writer.Write(entry.B());
+                    writer.Write((byte)entry.GetFirst());
+                    writer.Write((byte)entry.GetSecond());
+                    writer.Write(entry.GetLevel());
                     writer.Write((byte)0);
 
                     // Split the pitch into octaves (at most 3) and cents
-                    O.cu pitch = entry.ps;
+                    Entry.Pitch pitch = entry.pitch;
                     int octaves, cents;
-                    if (Math.Abs(pitch.a()) / 1200 > 3)
+                    if (Math.Abs(pitch.GetCents()) / 1200 > 3)
                     {
                         octaves = 3;
-                        if (pitch.a() >= 0)
-                            cents = pitch.a() - octaves * 1200;
+                        if (pitch.GetCents() >= 0)
+                            cents = pitch.GetCents() - octaves * 1200;
                         else
-                            cents = pitch.a() + octaves * 1200;
+                            cents = pitch.GetCents() + octaves * 1200;
                     }
                     else
                     {
-                        octaves = Math.Abs(pitch.a()) / 1200;
-                        cents = Math.Abs(pitch.a()) % 1200;
+                        octaves = Math.Abs(pitch.GetCents()) / 1200;
+                        cents = Math.Abs(pitch.GetCents()) % 1200;
                     }
-                    int negative = pitch.a() < 0 ? 32 : 0;
-                    writer.Write((byte)(((entry.b() + 2) << 6) | negative | (octaves << 3) | (int)pitch.A()));
+                    int negative = pitch.GetCents() < 0 ? 32 : 0;
+                    writer.Write((byte)(((entry.GetRange() + 2) << 6) | negative | (octaves << 3) | (int)pitch.GetShape()));
                     writer.Write((byte)(Math.Abs(cents) / 10));
-                    if (!pitch.B())
-                        writer.Write((byte)SampleEncoder.c(pitch.b(), 7));
+                    if (!pitch.GetFlag())
+                        writer.Write((byte)SampleEncoder.LimitToBits(pitch.GetAmount(), 7));
                     else
-                        writer.Write((byte)(128 | (byte)SampleEncoder.c(pitch.b(), 7)));
-                    writer.Write((byte)SampleEncoder.c(pitch.C(), 4));
+                        writer.Write((byte)(128 | (byte)SampleEncoder.LimitToBits(pitch.GetAmount(), 7)));
+                    writer.Write((byte)SampleEncoder.LimitToBits(pitch.GetDetail(), 4));
                 }
-                SampleEncoder.A(writer, 0, (item.d().Capacity - item.b()) * 8);
+                SampleEncoder.Fill(writer, 0, (item.GetParts().Capacity - item.GetPartCount()) * 8);
             }
 
             // Sample data
-            SampleEncoder.a(writer, 0, 12288);
+            SampleEncoder.FillTo(writer, 0, 12288);
             writer.BaseStream.Position = 12288;
             int highest = 0;
-            foreach (SampleDocument sample in bank.c())
+            foreach (SampleDocument sample in bank.GetPatches())
             {
                 if (sample.TargetRate != 0)
                 {
-                    int rate = SampleEncoder.A(sample.TargetRate);
+                    int rate = SampleEncoder.IndexToRate(sample.TargetRate);
 
                     float peak = 0;
                     float[] primaryData = null;
@@ -638,7 +638,7 @@ namespace Audio
             }
 
             writer.BaseStream.Position = highest + 1;
-            SampleEncoder.a(writer, 0xFF, 0x80000);
+            SampleEncoder.FillTo(writer, 0xFF, 0x80000);
 
 
             if (scramble)

@@ -50,9 +50,9 @@ namespace Audio
         public static void Encrypt(byte[] key, byte[] nonce, int counter, byte[] data, int offset, int count)
         {
             if (key == null || key.Length != 32)
-                throw new ArgumentOutOfRangeException(Resources.ChunkNames.E());
+                throw new ArgumentOutOfRangeException(Resources.ChunkNames.KeyParamName());
             if (nonce == null || nonce.Length != 12)
-                throw new ArgumentOutOfRangeException(Resources.ChunkNames.e());
+                throw new ArgumentOutOfRangeException(Resources.ChunkNames.NonceParamName());
 
             uint[] state = new uint[16];
 

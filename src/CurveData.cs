@@ -13,7 +13,7 @@ namespace Audio
 
 		private readonly Bounds[] bounds = Enumerable.Range(0, 16).Select(i => new Bounds()).ToArray();
 
-		private readonly O[] entries = Enumerable.Range(0, 100).Select(i => new O()).ToArray();
+		private readonly Entry[] entries = Enumerable.Range(0, 100).Select(i => new Entry()).ToArray();
 
 		private readonly int count = 1;
 
@@ -26,31 +26,31 @@ namespace Audio
 		private bool closed = true;
 
 		// The patches (one list for the card's whole life)
-		public List<SampleDocument> c() { return this.patches; }
+		public List<SampleDocument> GetPatches() { return this.patches; }
 
 		// Card name
-		public string b() { return this.name; }
+		public string GetName() { return this.name; }
 
 		// Sets the card name (8 characters at most)
-		public void A(string value) { this.name = SampleEncoder.A(value, 8); }
+		public void SetName(string value) { this.name = SampleEncoder.Truncate(value, 8); }
 
 		// The second serial field
-		public string C() { return this.serial; }
+		public string GetSerial() { return this.serial; }
 
 		// Sets the second serial field
-		public void C(string value) { this.serial = value; }
+		public void SetSerial(string value) { this.serial = value; }
 
 		// The number written (less one) at 0x80
-		public int A() { return this.count; }
+		public int GetCount() { return this.count; }
 
 		// Preview image: the layers keep their own loop points
-		public bool a() { return this.preview; }
+		public bool IsPreview() { return this.preview; }
 
 		// True while no card is open
-		public bool B() { return this.closed; }
+		public bool IsClosed() { return this.closed; }
 
 		// Starts a new empty card in place, with a new serial
-		public void e()
+		public void Reset()
 		{
 			this.patches.Clear();
 			this.name = string.Empty;
@@ -59,7 +59,7 @@ namespace Audio
 		}
 
 		// The layer of the same kind in patch layer.Slot, or null when not linked
-		public Layer A(Layer layer)
+		public Layer GetLinkedLayer(Layer layer)
 		{
 			if (layer.Slot == -1)
 			{
@@ -70,7 +70,7 @@ namespace Audio
 		}
 
 		// Adds a patch loaded from a WAV file into both layers; false when it can't be read
-		public bool B(string path)
+		public bool AddPatch(string path)
 		{
 			SampleDocument patch = new SampleDocument();
 			if (!patch.Load(path, SampleDocument.WriteTarget.Both))
@@ -82,12 +82,12 @@ namespace Audio
 		}
 
 		// The 10 device configurations
-		public DeviceConfig[] D() { return this.configs; }
+		public DeviceConfig[] GetConfigs() { return this.configs; }
 
 		// The 16 key bounds
-		public Bounds[] d() { return this.bounds; }
+		public Bounds[] GetBounds() { return this.bounds; }
 
 		// The 100 entries
-		public O[] E() { return this.entries; }
+		public Entry[] GetEntries() { return this.entries; }
 	}
 }

@@ -31,49 +31,49 @@ namespace Audio
 		private double end;
 
 		// Attack curve shape (target ratio: 100 nearly linear, small values strongly curved).
-		public void C(double ratio)
+		public void SetAttackShape(double ratio)
 		{
 			this.attackShape = ratio;
 		}
 
 		// Decay and release curve shape.
-		public void c(double ratio)
+		public void SetCurveShape(double ratio)
 		{
 			this.curveShape = ratio;
 		}
 
 		// Attack time in samples.
-		public void A(double samples)
+		public void SetAttack(double samples)
 		{
 			this.attack = samples;
 		}
 
 		// Decay time in samples.
-		public void a(double samples)
+		public void SetDecay(double samples)
 		{
 			this.decay = samples;
 		}
 
 		// Release time in samples.
-		public void B(double samples)
+		public void SetRelease(double samples)
 		{
 			this.release = samples;
 		}
 
 		// Sustain level.
-		public void b(double level)
+		public void SetSustain(double level)
 		{
 			this.sustain = level;
 		}
 
 		// Peak level reached by the attack.
-		public void D(double level)
+		public void SetPeak(double level)
 		{
 			this.peak = level;
 		}
 
 		// Gate on starts the attack, gate off the release.
-		public void A(bool gate)
+		public void SetGate(bool gate)
 		{
 			if (gate)
 			{
@@ -86,7 +86,7 @@ namespace Audio
 		}
 
 		// Next value of the envelope.
-		public double A()
+		public double Next()
 		{
 			if (this.stage == Idle || this.stage == Sustain)
 			{
@@ -109,16 +109,16 @@ namespace Audio
 		}
 
 		// The next `length` values, with the gate turned off at releasePoint.
-		public float[] A(int length, int releasePoint)
+		public float[] GetCurve(int length, int releasePoint)
 		{
 			float[] curve = new float[length];
 			for (int i = 0; i < length; i++)
 			{
 				if (i == releasePoint)
 				{
-					this.A(false);
+					this.SetGate(false);
 				}
-				curve[i] = (float)this.A();
+				curve[i] = (float)this.Next();
 			}
 			return curve;
 		}

@@ -13,24 +13,24 @@ namespace Audio
         public struct ProgressInfo { public int TotalBytes; public int Offset; }
         private struct UploadJob { public TransferMode Mode; public byte[] Payload; }
 
-        const cb.a DeviceFilter = cb.a.b;
+        const Device.Filter DeviceFilter = Device.Filter.Present;
 
         const int VendorId = 1155;
         const int ProductId = 41633;
 
         // Private variables
-        private BindingList<cb> devices;                        // all connected devices
-        private cb selectedDevice;                              // selected device
-        private readonly b<cb> deviceFinder;                    // helper to find device(s)
+        private BindingList<Device> devices;                        // all connected devices
+        private Device selectedDevice;                              // selected device
+        private readonly DeviceFinder<Device> deviceFinder;                    // helper to find device(s)
         private readonly BackgroundWorker worker;               // background worker for transfers
         private ProgressChangedEventHandler progressChanged;
         private RunWorkerCompletedEventHandler workCompleted;
 
-        public BindingList<cb> GetDevices() { return devices; }
-        private void SetDevices(BindingList<cb> value) { devices = value; }
+        public BindingList<Device> GetDevices() { return devices; }
+        private void SetDevices(BindingList<Device> value) { devices = value; }
 
-        private cb GetSelectedDevice() { return selectedDevice; }
-        private void SetSelectedDevice(cb value) { selectedDevice = value; }
+        private Device GetSelectedDevice() { return selectedDevice; }
+        private void SetSelectedDevice(Device value) { selectedDevice = value; }
 
         public void AddProgressChanged(ProgressChangedEventHandler handler) { progressChanged += handler; }
         public void RemoveProgressChanged(ProgressChangedEventHandler handler) { progressChanged -= handler; }
@@ -44,8 +44,8 @@ namespace Audio
         public DeviceUploader()
         {
             // Helper to build BindingList of devices
-            deviceFinder = new b<cb>();
-            SetDevices(deviceFinder.A());
+            deviceFinder = new DeviceFinder<Device>();
+            SetDevices(deviceFinder.GetDevices());
 
             // Backgroundworker to handle long running task
             worker = new BackgroundWorker();
@@ -63,14 +63,14 @@ namespace Audio
         public void Refresh()
         {
             // Search for all devices
-            deviceFinder.A(VendorId, ProductId);
+            deviceFinder.Refresh(VendorId, ProductId);
 
             // Drop the selection if that device is gone
-            if ((GetSelectedDevice() != null) && !(deviceFinder.A().Contains(GetSelectedDevice())))
+            if ((GetSelectedDevice() != null) && !(deviceFinder.GetDevices().Contains(GetSelectedDevice())))
                 SetSelectedDevice(null);
         }
 
-        public void SelectDevice(cb device) { SetSelectedDevice(device); }
+        public void SelectDevice(Device device) { SetSelectedDevice(device); }
 
         // Upload data to the device
         public void StartUpload(byte[] data)
@@ -109,9 +109,9 @@ namespace Audio
                 switch (job.Mode)
                 {
                     case TransferMode.Send:
-                        GetSelectedDevice().A((byte)1, 5000);
+                        GetSelectedDevice().SetPipeTimeout((byte)1, 5000);
 
-                        GetSelectedDevice().A(false, 2, 0, 0, (byte[])null);
+                        GetSelectedDevice().ControlTransfer(false, 2, 0, 0, (byte[])null);
 
                         // Send the payload in fixed-size blocks, the last one holding the rest
                         const int blockSize = 8192;
@@ -120,7 +120,7 @@ namespace Audio
                         {
                             byte[] buffer = new byte[Math.Min(blockSize, job.Payload.Length - block * blockSize)];
                             System.Array.Copy(job.Payload, block * blockSize, buffer, 0, buffer.Length);
-                            GetSelectedDevice().a((byte)1, buffer);
+                            GetSelectedDevice().WriteBulk((byte)1, buffer);
 
                             ProgressInfo info = new ProgressInfo();
                             info.TotalBytes = job.Payload.Length;
@@ -129,7 +129,7 @@ namespace Audio
                             worker.ReportProgress(100 * block / blockCount, info);
                         }
 
-                        GetSelectedDevice().A(false, 3, 0, 0, (byte[])null);
+                        GetSelectedDevice().ControlTransfer(false, 3, 0, 0, (byte[])null);
                         break;
                 }
             }

@@ -229,32 +229,32 @@ namespace Audio
 		{
 			if (mode == CaseMode.UpperCase)
 			{
-				mainGroup.Text = Resources.ChunkNames.Bu();
-				refreshButton.Text = Resources.ChunkNames.BV();
+				mainGroup.Text = Resources.ChunkNames.LowLayerGroupText();
+				refreshButton.Text = Resources.ChunkNames.LoadLowButtonText();
 				showWaveformCheckBox.Visible = true;
-				qualityGroup.Text = Resources.ChunkNames.Bv();
-				loopStartSlider.C(450);
-				loopStartSlider.A(50);
-				loopStartSlider.a(1000);
-				depthGroup.Text = Resources.ChunkNames.BW();
-				depthSlider.A(50);
-				depthSlider.C(250);
-				depthSlider.a(1000);
+				qualityGroup.Text = Resources.ChunkNames.LowPassGroupText();
+				loopStartSlider.SetValue(450);
+				loopStartSlider.SetMinimum(50);
+				loopStartSlider.SetMaximum(1000);
+				depthGroup.Text = Resources.ChunkNames.LowShelfGroupText();
+				depthSlider.SetMinimum(50);
+				depthSlider.SetValue(250);
+				depthSlider.SetMaximum(1000);
 			}
 			
 			else
 			{
-				mainGroup.Text = Resources.ChunkNames.Bw();
-				refreshButton.Text = Resources.ChunkNames.BX();
+				mainGroup.Text = Resources.ChunkNames.HighLayerGroupText();
+				refreshButton.Text = Resources.ChunkNames.LoadHighButtonText();
 				showWaveformCheckBox.Visible = false;
-				qualityGroup.Text = Resources.ChunkNames.Bx();
-				loopStartSlider.C(450);
-				loopStartSlider.A(10);
-				loopStartSlider.a(1000);
-				depthGroup.Text = Resources.ChunkNames.BY();
-				depthSlider.a(10000);
-				depthSlider.C(4000);
-				depthSlider.A(1000);
+				qualityGroup.Text = Resources.ChunkNames.HighPassGroupText();
+				loopStartSlider.SetValue(450);
+				loopStartSlider.SetMinimum(10);
+				loopStartSlider.SetMaximum(1000);
+				depthGroup.Text = Resources.ChunkNames.HighShelfGroupText();
+				depthSlider.SetMaximum(10000);
+				depthSlider.SetValue(4000);
+				depthSlider.SetMinimum(1000);
 			}
 
 			Update();
@@ -276,14 +276,14 @@ namespace Audio
 				sourceComboBox.Items.Clear();
 				sourceComboBox.Items.Add(String.Empty);
 
-				foreach (SampleDocument document in CurveSource.c())
+				foreach (SampleDocument document in CurveSource.GetPatches())
 				{
 					if (document != patch)
 						sourceComboBox.Items.Add(document.Name);
 				}
 
 				int selected = layer.Slot + 1;
-				int own = CurveSource.c().IndexOf(patch);
+				int own = CurveSource.GetPatches().IndexOf(patch);
 
 				if (own != -1 && own <= layer.Slot)
 					selected--;
@@ -294,34 +294,34 @@ namespace Audio
 				loopTypeUpDown.Value = layer.Loop.Start;
 				loopValueUpDown.Value = layer.Loop.End;
 
-				sampleCountLabel.Text = ((layer.Samples == null) ? null : layer.Samples.Length.ToString()) ?? Resources.ChunkNames.aN();
+				sampleCountLabel.Text = ((layer.Samples == null) ? null : layer.Samples.Length.ToString()) ?? Resources.ChunkNames.Item0();
 
 				soloCheckBox.Checked = layer.IsSolo;
 
 				qualityComboBox.SelectedIndex = layer.Quality + 1;
 
-				loopStartSlider.C(layer.LoopStart);
-				loopEndSlider.C(layer.LoopEnd);
+				loopStartSlider.SetValue(layer.LoopStart);
+				loopEndSlider.SetValue(layer.LoopEnd);
 
-				depthSlider.C(layer.Depth);
-				bitsSlider.C(layer.Bits);
+				depthSlider.SetValue(layer.Depth);
+				bitsSlider.SetValue(layer.Bits);
 
 				loopingCheckBox.Checked = layer.IsLooping;
-				envelopeFirstSlider.C(layer.Envelope.Attack);
-				envelopeSecondSlider.C(layer.Envelope.Decay);
-				envelopeThirdSlider.C(layer.Envelope.Sustain);
-				envelopeFourthSlider.C(layer.Envelope.Release);
+				envelopeFirstSlider.SetValue(layer.Envelope.Attack);
+				envelopeSecondSlider.SetValue(layer.Envelope.Decay);
+				envelopeThirdSlider.SetValue(layer.Envelope.Sustain);
+				envelopeFourthSlider.SetValue(layer.Envelope.Release);
 
 				orderTrackBar.Value = layer.Order;
 
-				highKeySlider.C(layer.HighKey);
-				lowKeySlider.C(layer.LowKey);
-				tuningSlider.C(layer.Tuning);
-				rootKeySlider.C(layer.RootKey);
+				highKeySlider.SetValue(layer.HighKey);
+				lowKeySlider.SetValue(layer.LowKey);
+				tuningSlider.SetValue(layer.Tuning);
+				rootKeySlider.SetValue(layer.RootKey);
 
-				endSlider.C(layer.End);
-				startSlider.C(layer.Start);
-				gainSlider.C((int)(layer.Gain * 100f));
+				endSlider.SetValue(layer.End);
+				startSlider.SetValue(layer.Start);
+				gainSlider.SetValue((int)(layer.Gain * 100f));
 			}
 
 			else
@@ -337,26 +337,26 @@ namespace Audio
 				cuePointUpDown.Value = Decimal.Zero;
 				loopTypeUpDown.Value = Decimal.Zero;
 				loopValueUpDown.Value = Decimal.Zero;
-				sampleCountLabel.Text = Resources.ChunkNames.aN();
+				sampleCountLabel.Text = Resources.ChunkNames.Item0();
 				soloCheckBox.Checked = false;
 				qualityComboBox.SelectedIndex = 4;
-				loopStartSlider.C(450);
-				loopEndSlider.C(0);
-				depthSlider.C((mode == CaseMode.UpperCase) ? 250 : 4000);
-				bitsSlider.C(0);
+				loopStartSlider.SetValue(450);
+				loopEndSlider.SetValue(0);
+				depthSlider.SetValue((mode == CaseMode.UpperCase) ? 250 : 4000);
+				bitsSlider.SetValue(0);
 				loopingCheckBox.Checked = false;
-				envelopeFirstSlider.C(0);
-				envelopeSecondSlider.C(30);
-				envelopeThirdSlider.C(127);
-				envelopeFourthSlider.C(0);
+				envelopeFirstSlider.SetValue(0);
+				envelopeSecondSlider.SetValue(30);
+				envelopeThirdSlider.SetValue(127);
+				envelopeFourthSlider.SetValue(0);
 				orderTrackBar.Value = 16;
-				highKeySlider.C(100);
-				lowKeySlider.C(0);
-				tuningSlider.C(100);
-				rootKeySlider.C(0);
-				endSlider.C(10);
-				startSlider.C(0);
-				gainSlider.C(98);
+				highKeySlider.SetValue(100);
+				lowKeySlider.SetValue(0);
+				tuningSlider.SetValue(100);
+				rootKeySlider.SetValue(0);
+				endSlider.SetValue(10);
+				startSlider.SetValue(0);
+				gainSlider.SetValue(98);
 			}
 
 			UpdateButtons();
@@ -377,7 +377,7 @@ namespace Audio
 
 			if (layer != null)
 			{
-				canChange = (canEdit = !CurveSource.B()) && (patch.ShowWaveform || mode == CaseMode.LowerCase);
+				canChange = (canEdit = !CurveSource.IsClosed()) && (patch.ShowWaveform || mode == CaseMode.LowerCase);
 				bool unlinked = layer.Slot == -1;
 				canShape = (!layer.IsSolo && canChange) && unlinked;
 				canLoop = canChange && unlinked;
@@ -418,8 +418,8 @@ namespace Audio
 		{
 			if (patch == null || patch.TargetRate == 0 || !patch.ShowWaveform && mode == CaseMode.UpperCase)
 			{
-				waveView.c();
-				waveView.C();
+				waveView.ClearCurve();
+				waveView.ClearWave();
 
 				if (output != null)
 					Array.Clear(output, 0, output.Length);
@@ -427,11 +427,11 @@ namespace Audio
 				return;
 			}
 
-			int rate = SampleEncoder.A(patch.TargetRate);
+			int rate = SampleEncoder.IndexToRate(patch.TargetRate);
 
 			if (target == EditTarget.Structure || target == EditTarget.All)
 			{
-				Layer source = CurveSource.A(layer);
+				Layer source = CurveSource.GetLinkedLayer(layer);
 
 				layer.Render(rate, source);
 			}
@@ -444,11 +444,11 @@ namespace Audio
 					Array.Reverse(output);
 			}
 
-			gainSlider.a(layer.IsOverdriven && layer.IsClipping && !CurveSource.B());
+			gainSlider.SetWarning(layer.IsOverdriven && layer.IsClipping && !CurveSource.IsClosed());
 
 			if (redraw)
 			{
-				waveView.A(output);
+				waveView.SetWave(output);
 
 				if (layer.IsLooping)
 				{
@@ -456,19 +456,19 @@ namespace Audio
 					int envelopeLength;
 					CurveResult envelope = layer.CreateAmpEnvelope(rate, length, out envelopeLength);
 
-					envelopeCurve = envelope.A(length, envelopeLength);
+					envelopeCurve = envelope.GetCurve(length, envelopeLength);
 				}
 
 				rampCurve = layer.BuildRamp(rate);
 
 				if (previewKind == PreviewKind.Primary)
-					waveView.a(envelopeCurve);
+					waveView.SetCurve(envelopeCurve);
 				
 				else if (previewKind == PreviewKind.Secondary)
-					waveView.a(rampCurve);
+					waveView.SetCurve(rampCurve);
 				
 				else
-					waveView.c();
+					waveView.ClearCurve();
 			}
 		}
 
@@ -498,13 +498,13 @@ namespace Audio
 			else if (comboBox == sourceComboBox)
 			{
 				int slot = Math.Max(comboBox.SelectedIndex - 1, -1);
-				int own = CurveSource.c().IndexOf(patch);
+				int own = CurveSource.GetPatches().IndexOf(patch);
 
 				if (own != -1 && own <= slot)
 					++slot;
 
 				if (patch.TargetRate == 0 && slot >= 0)
-					patch.TargetRate = CurveSource.c()[slot].TargetRate;
+					patch.TargetRate = CurveSource.GetPatches()[slot].TargetRate;
 
 				patch.EnsureBuffers();
 
@@ -615,117 +615,117 @@ namespace Audio
 
 			if (slider == loopStartSlider)
 			{
-				layer.LoopStart = slider.F();
+				layer.LoopStart = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == loopEndSlider)
 			{
-				layer.LoopEnd = slider.F();
+				layer.LoopEnd = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == depthSlider)
 			{
-				layer.Depth = slider.F();
+				layer.Depth = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == bitsSlider)
 			{
-				layer.Bits = slider.F();
+				layer.Bits = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == envelopeFirstSlider)
 			{
-				layer.Envelope.Attack = slider.F();
+				layer.Envelope.Attack = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == envelopeSecondSlider)
 			{
-				layer.Envelope.Decay = slider.F();
+				layer.Envelope.Decay = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == envelopeThirdSlider)
 			{
-				layer.Envelope.Sustain = slider.F();
+				layer.Envelope.Sustain = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == envelopeFourthSlider)
 			{
-				layer.Envelope.Release = slider.F();
+				layer.Envelope.Release = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == highKeySlider)
 			{
-				layer.HighKey = slider.F();
+				layer.HighKey = slider.GetValue();
 
-				lowKeySlider.C(Math.Min(127 - slider.F(), lowKeySlider.F()));
+				lowKeySlider.SetValue(Math.Min(127 - slider.GetValue(), lowKeySlider.GetValue()));
 
 				target = EditTarget.Values;
 			}
 			
 			else if (slider == lowKeySlider)
 			{
-				layer.LowKey = slider.F();
+				layer.LowKey = slider.GetValue();
 
-				highKeySlider.C(Math.Min(127 - slider.F(), highKeySlider.F()));
+				highKeySlider.SetValue(Math.Min(127 - slider.GetValue(), highKeySlider.GetValue()));
 
 				target = EditTarget.Values;
 			}
 			
 			else if (slider == tuningSlider)
 			{
-				layer.Tuning = slider.F();
+				layer.Tuning = slider.GetValue();
 
-				rootKeySlider.C(Math.Min(127 - slider.F(), rootKeySlider.F()));
+				rootKeySlider.SetValue(Math.Min(127 - slider.GetValue(), rootKeySlider.GetValue()));
 
 				target = EditTarget.Values;
 			}
 			
 			else if (slider == rootKeySlider)
 			{
-				layer.RootKey = slider.F();
+				layer.RootKey = slider.GetValue();
 
-				tuningSlider.C(Math.Min(127 - slider.F(), tuningSlider.F()));
+				tuningSlider.SetValue(Math.Min(127 - slider.GetValue(), tuningSlider.GetValue()));
 
 				target = EditTarget.Values;
 			}
 			
 			else if (slider == endSlider)
 			{
-				layer.End = slider.F();
+				layer.End = slider.GetValue();
 
-				startSlider.C(Math.Min(127 - slider.F(), startSlider.F()));
+				startSlider.SetValue(Math.Min(127 - slider.GetValue(), startSlider.GetValue()));
 
 				target = EditTarget.Values;
 			}
 			
 			else if (slider == startSlider)
 			{
-				layer.Start = slider.F();
+				layer.Start = slider.GetValue();
 
-				endSlider.C(Math.Min(127 - slider.F(), endSlider.F()));
+				endSlider.SetValue(Math.Min(127 - slider.GetValue(), endSlider.GetValue()));
 
 				target = EditTarget.Values;
 			}
 
 			else if (slider == gainSlider)
 			{
-				layer.Gain = slider.F() / 100f;
+				layer.Gain = slider.GetValue() / 100f;
 
 				target = EditTarget.All;
 			}
@@ -738,12 +738,12 @@ namespace Audio
 
 		private void OnFormatMidiValue(object sender, Slider.SliderEventArgs e)
 		{
-			e.A(string.Format(Resources.ChunkNames.By(), MidiScaler.a(e.A() * 0.007874016f)));
+			e.SetText(string.Format(Resources.ChunkNames.DecibelFormat(), MidiScaler.ToDecibels(e.GetValue() * 0.007874016f)));
 		}
 
 		private void OnFormatPercent(object sender, Slider.SliderEventArgs e)
 		{
-			e.A(string.Format(Resources.ChunkNames.BZ(), PercentFormatter.a(e.A())));
+			e.SetText(string.Format(Resources.ChunkNames.PercentFormat(), PercentFormatter.ToPercent(e.GetValue())));
 		}
 
 		private void OnPrimaryPreviewEnter(object sender, EventArgs e)
@@ -752,12 +752,12 @@ namespace Audio
 			{
 				if (previewKind != PreviewKind.Primary)
 				{
-					waveView.a(envelopeCurve);
+					waveView.SetCurve(envelopeCurve);
 
 					previewKind = PreviewKind.Primary;
 				}
 
-				waveView.A(true);
+				waveView.SetShowCurve(true);
 			}
 		}
 
@@ -765,17 +765,17 @@ namespace Audio
 		{
 			if (previewKind != PreviewKind.Secondary)
 			{
-				waveView.a(rampCurve);
+				waveView.SetCurve(rampCurve);
 
 				previewKind = PreviewKind.Secondary;
 			}
 
-			waveView.A(true);
+			waveView.SetShowCurve(true);
 		}
 
 		private void OnPreviewLeave(object sender, EventArgs e)
 		{
-			waveView.A(false);
+			waveView.SetShowCurve(false);
 		}
 
 		private void OnTrackBarScroll(object sender, EventArgs e)
@@ -897,11 +897,11 @@ namespace Audio
 			mainGroup.Controls.Add(activeCheckBox);
 			mainGroup.Controls.Add(refreshButton);
 			mainGroup.Location = new Point(0, 0);
-			mainGroup.Name = Resources.ChunkNames.Bz();
+			mainGroup.Name = Resources.ChunkNames.MainGroupName();
 			mainGroup.Size = new Size(412, 643);
 			mainGroup.TabIndex = 0;
 			mainGroup.TabStop = false;
-			mainGroup.Text = Resources.ChunkNames.Bu();
+			mainGroup.Text = Resources.ChunkNames.LowLayerGroupText();
 
 			keyGroup.Controls.Add(gainSlider);
 			keyGroup.Controls.Add(endSlider);
@@ -911,18 +911,18 @@ namespace Audio
 			keyGroup.Controls.Add(lowKeySlider);
 			keyGroup.Controls.Add(highKeySlider);
 			keyGroup.Location = new Point(6, 525);
-			keyGroup.Name = Resources.ChunkNames.bA();
+			keyGroup.Name = Resources.ChunkNames.KeyGroupName();
 			keyGroup.Size = new Size(400, 112);
 			keyGroup.TabIndex = 30;
 			keyGroup.TabStop = false;
-			keyGroup.Text = Resources.ChunkNames.ba();
+			keyGroup.Text = Resources.ChunkNames.KeyGroupText();
 
 			loopingCheckBox.AutoSize = true;
 			loopingCheckBox.Location = new Point(12, 407);
-			loopingCheckBox.Name = Resources.ChunkNames.bB();
+			loopingCheckBox.Name = Resources.ChunkNames.LoopingCheckBoxName();
 			loopingCheckBox.Size = new Size(90, 17);
 			loopingCheckBox.TabIndex = 23;
-			loopingCheckBox.Text = Resources.ChunkNames.bb();
+			loopingCheckBox.Text = Resources.ChunkNames.LoopingCheckBoxText();
 			loopingCheckBox.CheckedChanged += OnCheckBoxChanged;
 			loopingCheckBox.MouseEnter += OnPrimaryPreviewEnter;
 			loopingCheckBox.MouseLeave += OnPreviewLeave;
@@ -930,7 +930,7 @@ namespace Audio
 			orderTrackBar.Location = new Point(252, 424);
 			orderTrackBar.Maximum = 16;
 			orderTrackBar.Minimum = 1;
-			orderTrackBar.Name = Resources.ChunkNames.bC();
+			orderTrackBar.Name = Resources.ChunkNames.OrderTrackBarName();
 			orderTrackBar.Orientation = Orientation.Vertical;
 			orderTrackBar.Size = new Size(45, 93);
 			orderTrackBar.TabIndex = 29;
@@ -939,50 +939,50 @@ namespace Audio
 
 			orderLabel.AutoSize = true;
 			orderLabel.Location = new Point(242, 408);
-			orderLabel.Name = Resources.ChunkNames.bc();
+			orderLabel.Name = Resources.ChunkNames.OrderLabelName();
 			orderLabel.Size = new Size(55, 13);
 			orderLabel.TabIndex = 28;
-			orderLabel.Text = Resources.ChunkNames.bD();
+			orderLabel.Text = Resources.ChunkNames.OrderLabelText();
 
 			depthGroup.Controls.Add(depthSlider);
 			depthGroup.Controls.Add(bitsSlider);
 			depthGroup.Location = new Point(223, 289);
-			depthGroup.Name = Resources.ChunkNames.bd();
+			depthGroup.Name = Resources.ChunkNames.DepthGroupName();
 			depthGroup.Size = new Size(118, 112);
 			depthGroup.TabIndex = 20;
 			depthGroup.TabStop = false;
-			depthGroup.Text = Resources.ChunkNames.BW();
+			depthGroup.Text = Resources.ChunkNames.LowShelfGroupText();
 
 			qualityGroup.Controls.Add(qualityComboBox);
 			qualityGroup.Controls.Add(loopStartSlider);
 			qualityGroup.Controls.Add(loopEndSlider);
 			qualityGroup.Location = new Point(6, 289);
-			qualityGroup.Name = Resources.ChunkNames.bE();
+			qualityGroup.Name = Resources.ChunkNames.QualityGroupName();
 			qualityGroup.Size = new Size(211, 112);
 			qualityGroup.TabIndex = 16;
 			qualityGroup.TabStop = false;
-			qualityGroup.Text = Resources.ChunkNames.Bv();
+			qualityGroup.Text = Resources.ChunkNames.LowPassGroupText();
 
 			qualityComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-			qualityComboBox.Items.AddRange(new object[]{Resources.ChunkNames.be(), Resources.ChunkNames.bF(), Resources.ChunkNames.bf(), Resources.ChunkNames.bG(), Resources.ChunkNames.bg(), Resources.ChunkNames.bH(), Resources.ChunkNames.bh(), Resources.ChunkNames.bI(), Resources.ChunkNames.bi()});
+			qualityComboBox.Items.AddRange(new object[]{Resources.ChunkNames.QualityOffItem(), Resources.ChunkNames.Quality12DbItem(), Resources.ChunkNames.Quality24DbItem(), Resources.ChunkNames.Quality36DbItem(), Resources.ChunkNames.Quality48DbItem(), Resources.ChunkNames.Quality60DbItem(), Resources.ChunkNames.Quality72DbItem(), Resources.ChunkNames.Quality96DbItem(), Resources.ChunkNames.Quality192DbItem()});
 			qualityComboBox.Location = new Point(6, 28);
-			qualityComboBox.Name = Resources.ChunkNames.bJ();
+			qualityComboBox.Name = Resources.ChunkNames.QualityComboBoxName();
 			qualityComboBox.Size = new Size(76, 21);
 			qualityComboBox.TabIndex = 17;
 			qualityComboBox.SelectedIndexChanged += OnComboBoxChanged;
 
 			soloCheckBox.AutoSize = true;
 			soloCheckBox.Location = new Point(6, 268);
-			soloCheckBox.Name = Resources.ChunkNames.bj();
+			soloCheckBox.Name = Resources.ChunkNames.SoloCheckBoxName();
 			soloCheckBox.Size = new Size(151, 17);
 			soloCheckBox.TabIndex = 15;
-			soloCheckBox.Text = Resources.ChunkNames.bK();
+			soloCheckBox.Text = Resources.ChunkNames.SoloCheckBoxText();
 			soloCheckBox.UseVisualStyleBackColor = true;
 			soloCheckBox.CheckedChanged += OnCheckBoxChanged;
 
 			loopValueUpDown.Location = new Point(240, 243);
 			loopValueUpDown.Maximum = new Decimal(new int[] {524288, 0, 0, 0});
-			loopValueUpDown.Name = Resources.ChunkNames.bk();
+			loopValueUpDown.Name = Resources.ChunkNames.LoopValueUpDownName();
 			loopValueUpDown.Size = new Size(60, 20);
 			loopValueUpDown.TabIndex = 12;
 			loopValueUpDown.Visible = false;
@@ -990,7 +990,7 @@ namespace Audio
 
 			loopTypeUpDown.Location = new Point(145, 243);
 			loopTypeUpDown.Maximum = new Decimal(new int[] {524288, 0, 0, 0});
-			loopTypeUpDown.Name = Resources.ChunkNames.bL();
+			loopTypeUpDown.Name = Resources.ChunkNames.LoopTypeUpDownName();
 			loopTypeUpDown.Size = new Size(60, 20);
 			loopTypeUpDown.TabIndex = 10;
 			loopTypeUpDown.Visible = false;
@@ -998,7 +998,7 @@ namespace Audio
 
 			cuePointUpDown.Location = new Point(45, 243);
 			cuePointUpDown.Maximum = new Decimal(new int[] {524288, 0, 0, 0});
-			cuePointUpDown.Name = Resources.ChunkNames.bl();
+			cuePointUpDown.Name = Resources.ChunkNames.CuePointUpDownName();
 			cuePointUpDown.Size = new Size(60, 20);
 			cuePointUpDown.TabIndex = 8;
 			cuePointUpDown.Visible = false;
@@ -1006,387 +1006,387 @@ namespace Audio
 
 			sampleCountLabel.AutoSize = true;
 			sampleCountLabel.Location = new Point(358, 245);
-			sampleCountLabel.Name = Resources.ChunkNames.bM();
+			sampleCountLabel.Name = Resources.ChunkNames.SampleCountLabelName();
 			sampleCountLabel.Size = new Size(13, 13);
 			sampleCountLabel.TabIndex = 14;
-			sampleCountLabel.Text = Resources.ChunkNames.aN();
+			sampleCountLabel.Text = Resources.ChunkNames.Item0();
 
 			sampleCountCaptionLabel.AutoSize = true;
 			sampleCountCaptionLabel.Location = new Point(312, 245);
-			sampleCountCaptionLabel.Name = Resources.ChunkNames.bm();
+			sampleCountCaptionLabel.Name = Resources.ChunkNames.SampleCountCaptionLabelName();
 			sampleCountCaptionLabel.Size = new Size(40, 13);
 			sampleCountCaptionLabel.TabIndex = 13;
-			sampleCountCaptionLabel.Text = Resources.ChunkNames.bN();
+			sampleCountCaptionLabel.Text = Resources.ChunkNames.SampleCountCaptionLabelText();
 
 			loopValueLabel.AutoSize = true;
 			loopValueLabel.Location = new Point(211, 245);
-			loopValueLabel.Name = Resources.ChunkNames.bn();
+			loopValueLabel.Name = Resources.ChunkNames.LoopValueLabelName();
 			loopValueLabel.Size = new Size(26, 13);
 			loopValueLabel.TabIndex = 11;
-			loopValueLabel.Text = Resources.ChunkNames.bO();
+			loopValueLabel.Text = Resources.ChunkNames.LoopValueLabelText();
 			loopValueLabel.Visible = false;
 
 			loopTypeLabel.AutoSize = true;
 			loopTypeLabel.Location = new Point(111, 245);
-			loopTypeLabel.Name = Resources.ChunkNames.bo();
+			loopTypeLabel.Name = Resources.ChunkNames.LoopTypeLabelName();
 			loopTypeLabel.Size = new Size(31, 13);
 			loopTypeLabel.TabIndex = 9;
-			loopTypeLabel.Text = Resources.ChunkNames.bP();
+			loopTypeLabel.Text = Resources.ChunkNames.LoopTypeLabelText();
 			loopTypeLabel.Visible = false;
 
 			cuePointLabel.AutoSize = true;
 			cuePointLabel.Location = new Point(13, 245);
-			cuePointLabel.Name = Resources.ChunkNames.bp();
+			cuePointLabel.Name = Resources.ChunkNames.CuePointLabelName();
 			cuePointLabel.Size = new Size(29, 13);
 			cuePointLabel.TabIndex = 7;
-			cuePointLabel.Text = Resources.ChunkNames.bQ();
+			cuePointLabel.Text = Resources.ChunkNames.CuePointLabelText();
 			cuePointLabel.Visible = false;
 
 			sourceComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-			sourceComboBox.Items.AddRange(new object[]{Resources.ChunkNames.Bt()});
+			sourceComboBox.Items.AddRange(new object[]{Resources.ChunkNames.EmptyString()});
 			sourceComboBox.Location = new Point(257, 45);
 			sourceComboBox.MaxDropDownItems = 27;
-			sourceComboBox.Name = Resources.ChunkNames.bq();
+			sourceComboBox.Name = Resources.ChunkNames.SourceComboBoxName();
 			sourceComboBox.Size = new Size(149, 21);
 			sourceComboBox.TabIndex = 5;
 			sourceComboBox.SelectedIndexChanged += OnComboBoxChanged;
 
 			sourceLabel.AutoSize = true;
 			sourceLabel.Location = new Point(256, 21);
-			sourceLabel.Name = Resources.ChunkNames.bR();
+			sourceLabel.Name = Resources.ChunkNames.SourceLabelName();
 			sourceLabel.Size = new Size(81, 13);
 			sourceLabel.TabIndex = 3;
-			sourceLabel.Text = Resources.ChunkNames.br();
+			sourceLabel.Text = Resources.ChunkNames.SourceLabelText();
 
 			priorityComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-			priorityComboBox.Items.AddRange(new object[]{Resources.ChunkNames.aN(), Resources.ChunkNames.an(), Resources.ChunkNames.aO(), Resources.ChunkNames.ao()});
+			priorityComboBox.Items.AddRange(new object[]{Resources.ChunkNames.Item0(), Resources.ChunkNames.Item1(), Resources.ChunkNames.Item2(), Resources.ChunkNames.Item3()});
 			priorityComboBox.Location = new Point(340, 18);
-			priorityComboBox.Name = Resources.ChunkNames.bS();
+			priorityComboBox.Name = Resources.ChunkNames.PriorityComboBoxName();
 			priorityComboBox.Size = new Size(66, 21);
 			priorityComboBox.TabIndex = 4;
 			priorityComboBox.SelectedIndexChanged += OnComboBoxChanged;
 
 			showWaveformCheckBox.AutoSize = true;
 			showWaveformCheckBox.Location = new Point(129, 43);
-			showWaveformCheckBox.Name = Resources.ChunkNames.bs();
+			showWaveformCheckBox.Name = Resources.ChunkNames.ShowWaveformCheckBoxName();
 			showWaveformCheckBox.Size = new Size(106, 17);
 			showWaveformCheckBox.TabIndex = 2;
-			showWaveformCheckBox.Text = Resources.ChunkNames.bT();
+			showWaveformCheckBox.Text = Resources.ChunkNames.ShowWaveformCheckBoxText();
 			showWaveformCheckBox.UseVisualStyleBackColor = true;
 			showWaveformCheckBox.CheckedChanged += OnCheckBoxChanged;
 
 			activeCheckBox.AutoSize = true;
 			activeCheckBox.Location = new Point(129, 20);
-			activeCheckBox.Name = Resources.ChunkNames.bt();
+			activeCheckBox.Name = Resources.ChunkNames.ActiveCheckBoxName();
 			activeCheckBox.Size = new Size(122, 17);
 			activeCheckBox.TabIndex = 1;
-			activeCheckBox.Text = Resources.ChunkNames.bU();
+			activeCheckBox.Text = Resources.ChunkNames.ActiveCheckBoxText();
 			activeCheckBox.UseVisualStyleBackColor = true;
 			activeCheckBox.CheckedChanged += OnCheckBoxChanged;
 
 			refreshButton.Location = new Point(6, 19);
-			refreshButton.Name = Resources.ChunkNames.bu();
+			refreshButton.Name = Resources.ChunkNames.RefreshButtonName();
 			refreshButton.Size = new Size(116, 32);
 			refreshButton.TabIndex = 0;
-			refreshButton.Text = Resources.ChunkNames.BV();
+			refreshButton.Text = Resources.ChunkNames.LoadLowButtonText();
 			refreshButton.UseVisualStyleBackColor = true;
 			refreshButton.Click += OnRefreshClick;
 
-			waveView.B(Color.DimGray);
-			waveView.a(Color.FromArgb(160, 70, 130, 180));
+			waveView.SetAxisColor(Color.DimGray);
+			waveView.SetCurveColor(Color.FromArgb(160, 70, 130, 180));
 			waveView.Location = new Point(6, 73);
-			waveView.Name = Resources.ChunkNames.bV();
-			waveView.A(false);
+			waveView.Name = Resources.ChunkNames.WaveViewName();
+			waveView.SetShowCurve(false);
 			waveView.Size = new Size(400, 169);
 			waveView.TabIndex = 31;
-			waveView.A(Color.FromArgb(180, 25, 130));
+			waveView.SetWaveColor(Color.FromArgb(180, 25, 130));
 
-			gainSlider.A(Resources.ChunkNames.BN());
+			gainSlider.SetCaption(Resources.ChunkNames.LevelCaption());
 			gainSlider.ImeMode = ImeMode.On;
-			gainSlider.B(10);
+			gainSlider.SetLargeChange(10);
 			gainSlider.Location = new Point(342, 16);
-			gainSlider.a(100);
-			gainSlider.A(0);
-			gainSlider.Name = Resources.ChunkNames.bv();
-			gainSlider.b(false);
-			gainSlider.a(false);
-			gainSlider.B(false);
+			gainSlider.SetMaximum(100);
+			gainSlider.SetMinimum(0);
+			gainSlider.Name = Resources.ChunkNames.GainSliderName();
+			gainSlider.SetTicks(false);
+			gainSlider.SetWarning(false);
+			gainSlider.SetBorder(false);
 			gainSlider.Size = new Size(50, 90);
-			gainSlider.b(1);
+			gainSlider.SetSmallChange(1);
 			gainSlider.TabIndex = 37;
-			gainSlider.a(Resources.ChunkNames.bW());
-			gainSlider.C(98);
-			gainSlider.A(new EventHandler(OnSliderChanged));
+			gainSlider.SetUnit(Resources.ChunkNames.PercentUnit());
+			gainSlider.SetValue(98);
+			gainSlider.AddValueChanged(new EventHandler(OnSliderChanged));
 
-			endSlider.A(Resources.ChunkNames.bw());
+			endSlider.SetCaption(Resources.ChunkNames.DecayCaption());
 			endSlider.ImeMode = ImeMode.On;
-			endSlider.B(10);
+			endSlider.SetLargeChange(10);
 			endSlider.Location = new Point(230, 16);
-			endSlider.a(127);
-			endSlider.A(0);
-			endSlider.Name = Resources.ChunkNames.bX();
-			endSlider.b(false);
-			endSlider.a(false);
-			endSlider.B(false);
+			endSlider.SetMaximum(127);
+			endSlider.SetMinimum(0);
+			endSlider.Name = Resources.ChunkNames.EndSliderName();
+			endSlider.SetTicks(false);
+			endSlider.SetWarning(false);
+			endSlider.SetBorder(false);
 			endSlider.Size = new Size(50, 90);
-			endSlider.b(1);
+			endSlider.SetSmallChange(1);
 			endSlider.TabIndex = 35;
-			endSlider.a(null);
-			endSlider.C(10);
-			endSlider.A(new EventHandler(OnSliderChanged));
-			endSlider.A(new Slider.SliderValueHandler(OnFormatPercent));
+			endSlider.SetUnit(null);
+			endSlider.SetValue(10);
+			endSlider.AddValueChanged(new EventHandler(OnSliderChanged));
+			endSlider.AddFormatter(new Slider.SliderValueHandler(OnFormatPercent));
 			endSlider.MouseEnter += OnSecondaryPreviewEnter;
 			endSlider.MouseLeave += OnPreviewLeave;
 
-			startSlider.A(Resources.ChunkNames.bx());
+			startSlider.SetCaption(Resources.ChunkNames.HoldCaption());
 			startSlider.ImeMode = ImeMode.On;
-			startSlider.B(10);
+			startSlider.SetLargeChange(10);
 			startSlider.Location = new Point(286, 16);
-			startSlider.a(127);
-			startSlider.A(0);
-			startSlider.Name = Resources.ChunkNames.bY();
-			startSlider.b(false);
-			startSlider.a(false);
-			startSlider.B(false);
+			startSlider.SetMaximum(127);
+			startSlider.SetMinimum(0);
+			startSlider.Name = Resources.ChunkNames.StartSliderName();
+			startSlider.SetTicks(false);
+			startSlider.SetWarning(false);
+			startSlider.SetBorder(false);
 			startSlider.Size = new Size(50, 90);
-			startSlider.b(1);
+			startSlider.SetSmallChange(1);
 			startSlider.TabIndex = 36;
-			startSlider.a(null);
-			startSlider.C(0);
-			startSlider.A(new EventHandler(OnSliderChanged));
-			startSlider.A(new Slider.SliderValueHandler(OnFormatPercent));
+			startSlider.SetUnit(null);
+			startSlider.SetValue(0);
+			startSlider.AddValueChanged(new EventHandler(OnSliderChanged));
+			startSlider.AddFormatter(new Slider.SliderValueHandler(OnFormatPercent));
 			startSlider.MouseEnter += OnSecondaryPreviewEnter;
 			startSlider.MouseLeave += OnPreviewLeave;
 
-			tuningSlider.A(Resources.ChunkNames.by());
+			tuningSlider.SetCaption(Resources.ChunkNames.SustainCaption());
 			tuningSlider.ImeMode = ImeMode.On;
-			tuningSlider.B(10);
+			tuningSlider.SetLargeChange(10);
 			tuningSlider.Location = new Point(118, 16);
-			tuningSlider.a(127);
-			tuningSlider.A(3);
-			tuningSlider.Name = Resources.ChunkNames.bZ();
-			tuningSlider.b(false);
-			tuningSlider.a(false);
-			tuningSlider.B(false);
+			tuningSlider.SetMaximum(127);
+			tuningSlider.SetMinimum(3);
+			tuningSlider.Name = Resources.ChunkNames.TuningSliderName();
+			tuningSlider.SetTicks(false);
+			tuningSlider.SetWarning(false);
+			tuningSlider.SetBorder(false);
 			tuningSlider.Size = new Size(50, 90);
-			tuningSlider.b(1);
+			tuningSlider.SetSmallChange(1);
 			tuningSlider.TabIndex = 33;
-			tuningSlider.a(null);
-			tuningSlider.C(100);
-			tuningSlider.A(new EventHandler(OnSliderChanged));
-			tuningSlider.A(new Slider.SliderValueHandler(OnFormatMidiValue));
+			tuningSlider.SetUnit(null);
+			tuningSlider.SetValue(100);
+			tuningSlider.AddValueChanged(new EventHandler(OnSliderChanged));
+			tuningSlider.AddFormatter(new Slider.SliderValueHandler(OnFormatMidiValue));
 			tuningSlider.MouseEnter += OnSecondaryPreviewEnter;
 			tuningSlider.MouseLeave += OnPreviewLeave;
 
-			rootKeySlider.A(Resources.ChunkNames.bz());
+			rootKeySlider.SetCaption(Resources.ChunkNames.RootKeySliderCaption());
 			rootKeySlider.ImeMode = ImeMode.On;
-			rootKeySlider.B(10);
+			rootKeySlider.SetLargeChange(10);
 			rootKeySlider.Location = new Point(174, 16);
-			rootKeySlider.a(127);
-			rootKeySlider.A(0);
-			rootKeySlider.Name = Resources.ChunkNames.CA();
-			rootKeySlider.b(false);
-			rootKeySlider.a(false);
-			rootKeySlider.B(false);
+			rootKeySlider.SetMaximum(127);
+			rootKeySlider.SetMinimum(0);
+			rootKeySlider.Name = Resources.ChunkNames.RootKeySliderName();
+			rootKeySlider.SetTicks(false);
+			rootKeySlider.SetWarning(false);
+			rootKeySlider.SetBorder(false);
 			rootKeySlider.Size = new Size(50, 90);
-			rootKeySlider.b(1);
+			rootKeySlider.SetSmallChange(1);
 			rootKeySlider.TabIndex = 34;
-			rootKeySlider.a(null);
-			rootKeySlider.C(0);
-			rootKeySlider.A(new EventHandler(OnSliderChanged));
-			rootKeySlider.A(new Slider.SliderValueHandler(OnFormatMidiValue));
+			rootKeySlider.SetUnit(null);
+			rootKeySlider.SetValue(0);
+			rootKeySlider.AddValueChanged(new EventHandler(OnSliderChanged));
+			rootKeySlider.AddFormatter(new Slider.SliderValueHandler(OnFormatMidiValue));
 			rootKeySlider.MouseEnter += OnSecondaryPreviewEnter;
 			rootKeySlider.MouseLeave += OnPreviewLeave;
 
-			lowKeySlider.A(Resources.ChunkNames.Ca());
+			lowKeySlider.SetCaption(Resources.ChunkNames.LowKeySliderCaption());
 			lowKeySlider.ImeMode = ImeMode.On;
-			lowKeySlider.B(10);
+			lowKeySlider.SetLargeChange(10);
 			lowKeySlider.Location = new Point(62, 16);
-			lowKeySlider.a(124);
-			lowKeySlider.A(0);
-			lowKeySlider.Name = Resources.ChunkNames.CB();
-			lowKeySlider.b(false);
-			lowKeySlider.a(false);
-			lowKeySlider.B(false);
+			lowKeySlider.SetMaximum(124);
+			lowKeySlider.SetMinimum(0);
+			lowKeySlider.Name = Resources.ChunkNames.LowKeySliderName();
+			lowKeySlider.SetTicks(false);
+			lowKeySlider.SetWarning(false);
+			lowKeySlider.SetBorder(false);
 			lowKeySlider.Size = new Size(50, 90);
-			lowKeySlider.b(1);
+			lowKeySlider.SetSmallChange(1);
 			lowKeySlider.TabIndex = 32;
-			lowKeySlider.a(null);
-			lowKeySlider.C(0);
-			lowKeySlider.A(new EventHandler(OnSliderChanged));
-			lowKeySlider.A(new Slider.SliderValueHandler(OnFormatMidiValue));
+			lowKeySlider.SetUnit(null);
+			lowKeySlider.SetValue(0);
+			lowKeySlider.AddValueChanged(new EventHandler(OnSliderChanged));
+			lowKeySlider.AddFormatter(new Slider.SliderValueHandler(OnFormatMidiValue));
 			lowKeySlider.MouseEnter += OnSecondaryPreviewEnter;
 			lowKeySlider.MouseLeave += OnPreviewLeave;
 
-			highKeySlider.A(Resources.ChunkNames.Cb());
+			highKeySlider.SetCaption(Resources.ChunkNames.AttackCaption());
 			highKeySlider.ImeMode = ImeMode.On;
-			highKeySlider.B(10);
+			highKeySlider.SetLargeChange(10);
 			highKeySlider.Location = new Point(6, 16);
-			highKeySlider.a(127);
-			highKeySlider.A(3);
-			highKeySlider.Name = Resources.ChunkNames.CC();
-			highKeySlider.b(false);
-			highKeySlider.a(false);
-			highKeySlider.B(false);
+			highKeySlider.SetMaximum(127);
+			highKeySlider.SetMinimum(3);
+			highKeySlider.Name = Resources.ChunkNames.HighKeySliderName();
+			highKeySlider.SetTicks(false);
+			highKeySlider.SetWarning(false);
+			highKeySlider.SetBorder(false);
 			highKeySlider.Size = new Size(50, 90);
-			highKeySlider.b(1);
+			highKeySlider.SetSmallChange(1);
 			highKeySlider.TabIndex = 31;
-			highKeySlider.a(null);
-			highKeySlider.C(100);
-			highKeySlider.A(new EventHandler(OnSliderChanged));
-			highKeySlider.A(new Slider.SliderValueHandler(OnFormatMidiValue));
+			highKeySlider.SetUnit(null);
+			highKeySlider.SetValue(100);
+			highKeySlider.AddValueChanged(new EventHandler(OnSliderChanged));
+			highKeySlider.AddFormatter(new Slider.SliderValueHandler(OnFormatMidiValue));
 			highKeySlider.MouseEnter += OnSecondaryPreviewEnter;
 			highKeySlider.MouseLeave += OnPreviewLeave;
 
-			envelopeThirdSlider.A(Resources.ChunkNames.by());
+			envelopeThirdSlider.SetCaption(Resources.ChunkNames.SustainCaption());
 			envelopeThirdSlider.ImeMode = ImeMode.On;
-			envelopeThirdSlider.B(10);
+			envelopeThirdSlider.SetLargeChange(10);
 			envelopeThirdSlider.Location = new Point(124, 423);
-			envelopeThirdSlider.a(127);
-			envelopeThirdSlider.A(1);
-			envelopeThirdSlider.Name = Resources.ChunkNames.Cc();
-			envelopeThirdSlider.b(false);
-			envelopeThirdSlider.a(false);
-			envelopeThirdSlider.B(false);
+			envelopeThirdSlider.SetMaximum(127);
+			envelopeThirdSlider.SetMinimum(1);
+			envelopeThirdSlider.Name = Resources.ChunkNames.EnvelopeThirdSliderName();
+			envelopeThirdSlider.SetTicks(false);
+			envelopeThirdSlider.SetWarning(false);
+			envelopeThirdSlider.SetBorder(false);
 			envelopeThirdSlider.Size = new Size(50, 90);
-			envelopeThirdSlider.b(1);
+			envelopeThirdSlider.SetSmallChange(1);
 			envelopeThirdSlider.TabIndex = 26;
-			envelopeThirdSlider.a(null);
-			envelopeThirdSlider.C(127);
-			envelopeThirdSlider.A(new EventHandler(OnSliderChanged));
+			envelopeThirdSlider.SetUnit(null);
+			envelopeThirdSlider.SetValue(127);
+			envelopeThirdSlider.AddValueChanged(new EventHandler(OnSliderChanged));
 			envelopeThirdSlider.MouseEnter += OnPrimaryPreviewEnter;
 			envelopeThirdSlider.MouseLeave += OnPreviewLeave;
 
-			envelopeFourthSlider.A(Resources.ChunkNames.CD());
+			envelopeFourthSlider.SetCaption(Resources.ChunkNames.ReleaseCaption());
 			envelopeFourthSlider.ImeMode = ImeMode.On;
-			envelopeFourthSlider.B(10);
+			envelopeFourthSlider.SetLargeChange(10);
 			envelopeFourthSlider.Location = new Point(180, 423);
-			envelopeFourthSlider.a(127);
-			envelopeFourthSlider.A(0);
-			envelopeFourthSlider.Name = Resources.ChunkNames.Cd();
-			envelopeFourthSlider.b(false);
-			envelopeFourthSlider.a(false);
-			envelopeFourthSlider.B(false);
+			envelopeFourthSlider.SetMaximum(127);
+			envelopeFourthSlider.SetMinimum(0);
+			envelopeFourthSlider.Name = Resources.ChunkNames.EnvelopeFourthSliderName();
+			envelopeFourthSlider.SetTicks(false);
+			envelopeFourthSlider.SetWarning(false);
+			envelopeFourthSlider.SetBorder(false);
 			envelopeFourthSlider.Size = new Size(50, 90);
-			envelopeFourthSlider.b(1);
+			envelopeFourthSlider.SetSmallChange(1);
 			envelopeFourthSlider.TabIndex = 27;
-			envelopeFourthSlider.a(null);
-			envelopeFourthSlider.C(0);
-			envelopeFourthSlider.A(new EventHandler(OnSliderChanged));
+			envelopeFourthSlider.SetUnit(null);
+			envelopeFourthSlider.SetValue(0);
+			envelopeFourthSlider.AddValueChanged(new EventHandler(OnSliderChanged));
 			envelopeFourthSlider.MouseEnter += OnPrimaryPreviewEnter;
 			envelopeFourthSlider.MouseLeave += OnPreviewLeave;
 
-			envelopeFirstSlider.A(Resources.ChunkNames.Cb());
+			envelopeFirstSlider.SetCaption(Resources.ChunkNames.AttackCaption());
 			envelopeFirstSlider.ImeMode = ImeMode.On;
-			envelopeFirstSlider.B(10);
+			envelopeFirstSlider.SetLargeChange(10);
 			envelopeFirstSlider.Location = new Point(12, 423);
-			envelopeFirstSlider.a(127);
-			envelopeFirstSlider.A(0);
-			envelopeFirstSlider.Name = Resources.ChunkNames.CE();
-			envelopeFirstSlider.b(false);
-			envelopeFirstSlider.a(false);
-			envelopeFirstSlider.B(false);
+			envelopeFirstSlider.SetMaximum(127);
+			envelopeFirstSlider.SetMinimum(0);
+			envelopeFirstSlider.Name = Resources.ChunkNames.EnvelopeFirstSliderName();
+			envelopeFirstSlider.SetTicks(false);
+			envelopeFirstSlider.SetWarning(false);
+			envelopeFirstSlider.SetBorder(false);
 			envelopeFirstSlider.Size = new Size(50, 90);
-			envelopeFirstSlider.b(1);
+			envelopeFirstSlider.SetSmallChange(1);
 			envelopeFirstSlider.TabIndex = 24;
-			envelopeFirstSlider.a(null);
-			envelopeFirstSlider.C(0);
-			envelopeFirstSlider.A(new EventHandler(OnSliderChanged));
+			envelopeFirstSlider.SetUnit(null);
+			envelopeFirstSlider.SetValue(0);
+			envelopeFirstSlider.AddValueChanged(new EventHandler(OnSliderChanged));
 			envelopeFirstSlider.MouseEnter += OnPrimaryPreviewEnter;
 			envelopeFirstSlider.MouseLeave += OnPreviewLeave;
 
-			envelopeSecondSlider.A(Resources.ChunkNames.bw());
+			envelopeSecondSlider.SetCaption(Resources.ChunkNames.DecayCaption());
 			envelopeSecondSlider.ImeMode = ImeMode.On;
-			envelopeSecondSlider.B(10);
+			envelopeSecondSlider.SetLargeChange(10);
 			envelopeSecondSlider.Location = new Point(68, 423);
-			envelopeSecondSlider.a(127);
-			envelopeSecondSlider.A(1);
-			envelopeSecondSlider.Name = Resources.ChunkNames.Ce();
-			envelopeSecondSlider.b(false);
-			envelopeSecondSlider.a(false);
-			envelopeSecondSlider.B(false);
+			envelopeSecondSlider.SetMaximum(127);
+			envelopeSecondSlider.SetMinimum(1);
+			envelopeSecondSlider.Name = Resources.ChunkNames.EnvelopeSecondSliderName();
+			envelopeSecondSlider.SetTicks(false);
+			envelopeSecondSlider.SetWarning(false);
+			envelopeSecondSlider.SetBorder(false);
 			envelopeSecondSlider.Size = new Size(50, 90);
-			envelopeSecondSlider.b(1);
+			envelopeSecondSlider.SetSmallChange(1);
 			envelopeSecondSlider.TabIndex = 25;
-			envelopeSecondSlider.a(null);
-			envelopeSecondSlider.C(30);
-			envelopeSecondSlider.A(new EventHandler(OnSliderChanged));
+			envelopeSecondSlider.SetUnit(null);
+			envelopeSecondSlider.SetValue(30);
+			envelopeSecondSlider.AddValueChanged(new EventHandler(OnSliderChanged));
 			envelopeSecondSlider.MouseEnter += OnPrimaryPreviewEnter;
 			envelopeSecondSlider.MouseLeave += OnPreviewLeave;
 
 			depthSlider.Cursor = Cursors.Default;
-			depthSlider.A(Resources.ChunkNames.CF());
+			depthSlider.SetCaption(Resources.ChunkNames.FrequencyCaption());
 			depthSlider.ImeMode = ImeMode.On;
-			depthSlider.B(50);
+			depthSlider.SetLargeChange(50);
 			depthSlider.Location = new Point(6, 16);
-			depthSlider.a(1000);
-			depthSlider.A(50);
-			depthSlider.Name = Resources.ChunkNames.Cf();
-			depthSlider.b(false);
-			depthSlider.a(false);
-			depthSlider.B(false);
+			depthSlider.SetMaximum(1000);
+			depthSlider.SetMinimum(50);
+			depthSlider.Name = Resources.ChunkNames.DepthSliderName();
+			depthSlider.SetTicks(false);
+			depthSlider.SetWarning(false);
+			depthSlider.SetBorder(false);
 			depthSlider.Size = new Size(50, 90);
-			depthSlider.b(1);
+			depthSlider.SetSmallChange(1);
 			depthSlider.TabIndex = 21;
-			depthSlider.a(Resources.ChunkNames.CG());
-			depthSlider.C(250);
-			depthSlider.A(new EventHandler(OnSliderChanged));
+			depthSlider.SetUnit(Resources.ChunkNames.HertzUnit());
+			depthSlider.SetValue(250);
+			depthSlider.AddValueChanged(new EventHandler(OnSliderChanged));
 
-			bitsSlider.A(Resources.ChunkNames.Cg());
+			bitsSlider.SetCaption(Resources.ChunkNames.GainCaption());
 			bitsSlider.ImeMode = ImeMode.On;
-			bitsSlider.B(5);
+			bitsSlider.SetLargeChange(5);
 			bitsSlider.Location = new Point(62, 16);
-			bitsSlider.a(30);
-			bitsSlider.A(0);
-			bitsSlider.Name = Resources.ChunkNames.CH();
-			bitsSlider.b(false);
-			bitsSlider.a(false);
-			bitsSlider.B(false);
+			bitsSlider.SetMaximum(30);
+			bitsSlider.SetMinimum(0);
+			bitsSlider.Name = Resources.ChunkNames.BitsSliderName();
+			bitsSlider.SetTicks(false);
+			bitsSlider.SetWarning(false);
+			bitsSlider.SetBorder(false);
 			bitsSlider.Size = new Size(50, 90);
-			bitsSlider.b(1);
+			bitsSlider.SetSmallChange(1);
 			bitsSlider.TabIndex = 22;
-			bitsSlider.a(null);
-			bitsSlider.C(0);
-			bitsSlider.A(new EventHandler(OnSliderChanged));
+			bitsSlider.SetUnit(null);
+			bitsSlider.SetValue(0);
+			bitsSlider.AddValueChanged(new EventHandler(OnSliderChanged));
 
-			loopStartSlider.A(Resources.ChunkNames.CF());
+			loopStartSlider.SetCaption(Resources.ChunkNames.FrequencyCaption());
 			loopStartSlider.ImeMode = ImeMode.On;
-			loopStartSlider.B(50);
+			loopStartSlider.SetLargeChange(50);
 			loopStartSlider.Location = new Point(99, 15);
-			loopStartSlider.a(1000);
-			loopStartSlider.A(50);
-			loopStartSlider.Name = Resources.ChunkNames.Ch();
-			loopStartSlider.b(false);
-			loopStartSlider.a(false);
-			loopStartSlider.B(false);
+			loopStartSlider.SetMaximum(1000);
+			loopStartSlider.SetMinimum(50);
+			loopStartSlider.Name = Resources.ChunkNames.LoopStartSliderName();
+			loopStartSlider.SetTicks(false);
+			loopStartSlider.SetWarning(false);
+			loopStartSlider.SetBorder(false);
 			loopStartSlider.Size = new Size(50, 90);
-			loopStartSlider.b(1);
+			loopStartSlider.SetSmallChange(1);
 			loopStartSlider.TabIndex = 18;
-			loopStartSlider.a(Resources.ChunkNames.CG());
-			loopStartSlider.C(450);
-			loopStartSlider.A(new EventHandler(OnSliderChanged));
+			loopStartSlider.SetUnit(Resources.ChunkNames.HertzUnit());
+			loopStartSlider.SetValue(450);
+			loopStartSlider.AddValueChanged(new EventHandler(OnSliderChanged));
 
-			loopEndSlider.A(Resources.ChunkNames.CI());
+			loopEndSlider.SetCaption(Resources.ChunkNames.ResonanceCaption());
 			loopEndSlider.ImeMode = ImeMode.On;
-			loopEndSlider.B(3);
+			loopEndSlider.SetLargeChange(3);
 			loopEndSlider.Location = new Point(155, 15);
-			loopEndSlider.a(14);
-			loopEndSlider.A(0);
-			loopEndSlider.Name = Resources.ChunkNames.Ci();
-			loopEndSlider.b(false);
-			loopEndSlider.a(false);
-			loopEndSlider.B(false);
+			loopEndSlider.SetMaximum(14);
+			loopEndSlider.SetMinimum(0);
+			loopEndSlider.Name = Resources.ChunkNames.LoopEndSliderName();
+			loopEndSlider.SetTicks(false);
+			loopEndSlider.SetWarning(false);
+			loopEndSlider.SetBorder(false);
 			loopEndSlider.Size = new Size(50, 90);
-			loopEndSlider.b(1);
+			loopEndSlider.SetSmallChange(1);
 			loopEndSlider.TabIndex = 19;
-			loopEndSlider.a(null);
-			loopEndSlider.C(0);
-			loopEndSlider.A(new EventHandler(OnSliderChanged));
+			loopEndSlider.SetUnit(null);
+			loopEndSlider.SetValue(0);
+			loopEndSlider.AddValueChanged(new EventHandler(OnSliderChanged));
 
 			AutoScaleDimensions = new SizeF(6f, 13f);
 			AutoScaleMode = AutoScaleMode.Font;
 			Controls.Add(mainGroup);
-			Name = Resources.ChunkNames.CJ();
+			Name = Resources.ChunkNames.EnvelopeEditorName();
 			Size = new Size(412, 643);
 
 			mainGroup.ResumeLayout(false);

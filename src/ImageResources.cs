@@ -9,7 +9,7 @@ namespace Audio
 	internal static class ImageResources
 	{
 		// The window icon: a plain 16x16, 32-bit icon built in memory
-		public static Icon b()
+		public static Icon GetIcon()
 		{
 			const int size = 16;
 			MemoryStream stream = new MemoryStream();
@@ -38,31 +38,31 @@ namespace Audio
 		}
 
 		// The logo
-		public static Image d()
+		public static Image GetLogo()
 		{
 			return new Bitmap(155, 40);
 		}
 
 		// The add button's image
-		public static Image B()
+		public static Image GetAddImage()
 		{
 			return new Bitmap(24, 24);
 		}
 
 		// The remove button's image
-		public static Image D()
+		public static Image GetRemoveImage()
 		{
 			return new Bitmap(24, 24);
 		}
 
 		// The move up button's image
-		public static Image c()
+		public static Image GetUpImage()
 		{
 			return new Bitmap(24, 64);
 		}
 
 		// The move down button's image
-		public static Image C()
+		public static Image GetDownImage()
 		{
 			return new Bitmap(24, 64);
 		}

@@ -492,7 +492,7 @@ namespace Audio
 				return;
 			}
 			int length = this.Samples.Length;
-			int size = SampleEncoder.B(length + 2, 4 << this.Priority);
+			int size = SampleEncoder.RoundUp(length + 2, 4 << this.Priority);
 			if (this.Output == null || this.Output.Length != size)
 			{
 				this.Output = new float[size];
@@ -508,7 +508,7 @@ namespace Audio
 				return;
 			}
 			int delay = 0;
-			R shaper = null;
+			FilterCascade shaper = null;
 			if (this.Quality >= 0)
 			{
 				int steps = 4;
@@ -525,16 +525,16 @@ namespace Audio
 					steps = 16;
 				}
 				float amount = (float)this.LoopEnd / 10f;
-				shaper = new R((this.Kind != CaseMode.LowerCase) ? q.cw.a : q.cw.A, (float)this.LoopStart / (float)sampleRate, amount, steps);
-				delay += shaper.a();
-				shaper.A();
+				shaper = new FilterCascade((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowPass : Biquad.FilterType.HighPass, (float)this.LoopStart / (float)sampleRate, amount, steps);
+				delay += shaper.GetDelay();
+				shaper.Prepare();
 			}
-			q filter = null;
+			Biquad filter = null;
 			if (this.Bits > 0)
 			{
-				filter = new q((this.Kind != CaseMode.LowerCase) ? q.cw.B : q.cw.b, (double)((float)this.Depth / (float)sampleRate), 0.7070000171661377, (double)this.Bits);
-				delay += filter.b();
-				filter.B();
+				filter = new Biquad((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowShelf : Biquad.FilterType.HighShelf, (double)((float)this.Depth / (float)sampleRate), 0.7070000171661377, (double)this.Bits);
+				delay += filter.GetDelay();
+				filter.Reset();
 			}
 			if (this.Kind == CaseMode.LowerCase)
 			{
@@ -558,27 +558,27 @@ namespace Audio
 					break;
 				}
 			}
-			S quantizer = null;
+			Quantizer quantizer = null;
 			if (this.Order != 16)
 			{
-				quantizer = new S();
-				quantizer.A(Route.RouteLower);
-				quantizer.A(this.Order);
+				quantizer = new Quantizer();
+				quantizer.SetRoute(Route.RouteLower);
+				quantizer.SetBits(this.Order);
 			}
 			for (int i = 0; i < length + delay; i++)
 			{
 				float value = (i < this.Samples.Length) ? this.Samples[i] : 0f;
 				if (shaper != null)
 				{
-					value = shaper.A(value);
+					value = shaper.Process(value);
 				}
 				if (filter != null)
 				{
-					value = filter.A(value);
+					value = filter.Process(value);
 				}
 				if (quantizer != null)
 				{
-					value = quantizer.A(value);
+					value = quantizer.Process(value);
 				}
 				if (i >= delay)
 				{
@@ -593,9 +593,9 @@ namespace Audio
 				{
 					if (j == releasePoint)
 					{
-						envelope.A(false);
+						envelope.SetGate(false);
 					}
-					this.Output[j] *= (float)envelope.A();
+					this.Output[j] *= (float)envelope.Next();
 				}
 			}
 			this.IsOverdriven = false;
@@ -636,7 +636,7 @@ namespace Audio
 				}
 				else
 				{
-					output[i] = this.Output[i] * endLevel * (float)envelope.A();
+					output[i] = this.Output[i] * endLevel * (float)envelope.Next();
 				}
 				if (Math.Abs(output[i]) > 1f)
 				{
@@ -650,14 +650,14 @@ namespace Audio
 		{
 			float[] array = new float[this.Output.Length];
 			Array.Copy(this.Output, array, this.Output.Length);
-			q filter = null;
+			Biquad filter = null;
 			if (enabled && !this.IsSolo)
 			{
 				double cutoff = 8192.0 / (double)sampleRate;
 				if (cutoff < 0.5)
 				{
-					filter = new q(q.cw.d, cutoff, 0.7070000171661377, 0.0);
-					filter.A();
+					filter = new Biquad(Biquad.FilterType.AntiAlias, cutoff, 0.7070000171661377, 0.0);
+					filter.Prepare();
 				}
 			}
 			float outputPeak;
@@ -669,7 +669,7 @@ namespace Audio
 				for (int i = 0; i < array.Length; i++)
 				{
 					peakBefore = Math.Max(Math.Abs(array[i]), peakBefore);
-					array[i] = filter.A(array[i]);
+					array[i] = filter.Process(array[i]);
 					peakAfter = Math.Max(Math.Abs(array[i]), peakAfter);
 				}
 				inputPeak = peakBefore;
@@ -677,14 +677,14 @@ namespace Audio
 			}
 			else
 			{
-				inputPeak = MidiScaler.A(array);
+				inputPeak = MidiScaler.GetPeak(array);
 				outputPeak = inputPeak;
 			}
 			if (this.Priority > 0)
 			{
 				int factor = 1 << this.Priority;
 				array = Resampler.Downsample(array, sampleRate, factor);
-				outputPeak = MidiScaler.A(array);
+				outputPeak = MidiScaler.GetPeak(array);
 			}
 			array[array.Length - 2] = 0f;
 			array[array.Length - 1] = 0f;
@@ -702,17 +702,17 @@ namespace Audio
 		public CurveResult CreateAmpEnvelope(int sampleRate, int length, out int releasePoint)
 		{
 			CurveResult result = new CurveResult();
-			result.C(100.0);
-			result.c(100.0);
+			result.SetAttackShape(100.0);
+			result.SetCurveShape(100.0);
 			float attack = (float)this.Envelope.Attack * 0.01f;
-			result.A((double)(attack * (float)sampleRate));
-			result.D(1.0);
+			result.SetAttack((double)(attack * (float)sampleRate));
+			result.SetPeak(1.0);
 			float decay = (float)this.Envelope.Decay * 0.01f;
-			result.a((double)(decay * (float)sampleRate));
+			result.SetDecay((double)(decay * (float)sampleRate));
 			float release = 0.0001f + (float)this.Envelope.Release * 0.01f;
-			result.B((double)(release * (float)sampleRate));
-			result.b((double)((float)this.Envelope.Sustain / 127f));
-			result.A(true);
+			result.SetRelease((double)(release * (float)sampleRate));
+			result.SetSustain((double)((float)this.Envelope.Sustain / 127f));
+			result.SetGate(true);
 			float sustain = (float)length / (float)sampleRate - attack - decay - release;
 			releasePoint = (int)((attack + decay + sustain) * (float)sampleRate);
 			return result;
@@ -721,14 +721,14 @@ namespace Audio
 		private CurveResult CreateOutputEnvelope(int sampleRate, out float releaseTime, out float startLevel, out float endLevel, out float step)
 		{
 			CurveResult result = new CurveResult();
-			result.c(0.16);
-			result.A(0.0);
-			releaseTime = FilterCurve.a(this.End);
-			result.a((double)(releaseTime * (float)sampleRate));
-			result.b(0.0);
+			result.SetCurveShape(0.16);
+			result.SetAttack(0.0);
+			releaseTime = FilterCurve.GetReleaseTime(this.End);
+			result.SetDecay((double)(releaseTime * (float)sampleRate));
+			result.SetSustain(0.0);
 			double sustainTime = 0.0;
-			result.B(sustainTime * (double)sampleRate);
-			result.A(true);
+			result.SetRelease(sustainTime * (double)sampleRate);
+			result.SetGate(true);
 			startLevel = (float)(this.HighKey + this.LowKey) / 127f;
 			endLevel = (float)(this.Tuning + this.RootKey) / 127f;
 			step = (endLevel - startLevel) / 419f;
@@ -751,7 +751,7 @@ namespace Audio
 				}
 				else
 				{
-					array[i] = endLevel * (float)envelope.A();
+					array[i] = endLevel * (float)envelope.Next();
 				}
 			}
 			return array;

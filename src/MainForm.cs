@@ -10,7 +10,7 @@ namespace Audio
 {
 	public class MainForm : Form
 	{
-		private static readonly string[] AllowedExtensions = new[]{Resources.ChunkNames.BS()};
+		private static readonly string[] AllowedExtensions = new[]{Resources.ChunkNames.WaveExtension()};
 		private readonly string appTitle;
 		private string fileName;
 		private bool isDirty;
@@ -81,8 +81,8 @@ namespace Audio
 			// The InitializeComponent() call is required for Windows Forms designer support.
 			this.InitializeComponent();
 
-			Icon = ImageResources.b();
-			appTitle = Application.ProductName + Resources.ChunkNames.I() + Application.ProductVersion;
+			Icon = ImageResources.GetIcon();
+			appTitle = Application.ProductName + Resources.ChunkNames.VersionSeparator() + Application.ProductVersion;
 
 			this.SetTitle();
 
@@ -105,9 +105,9 @@ namespace Audio
 			cardFile = new CurveData();
 
 			//bind the patch list control to this collection.
-			patches = new BindingList<SampleDocument>(cardFile.c());
+			patches = new BindingList<SampleDocument>(cardFile.GetPatches());
 			patchListBox.DataSource = patches;
-			patchListBox.DisplayMember = Resources.ChunkNames.i();
+			patchListBox.DisplayMember = Resources.ChunkNames.NameProperty();
 
 			this.UpdateDisplay();
 
@@ -145,7 +145,7 @@ namespace Audio
 		
 		private void DeviceComboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			DeviceUploader.cb device = deviceComboBox.SelectedItem as DeviceUploader.cb;
+			DeviceUploader.Device device = deviceComboBox.SelectedItem as DeviceUploader.Device;
 			uploader.SelectDevice(device);
 
 			programButton.Enabled = (device != null);
@@ -154,10 +154,10 @@ namespace Audio
 		
 		private void DeviceTimer_Tick(object sender, EventArgs e)
 		{
-			DeviceUploader.cb device = deviceComboBox.SelectedItem as DeviceUploader.cb;
+			DeviceUploader.Device device = deviceComboBox.SelectedItem as DeviceUploader.Device;
 
 			uploader.Refresh();
-			if (device != deviceComboBox.SelectedItem as DeviceUploader.cb)
+			if (device != deviceComboBox.SelectedItem as DeviceUploader.Device)
 			{
 				this.DeviceComboBox_SelectedIndexChanged(deviceComboBox, new EventArgs());
 			}
@@ -178,11 +178,11 @@ namespace Audio
 			{
 				TimeSpan timeSpan = DateTime.Now - uploadStart;
 
-				statusLabel.Text = Resources.ChunkNames.J() + timeSpan.TotalSeconds.ToString(Resources.ChunkNames.j()) + Resources.ChunkNames.K();
+				statusLabel.Text = Resources.ChunkNames.ProgrammedInText() + timeSpan.TotalSeconds.ToString(Resources.ChunkNames.SecondsFormat()) + Resources.ChunkNames.SecondsSuffix();
 			}
 			else
 			{
-				statusLabel.Text = Resources.ChunkNames.k();
+				statusLabel.Text = Resources.ChunkNames.ProgrammingFailedText();
 			}
 		}
 		
@@ -201,7 +201,7 @@ namespace Audio
 		{
 			if (patches.Count < 1)
 			{
-				MessageBox.Show(Resources.ChunkNames.L(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(Resources.ChunkNames.NoPatchesMessage(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
 
@@ -209,7 +209,7 @@ namespace Audio
 
 			if (!BankWriter.WriteBank(cardFile, data, true))
 			{
-				MessageBox.Show(Resources.ChunkNames.l(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(Resources.ChunkNames.SamplesTooLargeMessage(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
 
@@ -222,7 +222,7 @@ namespace Audio
 
 			using (OpenFileDialog dlg = new OpenFileDialog())
 			{
-				dlg.Filter = Resources.ChunkNames.M();
+				dlg.Filter = Resources.ChunkNames.CardImageFilter();
 				dlg.InitialDirectory = AppSettings.Default.LastImagePath;
 
 				if (dlg.ShowDialog() != DialogResult.OK)
@@ -238,11 +238,11 @@ namespace Audio
 
 			if (image.Length > 512 * 1024)
 			{
-				MessageBox.Show(Resources.ChunkNames.m(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(Resources.ChunkNames.FileTooLargeMessage(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
 
-			byte[] header = SampleEncoder.a(Resources.ChunkNames.F(), 12);
+			byte[] header = SampleEncoder.ToBytes(Resources.ChunkNames.CardImageId(), 12);
 
 			bool match = true;
 			for (int num = 0; num < header.Length; num++)
@@ -255,7 +255,7 @@ namespace Audio
 			}
 			if (!match)
 			{
-				MessageBox.Show(Resources.ChunkNames.N(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(Resources.ChunkNames.NotCardImageMessage(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
 
@@ -264,12 +264,12 @@ namespace Audio
 
 		private bool MaybeSave()
 		{
-			if (!isDirty || cardFile.B())
+			if (!isDirty || cardFile.IsClosed())
 			{
 				return true;
 			}
 
-			switch (MessageBox.Show(Resources.ChunkNames.n(), appTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+			switch (MessageBox.Show(Resources.ChunkNames.SaveChangesMessage(), appTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
 			{
 			case DialogResult.Yes:
 				return this.Save();
@@ -286,7 +286,7 @@ namespace Audio
 			{
 				return;
 			}
-			cardFile.e();
+			cardFile.Reset();
 			fileName = null;
 			isDirty = false;
 			this.SetTitle();
@@ -303,7 +303,7 @@ namespace Audio
 			string msg = null;
 			using (OpenFileDialog dlg = new OpenFileDialog())
 			{
-				dlg.Filter = Resources.ChunkNames.O();
+				dlg.Filter = Resources.ChunkNames.CardFileFilter();
 				dlg.InitialDirectory = AppSettings.Default.LastCardPath;
 
 				if (dlg.ShowDialog() != DialogResult.OK)
@@ -316,34 +316,34 @@ namespace Audio
 
 				try
 				{
-					cardFile.e();
-					switch (ProjectLoader.a(cardFile, dlg.FileName))
+					cardFile.Reset();
+					switch (ProjectLoader.Load(cardFile, dlg.FileName))
 					{
-					case ProjectLoader.LoadResult.A:
+					case ProjectLoader.LoadResult.Done:
 						fileName = dlg.FileName;
 						break;
-					case ProjectLoader.LoadResult.a:
-						msg = Resources.ChunkNames.o();
+					case ProjectLoader.LoadResult.NotACardFile:
+						msg = Resources.ChunkNames.NotCardFileReason();
 						break;
-					case ProjectLoader.LoadResult.B:
-						msg = Resources.ChunkNames.P();
+					case ProjectLoader.LoadResult.NewerVersion:
+						msg = Resources.ChunkNames.NewerVersionReason();
 						break;
-					case ProjectLoader.LoadResult.b:
-						msg = Resources.ChunkNames.p();
+					case ProjectLoader.LoadResult.Damaged:
+						msg = Resources.ChunkNames.DamagedReason();
 						break;
 					}
 				}
 				catch (Exception)
 				{
-					msg = Resources.ChunkNames.Q();
+					msg = Resources.ChunkNames.ReadErrorReason();
 				}
 			}
 
 			if (msg != null)
 			{
-				cardFile.e();
+				cardFile.Reset();
 				fileName = null;
-				MessageBox.Show(string.Format(Resources.ChunkNames.q(), msg), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(string.Format(Resources.ChunkNames.OpenFailedMessage(), msg), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 
 			isDirty = false;
@@ -356,7 +356,7 @@ namespace Audio
 			string tempFile = path + Path.GetRandomFileName();
 			try
 			{
-				ProjectLoader.A(cardFile, tempFile);
+				ProjectLoader.Save(cardFile, tempFile);
 				if (File.Exists(path))
 				{
 					File.Replace(tempFile, path, null);
@@ -374,7 +374,7 @@ namespace Audio
 			catch (Exception)
 			{
 				File.Delete(tempFile);
-				MessageBox.Show(Resources.ChunkNames.R(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(Resources.ChunkNames.SaveFailedMessage(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 			return false;
 		}
@@ -392,7 +392,7 @@ namespace Audio
 		{
 			using (SaveFileDialog dlg = new SaveFileDialog())
 			{
-				dlg.Filter = Resources.ChunkNames.O();
+				dlg.Filter = Resources.ChunkNames.CardFileFilter();
 				dlg.InitialDirectory = AppSettings.Default.LastCardPath;
 
 				if (dlg.ShowDialog() != DialogResult.OK)
@@ -408,7 +408,7 @@ namespace Audio
 
 		private void SaveButton_Click(object sender, EventArgs e)
 		{
-			if (cardFile.B())
+			if (cardFile.IsClosed())
 			{
 				return;
 			}
@@ -417,7 +417,7 @@ namespace Audio
 		
 		private void SaveAsButton_Click(object sender, EventArgs e)
 		{
-			if (cardFile.B())
+			if (cardFile.IsClosed())
 			{
 				return;
 			}
@@ -455,7 +455,7 @@ namespace Audio
 				
 				for (int i = 0; i < num2; i++)
 				{
-					f2[i + 300] = SampleEncoder.A(primaryEditor.Output[i],-1f,1f) + SampleEncoder.A(secondaryEditor.Output[i],-1f,1f);//Clamp to make generated waveform samples be between -1.0 and 1.0.
+					f2[i + 300] = SampleEncoder.Clamp(primaryEditor.Output[i],-1f,1f) + SampleEncoder.Clamp(secondaryEditor.Output[i],-1f,1f);//Clamp to make generated waveform samples be between -1.0 and 1.0.
 					peak = Math.Max(Math.Abs(f2[i + 300]), peak);
 				}
 			
@@ -463,11 +463,11 @@ namespace Audio
 				{
 					if (i < primaryEditor.Output.Length)
 					{
-						f2[i + 300] = SampleEncoder.A(primaryEditor.Output[i],-1f,1f);
+						f2[i + 300] = SampleEncoder.Clamp(primaryEditor.Output[i],-1f,1f);
 					}
 					if (i < secondaryEditor.Output.Length)
 					{
-						f2[i + 300] += SampleEncoder.A(secondaryEditor.Output[i],-1f,1f);
+						f2[i + 300] += SampleEncoder.Clamp(secondaryEditor.Output[i],-1f,1f);
 					}
 
 					peak = Math.Max(Math.Abs(f2[i + 300]), peak);
@@ -475,7 +475,7 @@ namespace Audio
 
 				if (peak >= 1f)
 				{
-					MidiScaler.a(f2,peak, -0.1f);
+					MidiScaler.Normalize(f2,peak, -0.1f);
 				}
 			}
 			else
@@ -483,11 +483,11 @@ namespace Audio
 				f2 = new float[primaryEditor.Output.Length * 2 + 5000];
 				for (int i = 0; i < primaryEditor.Output.Length; i++)
 				{
-					f2[i + 300] = SampleEncoder.A(primaryEditor.Output[i],-1f,1f);
+					f2[i + 300] = SampleEncoder.Clamp(primaryEditor.Output[i],-1f,1f);
 				}
 			}
 
-			num = SampleEncoder.A(patch.TargetRate);
+			num = SampleEncoder.IndexToRate(patch.TargetRate);
 			f2 = Resampler.Resample(f2, num, 48000);
 			if (f2 == null)
 			{
@@ -495,7 +495,7 @@ namespace Audio
 			}
 
 			player.Stream = null;
-			player.Stream = new P(f2, 48000, 16, 1);
+			player.Stream = new WaveStream(f2, 48000, 16, 1);
 			player.Play();
 		}
 		
@@ -504,9 +504,9 @@ namespace Audio
 
 		private void SetTitle()
 		{
-			string text = Path.GetFileName(fileName) ?? Resources.ChunkNames.r();
-			string text2 = isDirty ? Resources.ChunkNames.S() : string.Empty;
-			Text = string.Format(Resources.ChunkNames.s(), appTitle, text, text2);
+			string text = Path.GetFileName(fileName) ?? Resources.ChunkNames.UntitledFileName();
+			string text2 = isDirty ? Resources.ChunkNames.ModifiedMarker() : string.Empty;
+			Text = string.Format(Resources.ChunkNames.TitleFormat(), appTitle, text, text2);
 		}
 
 		private void MakeDirty()
@@ -522,14 +522,14 @@ namespace Audio
 		// Refresh the patch list and card name from the card file.
 		private void UpdateDisplay()
 		{
-			for (int i = 0; i < cardFile.c().Count; i++)
+			for (int i = 0; i < cardFile.GetPatches().Count; i++)
 			{
-				patches[i] = cardFile.c()[i];
+				patches[i] = cardFile.GetPatches()[i];
 			}
 			patches.ResetBindings();
 
 			updatingControls = true;
-			cardNameTextBox.Text = cardFile.b();
+			cardNameTextBox.Text = cardFile.GetName();
 			updatingControls = false;
 
 			if (patches.Count == 0 || currentPatch != (SampleDocument)patchListBox.SelectedItem)
@@ -540,10 +540,10 @@ namespace Audio
 			{
 				if (current.TargetRate != 0)
 				{
-					int num = SampleEncoder.A(current.TargetRate);
-					Layer layer = cardFile.A(current.Secondary);
+					int num = SampleEncoder.IndexToRate(current.TargetRate);
+					Layer layer = cardFile.GetLinkedLayer(current.Secondary);
 					current.Secondary.Render(num, layer);
-					layer = cardFile.A(current.Primary);
+					layer = cardFile.GetLinkedLayer(current.Primary);
 					current.Primary.Render(num, layer);
 				}
 			}
@@ -568,7 +568,7 @@ namespace Audio
 				precisionComboBox.SelectedIndex = currentPatch.Precision;
 				channelsComboBox.SelectedIndex = currentPatch.Channels-1;
 				directionComboBox.SelectedItem = currentPatch.Layout;
-				headroomSlider.C(currentPatch.Headroom);
+				headroomSlider.SetValue(currentPatch.Headroom);
 				modifiedCheckBox.Checked = currentPatch.IsModified;
 				frameCountComboBox.SelectedIndex = currentPatch.FrameCount;
 				offsetComboBox.SelectedIndex = currentPatch.Offset;
@@ -581,7 +581,7 @@ namespace Audio
 				precisionComboBox.SelectedIndex = -1;
 				channelsComboBox.SelectedIndex = -1;
 				directionComboBox.SelectedIndex = -1;
-				headroomSlider.C(0);
+				headroomSlider.SetValue(0);
 				modifiedCheckBox.Checked = false;
 				frameCountComboBox.SelectedIndex = -1;
 				offsetComboBox.SelectedIndex = -1;
@@ -596,7 +596,7 @@ namespace Audio
 		private void SetEnabled()
 		{
 			bool canEditPatch = false;
-			bool canEdit = !cardFile.B();
+			bool canEdit = !cardFile.IsClosed();
 			if (currentPatch != null)
 			{
 				canEditPatch = canEdit;
@@ -648,7 +648,7 @@ namespace Audio
 		//Add a new patch slot.
 		private void AddButton_Click(object sender, EventArgs e)
 		{
-			if (patches.Count >= 26 || cardFile.B())
+			if (patches.Count >= 26 || cardFile.IsClosed())
 			{
 				return;
 			}
@@ -668,7 +668,7 @@ namespace Audio
 		//Remove the selected patch.
 		private void RemoveButton_Click(object sender, EventArgs e)
 		{
-			if (patches.Count < 1 || cardFile.B())
+			if (patches.Count < 1 || cardFile.IsClosed())
 			{
 				return;
 			}
@@ -749,7 +749,7 @@ namespace Audio
 		
 		private void MoveUpButton_Click(object sender, EventArgs e)
 		{
-			if (patches.Count < 2 || patchListBox.SelectedIndex < 1 || cardFile.B())
+			if (patches.Count < 2 || patchListBox.SelectedIndex < 1 || cardFile.IsClosed())
 			{
 				return;
 			}
@@ -760,7 +760,7 @@ namespace Audio
 		
 		private void MoveDownButton_Click(object sender, EventArgs e)
 		{
-			if (patches.Count < 2 || patchListBox.SelectedIndex == -1 || patchListBox.SelectedIndex >= patches.Count - 1 || cardFile.B())
+			if (patches.Count < 2 || patchListBox.SelectedIndex == -1 || patchListBox.SelectedIndex >= patches.Count - 1 || cardFile.IsClosed())
 			{
 				return;
 			}
@@ -790,7 +790,7 @@ namespace Audio
 		
 		private void PatchListBox_DoubleClick(object sender, EventArgs e)
 		{
-			if ((sender as ListBox).SelectedIndex > -1 && !cardFile.B())
+			if ((sender as ListBox).SelectedIndex > -1 && !cardFile.IsClosed())
 			{
 				this.LoadBothButton_Click(this, EventArgs.Empty);
 			}
@@ -815,7 +815,7 @@ namespace Audio
 			e.Effect = DragDropEffects.None;
 
 			string[] array = e.Data.GetData(DataFormats.FileDrop, false) as string[];
-			if (array == null || cardFile.B())
+			if (array == null || cardFile.IsClosed())
 			{
 				return;
 			}
@@ -833,7 +833,7 @@ namespace Audio
 		private void PatchListBox_DragDrop(object sender, DragEventArgs e)
 		{
 			var array = e.Data.GetData(DataFormats.FileDrop, false) as string[];
-			if (array == null || cardFile.B())
+			if (array == null || cardFile.IsClosed())
 			{
 				return;
 			}
@@ -848,7 +848,7 @@ namespace Audio
 						break;
 					}
 
-					if (!cardFile.B(text))
+					if (!cardFile.AddPatch(text))
 					{
 						flag = true;
 					}
@@ -863,13 +863,13 @@ namespace Audio
 
 			if (flag)
 			{
-				MessageBox.Show(Resources.ChunkNames.T(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(Resources.ChunkNames.FilesNotLoadedMessage(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 		
 		private void LoadSample(SampleDocument.WriteTarget target)
 		{
-			if (currentPatch == null || cardFile.B())
+			if (currentPatch == null || cardFile.IsClosed())
 			{
 				return;
 			}
@@ -878,7 +878,7 @@ namespace Audio
 			using (OpenFileDialog dlg = new OpenFileDialog())
 			{
 				dlg.Multiselect = false;
-				dlg.Filter = Resources.ChunkNames.t();
+				dlg.Filter = Resources.ChunkNames.WaveFileFilter();
 				dlg.InitialDirectory = AppSettings.Default.LastSamplePath;
 
 				if (dlg.ShowDialog() != DialogResult.OK)
@@ -901,7 +901,7 @@ namespace Audio
 				return;
 			}
 			
-			MessageBox.Show(Resources.ChunkNames.U(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			MessageBox.Show(Resources.ChunkNames.SampleNotLoadedMessage(), appTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 		}
 		
 		//Load a sample into both layers
@@ -949,12 +949,12 @@ namespace Audio
 				return;
 			}
 
-			if (cardFile.B())
+			if (cardFile.IsClosed())
 			{ //do not allow to apply parameter to CardFile if no memory locations loaded.
 				return;
 			}
 
-			cardFile.A(textBox.Text);
+			cardFile.SetName(textBox.Text);
 			this.MakeDirty();
 		}
 		
@@ -967,7 +967,7 @@ namespace Audio
 				return;
 			}
 
-			if (cardFile.B())
+			if (cardFile.IsClosed())
 			{ //do not allow to apply parameter to CardFile if no memory locations loaded.
 				return;
 			}
@@ -987,7 +987,7 @@ namespace Audio
 				return;
 			}
 
-			if (cardFile.B())
+			if (cardFile.IsClosed())
 			{ //do not allow to apply parameter to CardFile if no memory locations loaded.
 				return;
 			}
@@ -1027,7 +1027,7 @@ namespace Audio
 				return;
 			}
 
-			if (cardFile.B())
+			if (cardFile.IsClosed())
 			{ //do not allow to apply parameter to CardFile if no memory locations loaded.
 				return;
 			}
@@ -1041,14 +1041,14 @@ namespace Audio
 		
 		private void HeadroomSlider_Changed(object sender, EventArgs e)
 		{
-			if (updatingControls || currentPatch == null || cardFile.B())
+			if (updatingControls || currentPatch == null || cardFile.IsClosed())
 			{
 				return;
 			}
 
 			var slider = sender as Slider;
 			if (slider == headroomSlider) {
-				currentPatch.Headroom = slider.F();
+				currentPatch.Headroom = slider.GetValue();
 			}
 
 			this.MakeDirty();
@@ -1127,43 +1127,43 @@ namespace Audio
 			this.SuspendLayout();
 			// playButton
 			playButton.Location = new Point(347, 452);
-			playButton.Name = Resources.ChunkNames.u();
+			playButton.Name = Resources.ChunkNames.PlayButtonName();
 			playButton.Size = new Size(80, 80);
 			playButton.TabIndex = 0;
-			playButton.Text = Resources.ChunkNames.V();
+			playButton.Text = Resources.ChunkNames.PlayButtonText();
 			playButton.UseVisualStyleBackColor = true;
 			playButton.Click += new EventHandler(this.PlayButton_Click);
 			// loadSampleButton
 			loadSampleButton.Enabled = false;
 			loadSampleButton.Location = new Point(439, 12);
-			loadSampleButton.Name = Resources.ChunkNames.v();
+			loadSampleButton.Name = Resources.ChunkNames.LoadSampleButtonName();
 			loadSampleButton.Size = new Size(116, 32);
 			loadSampleButton.TabIndex = 16;
-			loadSampleButton.Text = Resources.ChunkNames.W();
+			loadSampleButton.Text = Resources.ChunkNames.LoadSampleButtonText();
 			loadSampleButton.UseVisualStyleBackColor = true;
 			loadSampleButton.Click += new EventHandler(this.LoadBothButton_Click);
 			// newButton
 			newButton.Location = new Point(12, 12);
-			newButton.Name = Resources.ChunkNames.w();
+			newButton.Name = Resources.ChunkNames.NewButtonName();
 			newButton.Size = new Size(96, 32);
 			newButton.TabIndex = 19;
-			newButton.Text = Resources.ChunkNames.X();
+			newButton.Text = Resources.ChunkNames.NewButtonText();
 			newButton.UseVisualStyleBackColor = true;
 			newButton.Click += new EventHandler(this.NewButton_Click);
 			// openButton
 			openButton.Location = new Point(114, 12);
-			openButton.Name = Resources.ChunkNames.x();
+			openButton.Name = Resources.ChunkNames.OpenButtonName();
 			openButton.Size = new Size(96, 32);
 			openButton.TabIndex = 20;
-			openButton.Text = Resources.ChunkNames.Y();
+			openButton.Text = Resources.ChunkNames.OpenButtonText();
 			openButton.UseVisualStyleBackColor = true;
 			openButton.Click += new EventHandler(this.OpenButton_Click);
 			// saveButton
 			saveButton.Location = new Point(216, 12);
-			saveButton.Name = Resources.ChunkNames.y();
+			saveButton.Name = Resources.ChunkNames.SaveButtonName();
 			saveButton.Size = new Size(96, 32);
 			saveButton.TabIndex = 21;
-			saveButton.Text = Resources.ChunkNames.Z();
+			saveButton.Text = Resources.ChunkNames.SaveButtonText();
 			saveButton.UseVisualStyleBackColor = true;
 			saveButton.Click += new EventHandler(this.SaveButton_Click);
 			// deviceGroupBox
@@ -1174,58 +1174,58 @@ namespace Audio
 			deviceGroupBox.Controls.Add(progressBar);
 			deviceGroupBox.Controls.Add(programButton);
 			deviceGroupBox.Location = new Point(12, 603);
-			deviceGroupBox.Name = Resources.ChunkNames.z();
+			deviceGroupBox.Name = Resources.ChunkNames.DeviceGroupBoxName();
 			deviceGroupBox.Size = new Size(415, 105);
 			deviceGroupBox.TabIndex = 71;
 			deviceGroupBox.TabStop = false;
-			deviceGroupBox.Text = Resources.ChunkNames.aA();
+			deviceGroupBox.Text = Resources.ChunkNames.DeviceGroupBoxText();
 			// programFileButton
 			programFileButton.Location = new Point(293, 46);
-			programFileButton.Name = Resources.ChunkNames.aa();
+			programFileButton.Name = Resources.ChunkNames.ProgramFileButtonName();
 			programFileButton.Size = new Size(107, 23);
 			programFileButton.TabIndex = 36;
-			programFileButton.Text = Resources.ChunkNames.aB();
+			programFileButton.Text = Resources.ChunkNames.ProgramFileButtonText();
 			programFileButton.UseVisualStyleBackColor = true;
 			programFileButton.Click += new EventHandler(this.ProgramFileButton_Click);
 			// statusLabel
 			statusLabel.AutoSize = true;
 			statusLabel.Location = new Point(6, 48);
-			statusLabel.Name = Resources.ChunkNames.ab();
+			statusLabel.Name = Resources.ChunkNames.StatusLabelName();
 			statusLabel.Size = new Size(81, 13);
 			statusLabel.TabIndex = 35;
-			statusLabel.Text = Resources.ChunkNames.ab();
+			statusLabel.Text = Resources.ChunkNames.StatusLabelName();
 			// deviceLabel
 			deviceLabel.AutoSize = true;
 			deviceLabel.Location = new Point(6, 22);
-			deviceLabel.Name = Resources.ChunkNames.aC();
+			deviceLabel.Name = Resources.ChunkNames.DeviceLabelName();
 			deviceLabel.Size = new Size(44, 13);
 			deviceLabel.TabIndex = 34;
-			deviceLabel.Text = Resources.ChunkNames.ac();
+			deviceLabel.Text = Resources.ChunkNames.DeviceLabelText();
 			// deviceComboBox
 			deviceComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			deviceComboBox.FormattingEnabled = true;
 			deviceComboBox.Location = new Point(56, 19);
-			deviceComboBox.Name = Resources.ChunkNames.aD();
+			deviceComboBox.Name = Resources.ChunkNames.DeviceComboBoxName();
 			deviceComboBox.Size = new Size(219, 21);
 			deviceComboBox.TabIndex = 32;
 			deviceComboBox.SelectedIndexChanged += new EventHandler(this.DeviceComboBox_SelectedIndexChanged);
 			// progressBar
 			progressBar.Location = new Point(6, 75);
-			progressBar.Name = Resources.ChunkNames.ad();
+			progressBar.Name = Resources.ChunkNames.ProgressBarName();
 			progressBar.Size = new Size(394, 23);
 			progressBar.TabIndex = 31;
 			// programButton
 			programButton.Location = new Point(293, 17);
-			programButton.Name = Resources.ChunkNames.aE();
+			programButton.Name = Resources.ChunkNames.ProgramButtonName();
 			programButton.Size = new Size(107, 23);
 			programButton.TabIndex = 12;
-			programButton.Text = Resources.ChunkNames.ae();
+			programButton.Text = Resources.ChunkNames.ProgramButtonText();
 			programButton.UseVisualStyleBackColor = true;
 			programButton.Click += new EventHandler(this.ProgramButton_Click);
 			// patchListBox
 			patchListBox.AllowDrop = true;
 			patchListBox.Location = new Point(6, 19);
-			patchListBox.Name = Resources.ChunkNames.aF();
+			patchListBox.Name = Resources.ChunkNames.PatchListBoxName();
 			patchListBox.Size = new Size(104, 342);
 			patchListBox.TabIndex = 74;
 			patchListBox.SelectedIndexChanged += new EventHandler(this.PatchListBox_SelectedIndexChanged);
@@ -1239,40 +1239,40 @@ namespace Audio
 			patchGroupBox.Controls.Add(removeButton);
 			patchGroupBox.Controls.Add(addButton);
 			patchGroupBox.Location = new Point(12, 194);
-			patchGroupBox.Name = Resources.ChunkNames.af();
+			patchGroupBox.Name = Resources.ChunkNames.PatchGroupBoxName();
 			patchGroupBox.Size = new Size(145, 397);
 			patchGroupBox.TabIndex = 75;
 			patchGroupBox.TabStop = false;
-			patchGroupBox.Text = Resources.ChunkNames.aG();
+			patchGroupBox.Text = Resources.ChunkNames.PatchGroupBoxText();
 			// moveDownButton
-			moveDownButton.Image = ImageResources.C();
+			moveDownButton.Image = ImageResources.GetDownImage();
 			moveDownButton.Location = new Point(116, 193);
-			moveDownButton.Name = Resources.ChunkNames.ag();
+			moveDownButton.Name = Resources.ChunkNames.MoveDownButtonName();
 			moveDownButton.Size = new Size(24, 64);
 			moveDownButton.TabIndex = 133;
 			moveDownButton.UseVisualStyleBackColor = true;
 			moveDownButton.Click += new EventHandler(this.MoveDownButton_Click);
 			// moveUpButton
-			moveUpButton.Image = ImageResources.c();
+			moveUpButton.Image = ImageResources.GetUpImage();
 			moveUpButton.Location = new Point(116, 123);
-			moveUpButton.Name = Resources.ChunkNames.aH();
+			moveUpButton.Name = Resources.ChunkNames.MoveUpButtonName();
 			moveUpButton.Size = new Size(24, 64);
 			moveUpButton.TabIndex = 132;
 			moveUpButton.UseVisualStyleBackColor = true;
 			moveUpButton.Click += new EventHandler(this.MoveUpButton_Click);
 			// removeButton
 			removeButton.Enabled = false;
-			removeButton.Image = ImageResources.D();
+			removeButton.Image = ImageResources.GetRemoveImage();
 			removeButton.Location = new Point(86, 367);
-			removeButton.Name = Resources.ChunkNames.ah();
+			removeButton.Name = Resources.ChunkNames.RemoveButtonName();
 			removeButton.Size = new Size(24, 24);
 			removeButton.TabIndex = 89;
 			removeButton.UseVisualStyleBackColor = true;
 			removeButton.Click += new EventHandler(this.RemoveButton_Click);
 			// addButton
-			addButton.Image = ImageResources.B();
+			addButton.Image = ImageResources.GetAddImage();
 			addButton.Location = new Point(56, 367);
-			addButton.Name = Resources.ChunkNames.aI();
+			addButton.Name = Resources.ChunkNames.AddButtonName();
 			addButton.Size = new Size(24, 24);
 			addButton.TabIndex = 88;
 			addButton.UseVisualStyleBackColor = true;
@@ -1281,22 +1281,22 @@ namespace Audio
 			nameTextBox.AcceptsReturn = true;
 			nameTextBox.Location = new Point(100, 103);
 			nameTextBox.MaxLength = 8;
-			nameTextBox.Name = Resources.ChunkNames.ai();
+			nameTextBox.Name = Resources.ChunkNames.NameTextBoxName();
 			nameTextBox.Size = new Size(79, 20);
 			nameTextBox.TabIndex = 90;
 			nameTextBox.TextChanged += new EventHandler(this.NameTextBox_TextChanged);
 			// nameLabel
 			nameLabel.AutoSize = true;
 			nameLabel.Location = new Point(27, 106);
-			nameLabel.Name = Resources.ChunkNames.aJ();
+			nameLabel.Name = Resources.ChunkNames.NameLabelName();
 			nameLabel.Size = new Size(58, 13);
 			nameLabel.TabIndex = 93;
-			nameLabel.Text = Resources.ChunkNames.aj();
+			nameLabel.Text = Resources.ChunkNames.NameLabelText();
 			// modeComboBox
 			modeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			modeComboBox.FormattingEnabled = true;
 			modeComboBox.Location = new Point(100, 129);
-			modeComboBox.Name = Resources.ChunkNames.aK();
+			modeComboBox.Name = Resources.ChunkNames.ModeComboBoxName();
 			modeComboBox.Size = new Size(79, 21);
 			modeComboBox.TabIndex = 94;
 			modeComboBox.SelectedIndexChanged += new EventHandler(this.ComboBox_SelectedIndexChanged);
@@ -1304,87 +1304,87 @@ namespace Audio
 			alignmentComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			alignmentComboBox.FormattingEnabled = true;
 			alignmentComboBox.Location = new Point(100, 156);
-			alignmentComboBox.Name = Resources.ChunkNames.ak();
+			alignmentComboBox.Name = Resources.ChunkNames.AlignmentComboBoxName();
 			alignmentComboBox.Size = new Size(79, 21);
 			alignmentComboBox.TabIndex = 95;
 			alignmentComboBox.SelectedIndexChanged += new EventHandler(this.ComboBox_SelectedIndexChanged);
 			// modeLabel
 			modeLabel.AutoSize = true;
 			modeLabel.Location = new Point(27, 132);
-			modeLabel.Name = Resources.ChunkNames.aL();
+			modeLabel.Name = Resources.ChunkNames.ModeLabelName();
 			modeLabel.Size = new Size(38, 13);
 			modeLabel.TabIndex = 96;
-			modeLabel.Text = Resources.ChunkNames.al();
+			modeLabel.Text = Resources.ChunkNames.ModeLabelText();
 			// alignmentLabel
 			alignmentLabel.AutoSize = true;
 			alignmentLabel.Location = new Point(27, 159);
-			alignmentLabel.Name = Resources.ChunkNames.aM();
+			alignmentLabel.Name = Resources.ChunkNames.AlignmentLabelName();
 			alignmentLabel.Size = new Size(39, 13);
 			alignmentLabel.TabIndex = 97;
-			alignmentLabel.Text = Resources.ChunkNames.am();
+			alignmentLabel.Text = Resources.ChunkNames.AlignmentLabelText();
 			// precisionComboBox
 			precisionComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			precisionComboBox.FormattingEnabled = true;
-			precisionComboBox.Items.AddRange(new object[]{Resources.ChunkNames.aN(), Resources.ChunkNames.an(), Resources.ChunkNames.aO(), Resources.ChunkNames.ao(), Resources.ChunkNames.aP(), Resources.ChunkNames.ap(), Resources.ChunkNames.aQ(), Resources.ChunkNames.aq(), Resources.ChunkNames.aR(), Resources.ChunkNames.ar(), Resources.ChunkNames.aS(), Resources.ChunkNames.@as(), Resources.ChunkNames.aT(), Resources.ChunkNames.at(), Resources.ChunkNames.aU(), Resources.ChunkNames.au()});
+			precisionComboBox.Items.AddRange(new object[]{Resources.ChunkNames.Item0(), Resources.ChunkNames.Item1(), Resources.ChunkNames.Item2(), Resources.ChunkNames.Item3(), Resources.ChunkNames.Item4(), Resources.ChunkNames.Item5(), Resources.ChunkNames.Item6(), Resources.ChunkNames.Item7(), Resources.ChunkNames.Item8(), Resources.ChunkNames.Item9(), Resources.ChunkNames.Item10(), Resources.ChunkNames.Item11(), Resources.ChunkNames.Item12(), Resources.ChunkNames.Item13(), Resources.ChunkNames.Item14(), Resources.ChunkNames.Item15()});
 			precisionComboBox.Location = new Point(292, 103);
-			precisionComboBox.Name = Resources.ChunkNames.aV();
+			precisionComboBox.Name = Resources.ChunkNames.PrecisionComboBoxName();
 			precisionComboBox.Size = new Size(79, 21);
 			precisionComboBox.TabIndex = 98;
 			precisionComboBox.SelectedIndexChanged += new EventHandler(this.ComboBox_SelectedIndexChanged);
 			// precisionLabel
 			precisionLabel.AutoSize = true;
 			precisionLabel.Location = new Point(219, 106);
-			precisionLabel.Name = Resources.ChunkNames.av();
+			precisionLabel.Name = Resources.ChunkNames.PrecisionLabelName();
 			precisionLabel.Size = new Size(45, 13);
 			precisionLabel.TabIndex = 99;
-			precisionLabel.Text = Resources.ChunkNames.aW();
+			precisionLabel.Text = Resources.ChunkNames.PrecisionLabelText();
 			// channelsComboBox
 			channelsComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			channelsComboBox.FormattingEnabled = true;
-			channelsComboBox.Items.AddRange(new object[]{Resources.ChunkNames.an(), Resources.ChunkNames.aO(), Resources.ChunkNames.ao(), Resources.ChunkNames.aP(), Resources.ChunkNames.ap(), Resources.ChunkNames.aQ(), Resources.ChunkNames.aq(), Resources.ChunkNames.aR()});
+			channelsComboBox.Items.AddRange(new object[]{Resources.ChunkNames.Item1(), Resources.ChunkNames.Item2(), Resources.ChunkNames.Item3(), Resources.ChunkNames.Item4(), Resources.ChunkNames.Item5(), Resources.ChunkNames.Item6(), Resources.ChunkNames.Item7(), Resources.ChunkNames.Item8()});
 			channelsComboBox.Location = new Point(292, 130);
-			channelsComboBox.Name = Resources.ChunkNames.aw();
+			channelsComboBox.Name = Resources.ChunkNames.ChannelsComboBoxName();
 			channelsComboBox.Size = new Size(79, 21);
 			channelsComboBox.TabIndex = 100;
 			channelsComboBox.SelectedIndexChanged += new EventHandler(this.ComboBox_SelectedIndexChanged);
 			// channelsLabel
 			channelsLabel.AutoSize = true;
 			channelsLabel.Location = new Point(219, 133);
-			channelsLabel.Name = Resources.ChunkNames.aX();
+			channelsLabel.Name = Resources.ChunkNames.ChannelsLabelName();
 			channelsLabel.Size = new Size(35, 13);
 			channelsLabel.TabIndex = 101;
-			channelsLabel.Text = Resources.ChunkNames.ax();
+			channelsLabel.Text = Resources.ChunkNames.ChannelsLabelText();
 			// directionComboBox
 			directionComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			directionComboBox.FormattingEnabled = true;
-			directionComboBox.Items.AddRange(new object[]{Resources.ChunkNames.aY(), Resources.ChunkNames.ay()});
+			directionComboBox.Items.AddRange(new object[]{Resources.ChunkNames.ForwardItem(), Resources.ChunkNames.BackwardItem()});
 			directionComboBox.Location = new Point(292, 157);
-			directionComboBox.Name = Resources.ChunkNames.aZ();
+			directionComboBox.Name = Resources.ChunkNames.DirectionComboBoxName();
 			directionComboBox.Size = new Size(79, 21);
 			directionComboBox.TabIndex = 102;
 			directionComboBox.SelectedIndexChanged += new EventHandler(this.ComboBox_SelectedIndexChanged);
 			// directionLabel
 			directionLabel.AutoSize = true;
 			directionLabel.Location = new Point(219, 160);
-			directionLabel.Name = Resources.ChunkNames.az();
+			directionLabel.Name = Resources.ChunkNames.DirectionLabelName();
 			directionLabel.Size = new Size(72, 13);
 			directionLabel.TabIndex = 103;
-			directionLabel.Text = Resources.ChunkNames.BA();
+			directionLabel.Text = Resources.ChunkNames.DirectionLabelText();
 			// optionCheckBox
 			optionCheckBox.AutoSize = true;
 			optionCheckBox.Location = new Point(253, 351);
-			optionCheckBox.Name = Resources.ChunkNames.Ba();
+			optionCheckBox.Name = Resources.ChunkNames.OptionCheckBoxName();
 			optionCheckBox.Size = new Size(101, 17);
 			optionCheckBox.TabIndex = 109;
-			optionCheckBox.Text = Resources.ChunkNames.BB();
+			optionCheckBox.Text = Resources.ChunkNames.OptionCheckBoxText();
 			optionCheckBox.UseVisualStyleBackColor = true;
 			optionCheckBox.Visible = false;
 			// frameCountComboBox
 			frameCountComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			frameCountComboBox.FormattingEnabled = true;
-			frameCountComboBox.Items.AddRange(new object[]{Resources.ChunkNames.aN(), Resources.ChunkNames.an(), Resources.ChunkNames.aO(), Resources.ChunkNames.ao(), Resources.ChunkNames.aP(), Resources.ChunkNames.ap(), Resources.ChunkNames.aQ(), Resources.ChunkNames.aq(), Resources.ChunkNames.aR(), Resources.ChunkNames.ar(), Resources.ChunkNames.aS(), Resources.ChunkNames.@as(), Resources.ChunkNames.aT(), Resources.ChunkNames.at(), Resources.ChunkNames.aU(), Resources.ChunkNames.au()});
+			frameCountComboBox.Items.AddRange(new object[]{Resources.ChunkNames.Item0(), Resources.ChunkNames.Item1(), Resources.ChunkNames.Item2(), Resources.ChunkNames.Item3(), Resources.ChunkNames.Item4(), Resources.ChunkNames.Item5(), Resources.ChunkNames.Item6(), Resources.ChunkNames.Item7(), Resources.ChunkNames.Item8(), Resources.ChunkNames.Item9(), Resources.ChunkNames.Item10(), Resources.ChunkNames.Item11(), Resources.ChunkNames.Item12(), Resources.ChunkNames.Item13(), Resources.ChunkNames.Item14(), Resources.ChunkNames.Item15()});
 			frameCountComboBox.Location = new Point(564, 23);
-			frameCountComboBox.Name = Resources.ChunkNames.Bb();
+			frameCountComboBox.Name = Resources.ChunkNames.FrameCountComboBoxName();
 			frameCountComboBox.Size = new Size(66, 21);
 			frameCountComboBox.TabIndex = 110;
 			frameCountComboBox.Visible = false;
@@ -1392,9 +1392,9 @@ namespace Audio
 			// offsetComboBox
 			offsetComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			offsetComboBox.FormattingEnabled = true;
-			offsetComboBox.Items.AddRange(new object[]{Resources.ChunkNames.aN(), Resources.ChunkNames.an(), Resources.ChunkNames.aO(), Resources.ChunkNames.ao(), Resources.ChunkNames.aP(), Resources.ChunkNames.ap(), Resources.ChunkNames.aQ(), Resources.ChunkNames.aq(), Resources.ChunkNames.aR(), Resources.ChunkNames.ar(), Resources.ChunkNames.aS(), Resources.ChunkNames.@as(), Resources.ChunkNames.aT(), Resources.ChunkNames.at(), Resources.ChunkNames.aU(), Resources.ChunkNames.au()});
+			offsetComboBox.Items.AddRange(new object[]{Resources.ChunkNames.Item0(), Resources.ChunkNames.Item1(), Resources.ChunkNames.Item2(), Resources.ChunkNames.Item3(), Resources.ChunkNames.Item4(), Resources.ChunkNames.Item5(), Resources.ChunkNames.Item6(), Resources.ChunkNames.Item7(), Resources.ChunkNames.Item8(), Resources.ChunkNames.Item9(), Resources.ChunkNames.Item10(), Resources.ChunkNames.Item11(), Resources.ChunkNames.Item12(), Resources.ChunkNames.Item13(), Resources.ChunkNames.Item14(), Resources.ChunkNames.Item15()});
 			offsetComboBox.Location = new Point(982, 23);
-			offsetComboBox.Name = Resources.ChunkNames.BC();
+			offsetComboBox.Name = Resources.ChunkNames.OffsetComboBoxName();
 			offsetComboBox.Size = new Size(66, 21);
 			offsetComboBox.TabIndex = 111;
 			offsetComboBox.Visible = false;
@@ -1403,38 +1403,38 @@ namespace Audio
 			memoryGroupBox.Controls.Add(memoryValueLabel);
 			memoryGroupBox.Controls.Add(memoryLabel);
 			memoryGroupBox.Location = new Point(163, 538);
-			memoryGroupBox.Name = Resources.ChunkNames.Bc();
+			memoryGroupBox.Name = Resources.ChunkNames.MemoryGroupBoxName();
 			memoryGroupBox.Size = new Size(264, 53);
 			memoryGroupBox.TabIndex = 116;
 			memoryGroupBox.TabStop = false;
-			memoryGroupBox.Text = Resources.ChunkNames.BD();
+			memoryGroupBox.Text = Resources.ChunkNames.MemoryGroupBoxText();
 			// memoryValueLabel
 			memoryValueLabel.AutoSize = true;
 			memoryValueLabel.Location = new Point(165, 22);
-			memoryValueLabel.Name = Resources.ChunkNames.Bd();
+			memoryValueLabel.Name = Resources.ChunkNames.MemoryValueLabelName();
 			memoryValueLabel.Size = new Size(13, 13);
 			memoryValueLabel.TabIndex = 1;
-			memoryValueLabel.Text = Resources.ChunkNames.aN();
+			memoryValueLabel.Text = Resources.ChunkNames.Item0();
 			// memoryLabel
 			memoryLabel.AutoSize = true;
 			memoryLabel.Location = new Point(67, 22);
-			memoryLabel.Name = Resources.ChunkNames.BE();
+			memoryLabel.Name = Resources.ChunkNames.MemoryLabelName();
 			memoryLabel.Size = new Size(92, 13);
 			memoryLabel.TabIndex = 0;
-			memoryLabel.Text = Resources.ChunkNames.Be();
+			memoryLabel.Text = Resources.ChunkNames.MemoryLabelText();
 			// modifiedCheckBox
 			modifiedCheckBox.AutoSize = true;
 			modifiedCheckBox.Location = new Point(293, 194);
-			modifiedCheckBox.Name = Resources.ChunkNames.BF();
+			modifiedCheckBox.Name = Resources.ChunkNames.ModifiedCheckBoxName();
 			modifiedCheckBox.Size = new Size(72, 17);
 			modifiedCheckBox.TabIndex = 118;
-			modifiedCheckBox.Text = Resources.ChunkNames.Bf();
+			modifiedCheckBox.Text = Resources.ChunkNames.ModifiedCheckBoxText();
 			modifiedCheckBox.UseVisualStyleBackColor = true;
 			modifiedCheckBox.CheckedChanged += new EventHandler(this.CheckBox_CheckedChanged);
 			// logoPictureBox
-			logoPictureBox.Image = ImageResources.d();
+			logoPictureBox.Image = ImageResources.GetLogo();
 			logoPictureBox.Location = new Point(1108, 12);
-			logoPictureBox.Name = Resources.ChunkNames.BG();
+			logoPictureBox.Name = Resources.ChunkNames.LogoPictureBoxName();
 			logoPictureBox.Size = new Size(155, 40);
 			logoPictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
 			logoPictureBox.TabIndex = 123;
@@ -1445,57 +1445,57 @@ namespace Audio
 			deviceTimer.Tick += new EventHandler(this.DeviceTimer_Tick);
 			// convertButton
 			convertButton.Location = new Point(172, 347);
-			convertButton.Name = Resources.ChunkNames.Bg();
+			convertButton.Name = Resources.ChunkNames.ConvertButtonName();
 			convertButton.Size = new Size(75, 23);
 			convertButton.TabIndex = 124;
-			convertButton.Text = Resources.ChunkNames.BH();
+			convertButton.Text = Resources.ChunkNames.ConvertButtonText();
 			convertButton.UseVisualStyleBackColor = true;
 			convertButton.Visible = false;
 			convertButton.Click += new EventHandler(this.ConvertButton_Click);
 			// loadFileButton
 			loadFileButton.Location = new Point(172, 318);
-			loadFileButton.Name = Resources.ChunkNames.Bh();
+			loadFileButton.Name = Resources.ChunkNames.LoadFileButtonName();
 			loadFileButton.Size = new Size(75, 23);
 			loadFileButton.TabIndex = 125;
-			loadFileButton.Text = Resources.ChunkNames.BI();
+			loadFileButton.Text = Resources.ChunkNames.LoadFileButtonText();
 			loadFileButton.UseVisualStyleBackColor = true;
 			loadFileButton.Visible = false;
 			loadFileButton.Click += new EventHandler(this.LoadFileButton_Click);
 			// extraButton
 			extraButton.Location = new Point(172, 389);
-			extraButton.Name = Resources.ChunkNames.Bi();
+			extraButton.Name = Resources.ChunkNames.ExtraButtonName();
 			extraButton.Size = new Size(75, 23);
 			extraButton.TabIndex = 126;
-			extraButton.Text = Resources.ChunkNames.BJ();
+			extraButton.Text = Resources.ChunkNames.ExtraButtonText();
 			extraButton.UseVisualStyleBackColor = true;
 			extraButton.Visible = false;
 			extraButton.Click += new EventHandler(this.ExtraButton_Click);
 			// toggleCheckBox
 			toggleCheckBox.AutoSize = true;
 			toggleCheckBox.Location = new Point(172, 194);
-			toggleCheckBox.Name = Resources.ChunkNames.Bj();
+			toggleCheckBox.Name = Resources.ChunkNames.ToggleCheckBoxName();
 			toggleCheckBox.Size = new Size(76, 17);
 			toggleCheckBox.TabIndex = 133;
-			toggleCheckBox.Text = Resources.ChunkNames.BK();
+			toggleCheckBox.Text = Resources.ChunkNames.ToggleCheckBoxText();
 			toggleCheckBox.UseVisualStyleBackColor = true;
 			toggleCheckBox.Visible = false;
 			toggleCheckBox.CheckedChanged += new EventHandler(this.ToggleCheckBox_CheckedChanged);
 			// emptyCardLabel
 			emptyCardLabel.AutoSize = true;
-			emptyCardLabel.Font = new Font(Resources.ChunkNames.Bk(), 15.75f, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+			emptyCardLabel.Font = new Font(Resources.ChunkNames.EmptyCardLabelFont(), 15.75f, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
 			emptyCardLabel.ForeColor = Color.FromArgb(243, 145, 0);
 			emptyCardLabel.Location = new Point(760, 19);
-			emptyCardLabel.Name = Resources.ChunkNames.BL();
+			emptyCardLabel.Name = Resources.ChunkNames.EmptyCardLabelName();
 			emptyCardLabel.Size = new Size(180, 25);
 			emptyCardLabel.TabIndex = 134;
-			emptyCardLabel.Text = Resources.ChunkNames.Bl();
+			emptyCardLabel.Text = Resources.ChunkNames.EmptyCardLabelText();
 			emptyCardLabel.TextAlign = ContentAlignment.MiddleCenter;
 			emptyCardLabel.Visible = false;
 			// primaryEditor
 			primaryEditor.CurveSource = null;
 			primaryEditor.Patch = null;
 			primaryEditor.Location = new Point(852, 65);
-			primaryEditor.Name = Resources.ChunkNames.BM();
+			primaryEditor.Name = Resources.ChunkNames.PrimaryEditorName();
 			primaryEditor.Mode = CaseMode.LowerCase;
 			primaryEditor.Size = new Size(412, 643);
 			primaryEditor.TabIndex = 128;
@@ -1506,7 +1506,7 @@ namespace Audio
 			secondaryEditor.CurveSource = null;
 			secondaryEditor.Patch = null;
 			secondaryEditor.Location = new Point(433, 65);
-			secondaryEditor.Name = Resources.ChunkNames.Bm();
+			secondaryEditor.Name = Resources.ChunkNames.SecondaryEditorName();
 			secondaryEditor.Mode = CaseMode.UpperCase;
 			secondaryEditor.Size = new Size(412, 643);
 			secondaryEditor.TabIndex = 127;
@@ -1514,51 +1514,51 @@ namespace Audio
 			secondaryEditor.Edited += new EventHandler(this.Editor_Edited);
 			secondaryEditor.Refreshed += new EventHandler(this.SecondaryEditor_Refreshed);
 			// headroomSlider
-			headroomSlider.A(Resources.ChunkNames.BN());
+			headroomSlider.SetCaption(Resources.ChunkNames.LevelCaption());
 			headroomSlider.ImeMode = ImeMode.On;
-			headroomSlider.B(5);
+			headroomSlider.SetLargeChange(5);
 			headroomSlider.Location = new Point(305, 217);
-			headroomSlider.a(15);
-			headroomSlider.A(0);
-			headroomSlider.Name = Resources.ChunkNames.Bn();
-			headroomSlider.b(false);
-			headroomSlider.a(false);
-			headroomSlider.B(false);
+			headroomSlider.SetMaximum(15);
+			headroomSlider.SetMinimum(0);
+			headroomSlider.Name = Resources.ChunkNames.HeadroomSliderName();
+			headroomSlider.SetTicks(false);
+			headroomSlider.SetWarning(false);
+			headroomSlider.SetBorder(false);
 			headroomSlider.Size = new Size(50, 90);
-			headroomSlider.b(1);
+			headroomSlider.SetSmallChange(1);
 			headroomSlider.TabIndex = 121;
-			headroomSlider.a((string)null);
-			headroomSlider.C(0);
-			headroomSlider.A(new EventHandler(this.HeadroomSlider_Changed));
+			headroomSlider.SetUnit((string)null);
+			headroomSlider.SetValue(0);
+			headroomSlider.AddValueChanged(new EventHandler(this.HeadroomSlider_Changed));
 			// saveAsButton
 			saveAsButton.Location = new Point(318, 12);
-			saveAsButton.Name = Resources.ChunkNames.BO();
+			saveAsButton.Name = Resources.ChunkNames.SaveAsButtonName();
 			saveAsButton.Size = new Size(96, 32);
 			saveAsButton.TabIndex = 129;
-			saveAsButton.Text = Resources.ChunkNames.Bo();
+			saveAsButton.Text = Resources.ChunkNames.SaveAsButtonText();
 			saveAsButton.UseVisualStyleBackColor = true;
 			saveAsButton.Click += new EventHandler(this.SaveAsButton_Click);
 			// cardNameLabel
 			cardNameLabel.AutoSize = true;
 			cardNameLabel.Location = new Point(27, 68);
-			cardNameLabel.Name = Resources.ChunkNames.BP();
+			cardNameLabel.Name = Resources.ChunkNames.CardNameLabelName();
 			cardNameLabel.Size = new Size(60, 13);
 			cardNameLabel.TabIndex = 131;
-			cardNameLabel.Text = Resources.ChunkNames.Bp();
+			cardNameLabel.Text = Resources.ChunkNames.CardNameLabelText();
 			// cardNameTextBox
 			cardNameTextBox.AcceptsReturn = true;
 			cardNameTextBox.Location = new Point(100, 65);
 			cardNameTextBox.MaxLength = 8;
-			cardNameTextBox.Name = Resources.ChunkNames.BQ();
+			cardNameTextBox.Name = Resources.ChunkNames.CardNameTextBoxName();
 			cardNameTextBox.Size = new Size(79, 20);
 			cardNameTextBox.TabIndex = 130;
 			cardNameTextBox.TextChanged += new EventHandler(this.CardNameTextBox_TextChanged);
 			// defaultButton
 			defaultButton.Location = new Point(222, 63);
-			defaultButton.Name = Resources.ChunkNames.Bq();
+			defaultButton.Name = Resources.ChunkNames.DefaultButtonName();
 			defaultButton.Size = new Size(149, 23);
 			defaultButton.TabIndex = 132;
-			defaultButton.Text = Resources.ChunkNames.BR();
+			defaultButton.Text = Resources.ChunkNames.DefaultButtonText();
 			defaultButton.UseVisualStyleBackColor = true;
 			defaultButton.Visible = false;
 			defaultButton.Click += new EventHandler(this.DefaultButton_Click);
@@ -1607,9 +1607,9 @@ namespace Audio
 			MaximizeBox = false;
 			this.MaximumSize = new Size(1291, 752);
 			this.MinimumSize = new Size(1291, 752);
-			this.Name = Resources.ChunkNames.Br();
+			this.Name = Resources.ChunkNames.MainFormName();
 			SizeGripStyle = SizeGripStyle.Hide;
-			this.Text = Resources.ChunkNames.g();
+			this.Text = Resources.ChunkNames.MainFormText();
 			FormClosing += new FormClosingEventHandler(this.MainForm_FormClosing);
 			this.KeyDown += new KeyEventHandler(this.MainForm_KeyDown);
 			this.KeyPress += new KeyPressEventHandler(this.MainForm_KeyPress);

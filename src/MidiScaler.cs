@@ -5,7 +5,7 @@ namespace Audio
 	internal static class MidiScaler
 	{
 		// Peak of |x|.
-		public static float A(float[] samples)
+		public static float GetPeak(float[] samples)
 		{
 			float peak = 0f;
 			for (int i = 0; i < samples.Length; i++)
@@ -26,13 +26,13 @@ namespace Audio
 		}
 
 		// Scales the samples in place so that a peak of `peak` lands at `levelDb`.
-		public static void a(float[] samples, float peak, float levelDb)
+		public static void Normalize(float[] samples, float peak, float levelDb)
 		{
-			MidiScaler.ApplyGain(samples, levelDb - MidiScaler.a(peak));
+			MidiScaler.ApplyGain(samples, levelDb - MidiScaler.ToDecibels(peak));
 		}
 
 		// Linear level to dB.
-		public static float a(float level)
+		public static float ToDecibels(float level)
 		{
 			return (float)(20.0 * Math.Log10(level));
 		}

@@ -3,7 +3,7 @@ namespace Audio
 	internal static class PercentFormatter
 	{
 		// A 0..127 value as percent.
-		public static float a(int value)
+		public static float ToPercent(int value)
 		{
 			return (float)value * 100f / 127f;
 		}

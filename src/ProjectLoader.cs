@@ -8,10 +8,10 @@ namespace Audio
 	{
 		public enum LoadResult
 		{
-			A,	// done
-			a,	// not a card file
-			B,	// made by a newer version
-			b	// damaged
+			Done,
+			NotACardFile,
+			NewerVersion,
+			Damaged
 		}
 
 		private const int Magic = 0x44524143;	// "CARD"
@@ -19,16 +19,16 @@ namespace Audio
 		private const int Version = 1;
 
 		// Saves the card to path
-		public static void A(CurveData card, string path)
+		public static void Save(CurveData card, string path)
 		{
 			using (BinaryWriter writer = new BinaryWriter(File.Create(path)))
 			{
 				writer.Write(Magic);
 				writer.Write(Version);
-				writer.Write(card.b());
-				writer.Write(card.C());
-				writer.Write(card.c().Count);
-				foreach (SampleDocument patch in card.c())
+				writer.Write(card.GetName());
+				writer.Write(card.GetSerial());
+				writer.Write(card.GetPatches().Count);
+				foreach (SampleDocument patch in card.GetPatches())
 				{
 					writer.Write(patch.Name);
 					writer.Write(patch.Precision);
@@ -92,22 +92,22 @@ namespace Audio
 		}
 
 		// Opens the card file at path into the (cleared) card
-		public static LoadResult a(CurveData card, string path)
+		public static LoadResult Load(CurveData card, string path)
 		{
 			byte[] data = File.ReadAllBytes(path);
 			BinaryReader reader = new BinaryReader(new MemoryStream(data));
 			if (data.Length < 4 || reader.ReadInt32() != Magic)
 			{
-				return LoadResult.a;
+				return LoadResult.NotACardFile;
 			}
 			try
 			{
 				if (reader.ReadInt32() > Version)
 				{
-					return LoadResult.B;
+					return LoadResult.NewerVersion;
 				}
-				card.A(reader.ReadString());
-				card.C(reader.ReadString());
+				card.SetName(reader.ReadString());
+				card.SetSerial(reader.ReadString());
 				int count = reader.ReadInt32();
 				for (int i = 0; i < count; i++)
 				{
@@ -127,14 +127,14 @@ namespace Audio
 					patch.FrameCount = reader.ReadInt32();
 					ReadLayer(reader, patch.Primary, count);
 					ReadLayer(reader, patch.Secondary, count);
-					card.c().Add(patch);
+					card.GetPatches().Add(patch);
 				}
-				return (reader.BaseStream.Position == data.Length) ? LoadResult.A : LoadResult.b;
+				return (reader.BaseStream.Position == data.Length) ? LoadResult.Done : LoadResult.Damaged;
 			}
 			catch (Exception)
 			{
 				// Cut short or garbled
-				return LoadResult.b;
+				return LoadResult.Damaged;
 			}
 		}
 

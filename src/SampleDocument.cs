@@ -13,7 +13,7 @@ namespace Audio
 			Both
 		}
 
-		private string name = Resources.ChunkNames.Bs();
+		private string name = Resources.ChunkNames.DefaultPatchName();
 
 		private int precision = 8;
 
@@ -53,14 +53,14 @@ namespace Audio
 			}
 			set
 			{
-				string text = SampleEncoder.A(value, 8);
+				string text = SampleEncoder.Truncate(value, 8);
 				if (this.name != text)
 				{
 					this.name = text;
 					PropertyChangedEventHandler propertyChangedEventHandler = this.PropertyChanged;
 					if (propertyChangedEventHandler != null)
 					{
-						propertyChangedEventHandler(this, new PropertyChangedEventArgs(Resources.ChunkNames.i()));
+						propertyChangedEventHandler(this, new PropertyChangedEventArgs(Resources.ChunkNames.NameProperty()));
 					}
 				}
 			}
@@ -251,11 +251,11 @@ namespace Audio
 						}
 						else
 						{
-							float peak = MidiScaler.A(samples);
+							float peak = MidiScaler.GetPeak(samples);
 							bool hasLoop = false;
 							int loopStart = 0;
 							int loopEnd = 0;
-							SamplerChunk sampler = wave.Chunks.Find((Chunk chunk) => chunk.ChunkId == Resources.ChunkNames.B()) as SamplerChunk;
+							SamplerChunk sampler = wave.Chunks.Find((Chunk chunk) => chunk.ChunkId == Resources.ChunkNames.SamplerChunkId()) as SamplerChunk;
 							if (sampler != null && sampler.Loops.Count > 0 && (sampler.Loops[0].LoopType == 0 || sampler.Loops[0].LoopType == 2))
 							{
 								hasLoop = true;
@@ -263,8 +263,8 @@ namespace Audio
 								loopEnd = sampler.Loops[0].LoopEnd;
 								this.Layout = (sampler.Loops[0].LoopType == 0) ? Direction.Forward : Direction.Backward;
 							}
-							this.TargetRate = SampleEncoder.A((double)wave.Format.SampleRate);
-							int rate = SampleEncoder.A(this.TargetRate);
+							this.TargetRate = SampleEncoder.RateToIndex((double)wave.Format.SampleRate);
+							int rate = SampleEncoder.IndexToRate(this.TargetRate);
 							if (rate != wave.Format.SampleRate)
 							{
 								samples = Resampler.Resample(samples, wave.Format.SampleRate, rate);
@@ -295,9 +295,9 @@ namespace Audio
 									this.Primary.Loop.End = loopEnd;
 								}
 							}
-							if (target == WriteTarget.Both && this.Name == Resources.ChunkNames.Bs())
+							if (target == WriteTarget.Both && this.Name == Resources.ChunkNames.DefaultPatchName())
 							{
-								this.Name = Path.GetFileNameWithoutExtension(path).Replace(Resources.ChunkNames.BT(), Resources.ChunkNames.Bt());
+								this.Name = Path.GetFileNameWithoutExtension(path).Replace(Resources.ChunkNames.Space(), Resources.ChunkNames.EmptyString());
 							}
 							this.EnsureBuffers();
 							result = true;

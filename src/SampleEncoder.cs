@@ -13,13 +13,13 @@ namespace Audio
         private static readonly int[] Rates = new int[] { 0, 8000, 11025, 16000, 22050, 32000, 44100 };
 
         // Clamp a value to the range min..max
-        public static float A(float value, float min, float max)
+        public static float Clamp(float value, float min, float max)
         {
             return Math.Max(min, Math.Min(value, max));
         }
 
         // Index of the supported rate nearest to hz
-        public static int A(double hz)
+        public static int RateToIndex(double hz)
         {
             int index = 1;
             for (int i = 2; i < Rates.Length; i++)
@@ -31,50 +31,50 @@ namespace Audio
         }
 
         // Rate in Hz of a rate index
-        public static int A(int index)
+        public static int IndexToRate(int index)
         {
             return Rates[index];
         }
 
         // The text cut to at most length characters
-        public static string A(string text, int length)
+        public static string Truncate(string text, int length)
         {
             return (text.Length > length) ? text.Substring(0, length) : text;
         }
 
         // The text as exactly length ASCII bytes, padded with spaces
-        public static byte[] a(string text, int length)
+        public static byte[] ToBytes(string text, int length)
         {
-            return Encoding.ASCII.GetBytes(A(text ?? string.Empty, length).PadRight(length));
+            return Encoding.ASCII.GetBytes(Truncate(text ?? string.Empty, length).PadRight(length));
         }
 
         // Value rounded up to a multiple of step
-        public static int B(int value, int step)
+        public static int RoundUp(int value, int step)
         {
             return (value + step - 1) / step * step;
         }
 
         // Value rounded down to a multiple of step
-        public static int a(int value, int step)
+        public static int RoundDown(int value, int step)
         {
             return value / step * step;
         }
 
         // Value kept within what a field of that many bits holds
-        public static int c(int value, int bits)
+        public static int LimitToBits(int value, int bits)
         {
             return Math.Max(0, Math.Min(value, (1 << bits) - 1));
         }
 
         // Write the value count times
-        public static void A(BinaryWriter writer, byte value, int count)
+        public static void Fill(BinaryWriter writer, byte value, int count)
         {
             for (int i = 0; i < count; i++)
                 writer.Write(value);
         }
 
         // Write the value until the stream reaches position
-        public static void a(BinaryWriter writer, byte value, int position)
+        public static void FillTo(BinaryWriter writer, byte value, int position)
         {
             while (writer.BaseStream.Position < position)
                 writer.Write(value);
@@ -86,7 +86,7 @@ namespace Audio
             byte[] result = new byte[count * 2];
             for (int i = 0; i < count; i++)
             {
-                short value = (short)Math.Round(A(samples[i], -1f, 1f) * short.MaxValue);
+                short value = (short)Math.Round(Clamp(samples[i], -1f, 1f) * short.MaxValue);
                 result[i * 2] = (byte)value;
                 result[i * 2 + 1] = (byte)(value >> 8);
             }

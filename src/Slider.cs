@@ -28,14 +28,14 @@ namespace Audio
 
 			// The value to format.
 
-			public int A()
+			public int GetValue()
 			{
 				return value;
 			}
 
 			// Sets the text to show.
 
-			public void A(string text)
+			public void SetText(string text)
 			{
 				this.text = text;
 			}
@@ -81,14 +81,14 @@ namespace Audio
 
 		// Sets the caption.
 
-		public void A(string caption)
+		public void SetCaption(string caption)
 		{
 			captionLabel.Text = caption;
 		}
 
 		// Sets the unit shown after the value (null = none).
 
-		public void a(string unit)
+		public void SetUnit(string unit)
 		{
 			this.unit = unit;
 			ShowValue();
@@ -96,7 +96,7 @@ namespace Audio
 
 		// Sets the minimum (the maximum is raised to it when below).
 
-		public void A(int minimum)
+		public void SetMinimum(int minimum)
 		{
 			trackBar.SetRange(minimum, Math.Max(minimum, trackBar.Maximum));
 			ShowValue();
@@ -104,7 +104,7 @@ namespace Audio
 
 		// Sets the maximum (the minimum is lowered to it when above).
 
-		public void a(int maximum)
+		public void SetMaximum(int maximum)
 		{
 			trackBar.SetRange(Math.Min(maximum, trackBar.Minimum), maximum);
 			ShowValue();
@@ -112,35 +112,35 @@ namespace Audio
 
 		// Sets the small step (arrow keys).
 
-		public void b(int step)
+		public void SetSmallChange(int step)
 		{
 			trackBar.SmallChange = step;
 		}
 
 		// Sets the large step (page keys and clicks on the track).
 
-		public void B(int step)
+		public void SetLargeChange(int step)
 		{
 			trackBar.LargeChange = step;
 		}
 
 		// Sets the value, clamped to the range.
 
-		public void C(int value)
+		public void SetValue(int value)
 		{
 			trackBar.Value = Math.Max(trackBar.Minimum, Math.Min(trackBar.Maximum, value));
 		}
 
 		// The value.
 
-		public int F()
+		public int GetValue()
 		{
 			return trackBar.Value;
 		}
 
 		// Highlights the value text as a warning.
 
-		public void a(bool warning)
+		public void SetWarning(bool warning)
 		{
 			if (warning)
 			{
@@ -157,28 +157,28 @@ namespace Audio
 
 		// Shows tick marks beside the track.
 
-		public void b(bool ticks)
+		public void SetTicks(bool ticks)
 		{
 			trackBar.TickStyle = ticks ? TickStyle.BottomRight : TickStyle.None;
 		}
 
 		// Draws a border around the slider.
 
-		public void B(bool border)
+		public void SetBorder(bool border)
 		{
 			BorderStyle = border ? BorderStyle.FixedSingle : BorderStyle.None;
 		}
 
 		// Adds a handler called whenever the value changes.
 
-		public void A(EventHandler handler)
+		public void AddValueChanged(EventHandler handler)
 		{
 			changed += handler;
 		}
 
 		// Adds the formatter of the value text.
 
-		public void A(SliderValueHandler handler)
+		public void AddFormatter(SliderValueHandler handler)
 		{
 			formatter += handler;
 			ShowValue();

@@ -26,7 +26,7 @@ namespace Audio
 
 		// Sets the waveform (values -1..1).
 
-		public void A(float[] wave)
+		public void SetWave(float[] wave)
 		{
 			this.wave = wave;
 			Invalidate();
@@ -34,7 +34,7 @@ namespace Audio
 
 		// Sets the curve (values 0..1).
 
-		public void a(float[] curve)
+		public void SetCurve(float[] curve)
 		{
 			this.curve = curve;
 			Invalidate();
@@ -42,21 +42,21 @@ namespace Audio
 
 		// Clears the waveform.
 
-		public void C()
+		public void ClearWave()
 		{
-			A((float[])null);
+			SetWave((float[])null);
 		}
 
 		// Clears the curve.
 
-		public void c()
+		public void ClearCurve()
 		{
-			a((float[])null);
+			SetCurve((float[])null);
 		}
 
 		// Shows or hides the curve.
 
-		public void A(bool show)
+		public void SetShowCurve(bool show)
 		{
 			showCurve = show;
 			Invalidate();
@@ -64,7 +64,7 @@ namespace Audio
 
 		// Sets the colour of the waveform.
 
-		public void A(Color color)
+		public void SetWaveColor(Color color)
 		{
 			waveColor = color;
 			Invalidate();
@@ -72,7 +72,7 @@ namespace Audio
 
 		// Sets the colour of the curve.
 
-		public void a(Color color)
+		public void SetCurveColor(Color color)
 		{
 			curveColor = color;
 			Invalidate();
@@ -80,7 +80,7 @@ namespace Audio
 
 		// Sets the colour of the axis.
 
-		public void B(Color color)
+		public void SetAxisColor(Color color)
 		{
 			axisColor = color;
 			Invalidate();

@@ -12,37 +12,37 @@ namespace Audio.Tests
         private static CurveData Card(params int[] lengths)
         {
             var card = new CurveData();
-            Assert.True(card.B());
-            card.e();
-            Assert.False(card.B());
+            Assert.True(card.IsClosed());
+            card.Reset();
+            Assert.False(card.IsClosed());
             foreach (int n in lengths)
-                Assert.True(card.B(TestWaves.Write(TestWaves.Sine(n, 440, 8000), 8000, 1, 16)));
+                Assert.True(card.AddPatch(TestWaves.Write(TestWaves.Sine(n, 440, 8000), 8000, 1, 16)));
             return card;
         }
 
         // As MainForm.UpdateDisplay: render every layer, linked ones from their source
         private static void Render(CurveData card)
         {
-            foreach (SampleDocument p in card.c())
+            foreach (SampleDocument p in card.GetPatches())
             {
-                int rate = SampleEncoder.A(p.TargetRate);
-                p.Secondary.Render(rate, card.A(p.Secondary));
-                p.Primary.Render(rate, card.A(p.Primary));
+                int rate = SampleEncoder.IndexToRate(p.TargetRate);
+                p.Secondary.Render(rate, card.GetLinkedLayer(p.Secondary));
+                p.Primary.Render(rate, card.GetLinkedLayer(p.Primary));
             }
         }
 
         private static string Save(CurveData card)
         {
             string path = Path.GetTempFileName();
-            ProjectLoader.A(card, path);
+            ProjectLoader.Save(card, path);
             return path;
         }
 
         private static ProjectLoader.LoadResult Open(string path, CurveData card = null)
         {
             card = card ?? new CurveData();
-            card.e();
-            return ProjectLoader.a(card, path);
+            card.Reset();
+            return ProjectLoader.Load(card, path);
         }
 
         // Gives every setting of o (its properties, and those of its public fields) a new value
@@ -77,10 +77,10 @@ namespace Audio.Tests
         public void SavedCardOpensWithItsPatchesLayersAndLinks()
         {
             CurveData card = Card(1000, 600);
-            Assert.False(card.B(Path.GetTempFileName()));       // not a WAV: nothing added
-            Assert.Equal(2, card.c().Count);
-            card.A("MyCard");
-            SampleDocument first = card.c()[0], second = card.c()[1];
+            Assert.False(card.AddPatch(Path.GetTempFileName()));       // not a WAV: nothing added
+            Assert.Equal(2, card.GetPatches().Count);
+            card.SetName("MyCard");
+            SampleDocument first = card.GetPatches()[0], second = card.GetPatches()[1];
             int n = 0;
             Change(first, ref n);
             Change(second, ref n);
@@ -90,13 +90,13 @@ namespace Audio.Tests
             second.Secondary.Samples = null;
 
             var opened = new CurveData();
-            Assert.Equal(ProjectLoader.LoadResult.A, Open(Save(card), opened));
-            Assert.Equal("MyCard", opened.b());
-            Assert.Equal(card.C(), opened.C());
-            Assert.Equal(card.c().Select(Dump), opened.c().Select(Dump));
-            Assert.Same(opened.c()[0].Primary, opened.A(opened.c()[1].Primary));
-            Assert.Same(opened.c()[1].Secondary, opened.A(opened.c()[0].Secondary));
-            Assert.Null(opened.A(opened.c()[0].Primary));
+            Assert.Equal(ProjectLoader.LoadResult.Done, Open(Save(card), opened));
+            Assert.Equal("MyCard", opened.GetName());
+            Assert.Equal(card.GetSerial(), opened.GetSerial());
+            Assert.Equal(card.GetPatches().Select(Dump), opened.GetPatches().Select(Dump));
+            Assert.Same(opened.GetPatches()[0].Primary, opened.GetLinkedLayer(opened.GetPatches()[1].Primary));
+            Assert.Same(opened.GetPatches()[1].Secondary, opened.GetLinkedLayer(opened.GetPatches()[0].Secondary));
+            Assert.Null(opened.GetLinkedLayer(opened.GetPatches()[0].Primary));
         }
 
         [Fact]
@@ -109,27 +109,27 @@ namespace Audio.Tests
             File.WriteAllBytes(newer, copy);
             File.WriteAllBytes(damaged, saved.Take(saved.Length - 7).ToArray());
 
-            Assert.Equal(ProjectLoader.LoadResult.a, Open(TestWaves.Write(new float[10], 8000, 1, 16)));
-            Assert.Equal(ProjectLoader.LoadResult.B, Open(newer));
-            Assert.Equal(ProjectLoader.LoadResult.b, Open(damaged));
+            Assert.Equal(ProjectLoader.LoadResult.NotACardFile, Open(TestWaves.Write(new float[10], 8000, 1, 16)));
+            Assert.Equal(ProjectLoader.LoadResult.NewerVersion, Open(newer));
+            Assert.Equal(ProjectLoader.LoadResult.Damaged, Open(damaged));
         }
 
         [Fact]
         public void WritesCardImage()
         {
             CurveData card = Card(1000, 600);
-            card.c()[1].Primary.Slot = 0;
+            card.GetPatches()[1].Primary.Slot = 0;
             Render(card);
 
             byte[] image = new byte[524288];
             Assert.True(BankWriter.WriteBank(card, image, true));
-            Assert.Equal(SampleEncoder.a(Resources.ChunkNames.F(), 12), image.Take(12).ToArray());
+            Assert.Equal(SampleEncoder.ToBytes(Resources.ChunkNames.CardImageId(), 12), image.Take(12).ToArray());
 
             image = new byte[524288];
             Assert.True(BankWriter.WriteBank(card, image, false));
             Assert.Equal(0, image[0x80]);
             Assert.Equal(2, image[0x81]);
-            Assert.Equal(SampleEncoder.a(card.c()[0].Name, 8), image.Skip(0x100).Take(8).ToArray());
+            Assert.Equal(SampleEncoder.ToBytes(card.GetPatches()[0].Name, 8), image.Skip(0x100).Take(8).ToArray());
         }
 
         [Fact]
@@ -137,7 +137,7 @@ namespace Audio.Tests
         {
             CurveData card = Card();
             SampleDocument patch = new SampleDocument();
-            card.c().Add(patch);
+            card.GetPatches().Add(patch);
             Assert.True(patch.Load(TestWaves.Write(TestWaves.Sine(1000, 440, 8000), 8000, 1, 16), SampleDocument.WriteTarget.Primary));
             Render(card);
             Assert.True(BankWriter.WriteBank(card, new byte[524288], false));

@@ -16,8 +16,8 @@ namespace Audio.Tests
             patch = new SampleDocument();
             Assert.True(patch.Load(path, SampleDocument.WriteTarget.Both));
             var card = new CurveData();
-            card.e();
-            card.c().Add(patch);
+            card.Reset();
+            card.GetPatches().Add(patch);
             return new EnvelopeEditor { Mode = CaseMode.LowerCase, CurveSource = card, Patch = patch };
         }
 
@@ -44,7 +44,7 @@ namespace Audio.Tests
             EnvelopeEditor editor = Open(out SampleDocument patch);
             float[] before = (float[])editor.Output.Clone();
             float gain = patch.Primary.Gain;
-            Assert.Equal((int)(gain * 100), Find(editor, "gainSlider").F());
+            Assert.Equal((int)(gain * 100), Find(editor, "gainSlider").GetValue());
 
             Track(Find(editor, "gainSlider")).Value = 25;
             Assert.Equal(0.25f, patch.Primary.Gain);
@@ -63,7 +63,7 @@ namespace Audio.Tests
             EnvelopeEditor editor = Open(out SampleDocument patch);
             Track(Find(editor, "highKeySlider")).Value = 120;
             Assert.Equal(120, patch.Primary.HighKey);
-            Assert.Equal(7, Find(editor, "lowKeySlider").F());
+            Assert.Equal(7, Find(editor, "lowKeySlider").GetValue());
             Assert.Equal(7, patch.Primary.LowKey);
         }
 

@@ -90,9 +90,9 @@ namespace Audio.Tests
             string first = Plug("a");
             Plug("b");
             DeviceUploader uploader = new DeviceUploader();
-            BindingList<DeviceUploader.cb> devices = uploader.GetDevices();
+            BindingList<DeviceUploader.Device> devices = uploader.GetDevices();
             Assert.Equal(2, devices.Count);
-            DeviceUploader.cb kept = devices[1];
+            DeviceUploader.Device kept = devices[1];
 
             Directory.Delete(first, true);
             Plug("c");

@@ -25,7 +25,7 @@ namespace Audio.Tests
             string path = TestWaves.Write(frames, 22050, 2, 16, 1, 2, 100, 1500);
             var doc = new SampleDocument();
             Assert.True(doc.Load(path, SampleDocument.WriteTarget.Both));
-            Assert.Equal(22050, SampleEncoder.A(doc.TargetRate));
+            Assert.Equal(22050, SampleEncoder.IndexToRate(doc.TargetRate));
             Assert.Equal(Direction.Backward, doc.Layout);
             Assert.Equal(Path.GetFileNameWithoutExtension(path).Substring(0, 8), doc.Name);
             foreach (Layer layer in new[] { doc.Primary, doc.Secondary })
@@ -61,7 +61,7 @@ namespace Audio.Tests
             {
                 var doc = new SampleDocument();
                 Assert.True(doc.Load(TestWaves.Write(TestWaves.Sine(rate / 10, 300, rate), rate, 1, 16, 1, 0, rate / 100, rate / 12), SampleDocument.WriteTarget.Both));
-                int target = SampleEncoder.A(doc.TargetRate);
+                int target = SampleEncoder.IndexToRate(doc.TargetRate);
                 Assert.Equal((target / 100, target / 12), (doc.Primary.Loop.Start, doc.Primary.Loop.End));
             }
 
@@ -130,7 +130,7 @@ namespace Audio.Tests
         {
             float[] tone = TestWaves.Sine(1000, 440, 22050);
             string path = Path.GetTempFileName();
-            using (var stream = new P(tone, 22050, 16, 1))
+            using (var stream = new WaveStream(tone, 22050, 16, 1))
             using (var file = File.Create(path))
                 stream.CopyTo(file);
             using (var wave = new WaveFile(path))
@@ -147,21 +147,21 @@ namespace Audio.Tests
         [Fact]
         public void LowPassPassesDcStopsNyquistAndReportsItsDelay()
         {
-            var filter = new q(q.cw.a, 0.05, 0.707, 0);
+            var filter = new Biquad(Biquad.FilterType.LowPass, 0.05, 0.707, 0);
             float last = 0;
-            for (int i = 0; i < 500; i++) last = filter.A(1f);
+            for (int i = 0; i < 500; i++) last = filter.Process(1f);
             Assert.Equal(1, last, 1e-3);
-            filter.B();
-            for (int i = 0; i < 500; i++) last = filter.A(i % 2 == 0 ? 1f : -1f);
+            filter.Reset();
+            for (int i = 0; i < 500; i++) last = filter.Process(i % 2 == 0 ? 1f : -1f);
             Assert.True(Math.Abs(last) < 0.01f);
 
-            filter = new q(q.cw.d, 0.05, 0.707, 0);
-            int delay = filter.b();
+            filter = new Biquad(Biquad.FilterType.AntiAlias, 0.05, 0.707, 0);
+            int delay = filter.GetDelay();
             Assert.InRange(delay, 3, 6);
             float[] slow = TestWaves.Sine(2000, 2, 1000);
             for (int i = 0; i < 2000; i++)
             {
-                float y = filter.A(slow[i]);
+                float y = filter.Process(slow[i]);
                 if (i > 500) Assert.Equal(slow[i - delay], y, 0.01);
             }
         }
@@ -172,7 +172,7 @@ namespace Audio.Tests
             var layer = new Layer(CaseMode.UpperCase);
             layer.Envelope.Attack = 1; layer.Envelope.Decay = 2; layer.Envelope.Sustain = 64; layer.Envelope.Release = 5;
             int release;
-            float[] curve = layer.CreateAmpEnvelope(8000, 2000, out release).A(2000, release);
+            float[] curve = layer.CreateAmpEnvelope(8000, 2000, out release).GetCurve(2000, release);
             Assert.InRange(curve[40], 0.4f, 0.6f);
             Assert.Equal(1, curve.Max(), 1e-3);
             Assert.Equal(64 / 127.0, curve[1000], 1e-5);
@@ -180,7 +180,7 @@ namespace Audio.Tests
             Assert.True(curve[1999] < 0.01f);
 
             layer.Envelope.Attack = 0;
-            Assert.Equal(1.0, layer.CreateAmpEnvelope(8000, 2000, out release).A());
+            Assert.Equal(1.0, layer.CreateAmpEnvelope(8000, 2000, out release).Next());
         }
     }
 }

@@ -2,18 +2,18 @@ using System;
 
 namespace Audio
 {
-	public class q
+	public class Biquad
 	{
-		public enum cw
+		public enum FilterType
 		{
-			A,
-			a,
-			B,
-			b,
-			d
+			HighPass,
+			LowPass,
+			LowShelf,
+			HighShelf,
+			AntiAlias
 		}
 
-		private q.cw type;
+		private Biquad.FilterType type;
 
 		private double frequency;
 
@@ -35,18 +35,18 @@ namespace Audio
 
 		private double z2;
 
-		// type: A high-pass, a low-pass, B low shelf, b high shelf, d anti-alias low-pass; f: cutoff / sample rate.
-		public q(q.cw type, double f, double Q, double gainDb)
+		// f: cutoff / sample rate.
+		public Biquad(Biquad.FilterType type, double f, double Q, double gainDb)
 		{
 			this.type = type;
 			this.frequency = Math.Min(f, 0.49);
 			this.quality = Q;
 			this.gain = gainDb;
-			this.A();
+			this.Prepare();
 		}
 
 		// Computes the coefficients (RBJ cookbook biquad) and clears the state.
-		public void A()
+		public void Prepare()
 		{
 			double w = 2.0 * Math.PI * this.frequency;
 			double cos = Math.Cos(w);
@@ -56,7 +56,7 @@ namespace Audio
 			double n0, n1, n2, d0, d1, d2;
 			switch (this.type)
 			{
-			case q.cw.A:
+			case Biquad.FilterType.HighPass:
 				n0 = (1.0 + cos) / 2.0;
 				n1 = -(1.0 + cos);
 				n2 = n0;
@@ -64,7 +64,7 @@ namespace Audio
 				d1 = -2.0 * cos;
 				d2 = 1.0 - alpha;
 				break;
-			case q.cw.B:
+			case Biquad.FilterType.LowShelf:
 				n0 = g * ((g + 1.0) - (g - 1.0) * cos + root);
 				n1 = 2.0 * g * ((g - 1.0) - (g + 1.0) * cos);
 				n2 = g * ((g + 1.0) - (g - 1.0) * cos - root);
@@ -72,7 +72,7 @@ namespace Audio
 				d1 = -2.0 * ((g - 1.0) + (g + 1.0) * cos);
 				d2 = (g + 1.0) + (g - 1.0) * cos - root;
 				break;
-			case q.cw.b:
+			case Biquad.FilterType.HighShelf:
 				n0 = g * ((g + 1.0) + (g - 1.0) * cos + root);
 				n1 = -2.0 * g * ((g - 1.0) + (g + 1.0) * cos);
 				n2 = g * ((g + 1.0) + (g - 1.0) * cos - root);
@@ -94,26 +94,26 @@ namespace Audio
 			this.b2 = n2 / d0;
 			this.a1 = d1 / d0;
 			this.a2 = d2 / d0;
-			this.B();
+			this.Reset();
 		}
 
 		// Clears the state.
-		public void B()
+		public void Reset()
 		{
 			this.z1 = 0.0;
 			this.z2 = 0.0;
 		}
 
 		// Group delay in samples in the pass band: at Nyquist for the high-pass, at DC for the others.
-		public int b()
+		public int GetDelay()
 		{
-			double s = (this.type == q.cw.A) ? -1.0 : 1.0;
+			double s = (this.type == Biquad.FilterType.HighPass) ? -1.0 : 1.0;
 			double delay = (s * this.b1 + 2.0 * this.b2) / (this.b0 + s * this.b1 + this.b2) - (s * this.a1 + 2.0 * this.a2) / (1.0 + s * this.a1 + this.a2);
 			return (int)Math.Round(delay);
 		}
 
 		// Filters one sample (transposed direct form II).
-		public float A(float input)
+		public float Process(float input)
 		{
 			double y = this.b0 * input + this.z1;
 			this.z1 = this.b1 * input - this.a1 * y + this.z2;

@@ -2,26 +2,26 @@ using System;
 
 namespace Audio
 {
-	public class S
+	public class Quantizer
 	{
 		private Route route;
 
 		private float scale = 32768f;
 
 		// Rounding route: RouteUpper rounds up, RouteLower down, RouteBeta to the nearest.
-		public void A(Route route)
+		public void SetRoute(Route route)
 		{
 			this.route = route;
 		}
 
 		// Word length in bits.
-		public void A(int bits)
+		public void SetBits(int bits)
 		{
 			this.scale = (float)(1 << (bits - 1));
 		}
 
 		// One sample quantized to the word length.
-		public float A(float input)
+		public float Process(float input)
 		{
 			double v = (double)input * this.scale;
 			switch (this.route)

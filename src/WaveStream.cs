@@ -2,10 +2,10 @@ using System.IO;
 
 namespace Audio
 {
-	internal class P : MemoryStream
+	internal class WaveStream : MemoryStream
 	{
 		// The samples as a PCM WAV file, positioned at its start.
-		public P(float[] samples, int rate, int bits, int channels)
+		public WaveStream(float[] samples, int rate, int bits, int channels)
 		{
 			WaveFormat format = new WaveFormat();
 			format.FormatTag = Grade.AlphaLower;
