@@ -268,17 +268,17 @@ namespace Audio
             writer.BaseStream.Position = 0;
 
             // Header fields default to 0xFF
-            SampleEncoder.Fill(writer, 0xFF, 144);
+            SampleEncoder.Fill(writer, FillByte, 144);
 
             // Key: 12 id bytes, 4 fixed bytes and two 8-byte serial fields
             byte[] key = new byte[32];
-            System.Array.Copy(SampleEncoder.ToBytes(Resources.ChunkNames.CardImageId(), 12), 0, key, 0, 12);
+            Array.Copy(SampleEncoder.ToBytes(Resources.ChunkNames.CardImageId(), 12), 0, key, 0, 12);
             key[12] = 0x00;     // placeholder
             key[13] = 0x00;     // placeholder
             key[14] = 0x00;     // placeholder
             key[15] = 0x00;     // placeholder
-            System.Array.Copy(SampleEncoder.ToBytes(bank.GetName(), 8), 0, key, 16, 8);
-            System.Array.Copy(SampleEncoder.ToBytes(bank.GetSerial(), 8), 0, key, 24, 8);
+            Array.Copy(SampleEncoder.ToBytes(bank.GetName(), 8), 0, key, 16, 8);
+            Array.Copy(SampleEncoder.ToBytes(bank.GetSerial(), 8), 0, key, 24, 8);
 
             // Store the key with the alternate bit permutation
             PackInto(key, buffer);
@@ -303,7 +303,7 @@ namespace Audio
             }
 
             writer.BaseStream.Position = 0x000000C4;
-            SampleEncoder.Fill(writer, 0xFF, 60);
+            SampleEncoder.Fill(writer, FillByte, 60);
 
             Dictionary<Layer, Layer.LoopPoints> loops;
             if (bank.IsPreview())
@@ -433,7 +433,7 @@ namespace Audio
                 }
             }
 
-            SampleEncoder.FillTo(writer, 0xFF, 1536);
+            SampleEncoder.FillTo(writer, FillByte, 1536);
             writer.BaseStream.Position = 0x00000600;
             foreach (DeviceConfig config in bank.GetConfigs())
             {
@@ -444,7 +444,7 @@ namespace Audio
                 writer.Write(config.GetEnabled() ? (byte)config.GetMode() : (byte)0);
                 writer.Write((byte)config.GetOffset());
                 if (config.GetVisible())
-                    writer.Write((byte)(0x80 | (byte)(config.GetLimit())));
+                    writer.Write((byte)(0x80 | config.GetLimit()));
                 else
                     writer.Write((byte)config.GetLimit());
 
@@ -566,12 +566,12 @@ namespace Audio
                         cents = Math.Abs(pitch.GetCents()) % 1200;
                     }
                     int negative = pitch.GetCents() < 0 ? 32 : 0;
-                    writer.Write((byte)(((entry.GetRange() + 2) << 6) | negative | (octaves << 3) | (int)pitch.GetShape()));
+                    writer.Write((byte)(((entry.GetRange() + 2) << 6) | negative | (octaves << 3) | pitch.GetShape()));
                     writer.Write((byte)(Math.Abs(cents) / 10));
                     if (!pitch.GetFlag())
                         writer.Write((byte)SampleEncoder.LimitToBits(pitch.GetAmount(), 7));
                     else
-                        writer.Write((byte)(128 | (byte)SampleEncoder.LimitToBits(pitch.GetAmount(), 7)));
+                        writer.Write((byte)(128 | SampleEncoder.LimitToBits(pitch.GetAmount(), 7)));
                     writer.Write((byte)SampleEncoder.LimitToBits(pitch.GetDetail(), 4));
                 }
                 SampleEncoder.Fill(writer, 0, (item.GetParts().Capacity - item.GetPartCount()) * 8);
@@ -638,7 +638,7 @@ namespace Audio
             }
 
             writer.BaseStream.Position = highest + 1;
-            SampleEncoder.FillTo(writer, 0xFF, 0x80000);
+            SampleEncoder.FillTo(writer, FillByte, 0x80000);
 
 
             if (scramble)

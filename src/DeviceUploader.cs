@@ -109,9 +109,9 @@ namespace Audio
                 switch (job.Mode)
                 {
                     case TransferMode.Send:
-                        GetSelectedDevice().SetPipeTimeout((byte)1, 5000);
+                        GetSelectedDevice().SetPipeTimeout(1, 5000);
 
-                        GetSelectedDevice().ControlTransfer(false, 2, 0, 0, (byte[])null);
+                        GetSelectedDevice().ControlTransfer(false, 2, 0, 0, null);
 
                         // Send the payload in fixed-size blocks, the last one holding the rest
                         const int blockSize = 8192;
@@ -119,8 +119,8 @@ namespace Audio
                         for (int block = 0; block < blockCount; block++)
                         {
                             byte[] buffer = new byte[Math.Min(blockSize, job.Payload.Length - block * blockSize)];
-                            System.Array.Copy(job.Payload, block * blockSize, buffer, 0, buffer.Length);
-                            GetSelectedDevice().WriteBulk((byte)1, buffer);
+                            Array.Copy(job.Payload, block * blockSize, buffer, 0, buffer.Length);
+                            GetSelectedDevice().WriteBulk(1, buffer);
 
                             ProgressInfo info = new ProgressInfo();
                             info.TotalBytes = job.Payload.Length;
@@ -129,7 +129,7 @@ namespace Audio
                             worker.ReportProgress(100 * block / blockCount, info);
                         }
 
-                        GetSelectedDevice().ControlTransfer(false, 3, 0, 0, (byte[])null);
+                        GetSelectedDevice().ControlTransfer(false, 3, 0, 0, null);
                         break;
                 }
             }

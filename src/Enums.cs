@@ -1,5 +1,3 @@
-using WinUsbDev;
-
 namespace Audio
 {
     public enum Grade

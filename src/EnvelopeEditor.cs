@@ -61,7 +61,7 @@ namespace Audio
 
 		// Components
 
-		private System.ComponentModel.IContainer components;
+		private IContainer components;
 		private GroupBox mainGroup;
 		private Button refreshButton;
 		private CheckBox showWaveformCheckBox;

@@ -10,7 +10,7 @@ namespace Audio
 			this.sections = new Biquad[steps];
 			for (int i = 0; i < steps; i++)
 			{
-				this.sections[i] = new Biquad(type, (double)f, 0.7071 + (double)amount, 0.0);
+				this.sections[i] = new Biquad(type, f, 0.7071 + amount, 0.0);
 			}
 		}
 

@@ -7,7 +7,7 @@ namespace Audio
 		// End 0..127 to a release time in seconds: exponential, 0.05 s at 0 to 25 s at 127.
 		public static float GetReleaseTime(int end)
 		{
-			return 0.05f * (float)Math.Pow(500.0, (double)end / 127.0);
+			return 0.05f * (float)Math.Pow(500.0, end / 127.0);
 		}
 	}
 }

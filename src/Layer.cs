@@ -50,7 +50,6 @@ namespace Audio
 
 			public LoopPoints(int mode, int start, int end)
 			{
-				this = default(LoopPoints);
 				this.Mode = mode;
 				this.Start = start;
 				this.End = end;
@@ -524,15 +523,15 @@ namespace Audio
 				{
 					steps = 16;
 				}
-				float amount = (float)this.LoopEnd / 10f;
-				shaper = new FilterCascade((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowPass : Biquad.FilterType.HighPass, (float)this.LoopStart / (float)sampleRate, amount, steps);
+				float amount = this.LoopEnd / 10f;
+				shaper = new FilterCascade((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowPass : Biquad.FilterType.HighPass, (float)this.LoopStart / sampleRate, amount, steps);
 				delay += shaper.GetDelay();
 				shaper.Prepare();
 			}
 			Biquad filter = null;
 			if (this.Bits > 0)
 			{
-				filter = new Biquad((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowShelf : Biquad.FilterType.HighShelf, (double)((float)this.Depth / (float)sampleRate), 0.7070000171661377, (double)this.Bits);
+				filter = new Biquad((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowShelf : Biquad.FilterType.HighShelf, (float)this.Depth / sampleRate, 0.707f, this.Bits);
 				delay += filter.GetDelay();
 				filter.Reset();
 			}
@@ -621,7 +620,7 @@ namespace Audio
 			float endLevel;
 			float step;
 			CurveResult envelope = this.CreateOutputEnvelope(sampleRate, out releaseTime, out startLevel, out endLevel, out step);
-			int length = Math.Min((int)(releaseTime * (float)sampleRate) + 419, this.Output.Length);
+			int length = Math.Min((int)(releaseTime * sampleRate) + 419, this.Output.Length);
 			if (output == null || output.Length != length)
 			{
 				output = new float[length];
@@ -632,7 +631,7 @@ namespace Audio
 			{
 				if (i < 420)
 				{
-					output[i] = this.Output[i] * (startLevel + (float)i * step);
+					output[i] = this.Output[i] * (startLevel + i * step);
 				}
 				else
 				{
@@ -653,10 +652,10 @@ namespace Audio
 			Biquad filter = null;
 			if (enabled && !this.IsSolo)
 			{
-				double cutoff = 8192.0 / (double)sampleRate;
+				double cutoff = 8192.0 / sampleRate;
 				if (cutoff < 0.5)
 				{
-					filter = new Biquad(Biquad.FilterType.AntiAlias, cutoff, 0.7070000171661377, 0.0);
+					filter = new Biquad(Biquad.FilterType.AntiAlias, cutoff, 0.707f, 0.0);
 					filter.Prepare();
 				}
 			}
@@ -704,17 +703,17 @@ namespace Audio
 			CurveResult result = new CurveResult();
 			result.SetAttackShape(100.0);
 			result.SetCurveShape(100.0);
-			float attack = (float)this.Envelope.Attack * 0.01f;
-			result.SetAttack((double)(attack * (float)sampleRate));
+			float attack = this.Envelope.Attack * 0.01f;
+			result.SetAttack(attack * sampleRate);
 			result.SetPeak(1.0);
-			float decay = (float)this.Envelope.Decay * 0.01f;
-			result.SetDecay((double)(decay * (float)sampleRate));
-			float release = 0.0001f + (float)this.Envelope.Release * 0.01f;
-			result.SetRelease((double)(release * (float)sampleRate));
-			result.SetSustain((double)((float)this.Envelope.Sustain / 127f));
+			float decay = this.Envelope.Decay * 0.01f;
+			result.SetDecay(decay * sampleRate);
+			float release = 0.0001f + this.Envelope.Release * 0.01f;
+			result.SetRelease(release * sampleRate);
+			result.SetSustain(this.Envelope.Sustain / 127f);
 			result.SetGate(true);
-			float sustain = (float)length / (float)sampleRate - attack - decay - release;
-			releasePoint = (int)((attack + decay + sustain) * (float)sampleRate);
+			float sustain = (float)length / sampleRate - attack - decay - release;
+			releasePoint = (int)((attack + decay + sustain) * sampleRate);
 			return result;
 		}
 
@@ -724,13 +723,13 @@ namespace Audio
 			result.SetCurveShape(0.16);
 			result.SetAttack(0.0);
 			releaseTime = FilterCurve.GetReleaseTime(this.End);
-			result.SetDecay((double)(releaseTime * (float)sampleRate));
+			result.SetDecay(releaseTime * sampleRate);
 			result.SetSustain(0.0);
 			double sustainTime = 0.0;
-			result.SetRelease(sustainTime * (double)sampleRate);
+			result.SetRelease(sustainTime * sampleRate);
 			result.SetGate(true);
-			startLevel = (float)(this.HighKey + this.LowKey) / 127f;
-			endLevel = (float)(this.Tuning + this.RootKey) / 127f;
+			startLevel = (this.HighKey + this.LowKey) / 127f;
+			endLevel = (this.Tuning + this.RootKey) / 127f;
 			step = (endLevel - startLevel) / 419f;
 			return result;
 		}
@@ -747,7 +746,7 @@ namespace Audio
 			{
 				if (i < 420)
 				{
-					array[i] = startLevel + (float)i * step;
+					array[i] = startLevel + i * step;
 				}
 				else
 				{

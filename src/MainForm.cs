@@ -443,7 +443,6 @@ namespace Audio
 			player.Stop();
 			primaryEditor.ApplyPatch();
 			float[] f2;
-			int num;
 
 			if (patch.ShowWaveform)
 			{
@@ -487,8 +486,7 @@ namespace Audio
 				}
 			}
 
-			num = SampleEncoder.IndexToRate(patch.TargetRate);
-			f2 = Resampler.Resample(f2, num, 48000);
+			f2 = Resampler.Resample(f2, SampleEncoder.IndexToRate(patch.TargetRate), 48000);
 			if (f2 == null)
 			{
 				return;
@@ -754,8 +752,7 @@ namespace Audio
 				return;
 			}
 			int selectedIndex = patchListBox.SelectedIndex;
-			int num = selectedIndex - 1;
-			this.SwapSlots(selectedIndex, num);
+			this.SwapSlots(selectedIndex, selectedIndex - 1);
 		}
 		
 		private void MoveDownButton_Click(object sender, EventArgs e)
@@ -765,8 +762,7 @@ namespace Audio
 				return;
 			}
 			int selectedIndex = patchListBox.SelectedIndex;
-			int num = selectedIndex + 1;
-			 this.SwapSlots(selectedIndex, num);
+			this.SwapSlots(selectedIndex, selectedIndex + 1);
 		}
 
 		private void PatchListBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -1527,7 +1523,7 @@ namespace Audio
 			headroomSlider.Size = new Size(50, 90);
 			headroomSlider.SetSmallChange(1);
 			headroomSlider.TabIndex = 121;
-			headroomSlider.SetUnit((string)null);
+			headroomSlider.SetUnit(null);
 			headroomSlider.SetValue(0);
 			headroomSlider.AddValueChanged(new EventHandler(this.HeadroomSlider_Changed));
 			// saveAsButton

@@ -5,7 +5,7 @@ namespace Audio
 		// A 0..127 value as percent.
 		public static float ToPercent(int value)
 		{
-			return (float)value * 100f / 127f;
+			return value * 100f / 127f;
 		}
 	}
 }

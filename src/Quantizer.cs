@@ -17,7 +17,7 @@ namespace Audio
 		// Word length in bits.
 		public void SetBits(int bits)
 		{
-			this.scale = (float)(1 << (bits - 1));
+			this.scale = 1 << (bits - 1);
 		}
 
 		// One sample quantized to the word length.

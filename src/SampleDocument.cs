@@ -263,7 +263,7 @@ namespace Audio
 								loopEnd = sampler.Loops[0].LoopEnd;
 								this.Layout = (sampler.Loops[0].LoopType == 0) ? Direction.Forward : Direction.Backward;
 							}
-							this.TargetRate = SampleEncoder.RateToIndex((double)wave.Format.SampleRate);
+							this.TargetRate = SampleEncoder.RateToIndex(wave.Format.SampleRate);
 							int rate = SampleEncoder.IndexToRate(this.TargetRate);
 							if (rate != wave.Format.SampleRate)
 							{

@@ -169,7 +169,7 @@ namespace Audio
                         fact.ChunkId = Resources.ChunkNames.Fact();
                         fact.Size = chunkSize;
 
-                        System.BitConverter.ToInt32(reader.ReadBytes(fact.Size), 0);
+                        BitConverter.ToInt32(reader.ReadBytes(fact.Size), 0);
                         this.Chunks.Add(fact);
 
                     }
@@ -262,7 +262,7 @@ namespace Audio
                         for (int i = 0; i < sampleCount; i++)
                         {
                             // convert the samples to float
-                            samples[i] = (float)System.BitConverter.ToDouble(rawData, i * 8);
+                            samples[i] = (float)BitConverter.ToDouble(rawData, i * 8);
                         }
 
                         break;
@@ -270,14 +270,14 @@ namespace Audio
                     case 32:
 
                         // speed up the buffer copying in bulk, thats it
-                        System.Buffer.BlockCopy(rawData, 0, samples, 0, dataSize);
+                        Buffer.BlockCopy(rawData, 0, samples, 0, dataSize);
 
                         // 32-bit PCM holds integers, not floats
                         if (this.Format.FormatTag == Grade.AlphaLower)
                         {
                             for (int i = 0; i < sampleCount; i++)
                             {
-                                samples[i] = System.BitConverter.ToInt32(rawData, i * 4) / -(float)Int32.MinValue;
+                                samples[i] = BitConverter.ToInt32(rawData, i * 4) / -(float)Int32.MinValue;
                             }
                         }
 
@@ -290,7 +290,7 @@ namespace Audio
                         for (int i = 0; i < sampleCount; i++)
                         {
 
-                            value24 = System.Convert.ToInt32((rawData[i * 3] | rawData[i * 3 + 1] << 8 | rawData[i * 3 + 2] << 16) << 8);
+                            value24 = Convert.ToInt32((rawData[i * 3] | rawData[i * 3 + 1] << 8 | rawData[i * 3 + 2] << 16) << 8);
 
                             float scale24 = value24 < 0 ? -(float)Int32.MinValue : (float)Int32.MaxValue;
 
@@ -309,7 +309,7 @@ namespace Audio
 
                             // current value
 
-                            value16 = System.BitConverter.ToInt16(rawData, i * 2);
+                            value16 = BitConverter.ToInt16(rawData, i * 2);
 
                             // scale between -1 and 1. its float
 
@@ -375,22 +375,22 @@ namespace Audio
 
                 #region sample rate conversion
 
-                if (this.Format.SampleRate > 44100)
+                if (this.Format.SampleRate > OutputSampleRate)
                 {
 
-                    this.Samples = Resampler.Resample(this.Samples, this.Format.SampleRate, 44100);
+                    this.Samples = Resampler.Resample(this.Samples, this.Format.SampleRate, OutputSampleRate);
 
                     // the loop points follow the samples to the new rate
                     foreach (SamplerChunk sampler in this.Chunks.OfType<SamplerChunk>())
                     {
                         foreach (SampleLoop loop in sampler.Loops)
                         {
-                            loop.LoopStart = (int)((long)loop.LoopStart * 44100 / this.Format.SampleRate);
-                            loop.LoopEnd = (int)((long)loop.LoopEnd * 44100 / this.Format.SampleRate);
+                            loop.LoopStart = (int)((long)loop.LoopStart * OutputSampleRate / this.Format.SampleRate);
+                            loop.LoopEnd = (int)((long)loop.LoopEnd * OutputSampleRate / this.Format.SampleRate);
                         }
                     }
 
-                    this.Format.SampleRate = 44100;
+                    this.Format.SampleRate = OutputSampleRate;
                 }
 
                 #endregion
@@ -503,45 +503,45 @@ namespace Audio
             else if (chunk.ChunkId.ToLower() == Resources.ChunkNames.Format())
             {
                 writer.Write(new char[] { 'f', 'm', 't', ' ' });
-                writer.Write(System.Convert.ToInt32(16));
+                writer.Write(Convert.ToInt32(16));
                 // the samples are written as they are held: mono 16-bit PCM
-                writer.Write(System.Convert.ToInt16(Grade.AlphaLower));
-                writer.Write(System.Convert.ToInt16(1));
-                writer.Write(System.Convert.ToInt32(this.Format.SampleRate));
-                writer.Write(System.Convert.ToInt32(this.Format.SampleRate * 2));
-                writer.Write(System.Convert.ToInt16(2));
-                writer.Write(System.Convert.ToInt16(16));
+                writer.Write(Convert.ToInt16(Grade.AlphaLower));
+                writer.Write(Convert.ToInt16(1));
+                writer.Write(Convert.ToInt32(this.Format.SampleRate));
+                writer.Write(Convert.ToInt32(this.Format.SampleRate * 2));
+                writer.Write(Convert.ToInt16(2));
+                writer.Write(Convert.ToInt16(16));
             }
             else if (chunk.ChunkId.ToLower() == Resources.ChunkNames.Sampler())
             {
                 writer.Write(new char[] { 's', 'm', 'p', 'l' });
-                writer.Write(System.Convert.ToInt32(chunk.Size));
+                writer.Write(Convert.ToInt32(chunk.Size));
 
-                writer.Write(System.Convert.ToInt32((chunk as SamplerChunk).Manufacturer));
-                writer.Write(System.Convert.ToInt32((chunk as SamplerChunk).Product));
-                writer.Write(System.Convert.ToInt32((chunk as SamplerChunk).SamplePeriod));
-                writer.Write(System.Convert.ToInt32((chunk as SamplerChunk).MidiUnityNote));
-                writer.Write(System.Convert.ToInt32((chunk as SamplerChunk).MidiPitchFraction));
-                writer.Write(System.Convert.ToInt32((chunk as SamplerChunk).SmpteFormat));
-                writer.Write(System.Convert.ToInt32((chunk as SamplerChunk).SmpteOffset));
-                writer.Write(System.Convert.ToInt32((chunk as SamplerChunk).LoopCount));
-                writer.Write(System.Convert.ToInt32((chunk as SamplerChunk).SamplerDataSize));
+                writer.Write(Convert.ToInt32((chunk as SamplerChunk).Manufacturer));
+                writer.Write(Convert.ToInt32((chunk as SamplerChunk).Product));
+                writer.Write(Convert.ToInt32((chunk as SamplerChunk).SamplePeriod));
+                writer.Write(Convert.ToInt32((chunk as SamplerChunk).MidiUnityNote));
+                writer.Write(Convert.ToInt32((chunk as SamplerChunk).MidiPitchFraction));
+                writer.Write(Convert.ToInt32((chunk as SamplerChunk).SmpteFormat));
+                writer.Write(Convert.ToInt32((chunk as SamplerChunk).SmpteOffset));
+                writer.Write(Convert.ToInt32((chunk as SamplerChunk).LoopCount));
+                writer.Write(Convert.ToInt32((chunk as SamplerChunk).SamplerDataSize));
 
                 foreach (SampleLoop loop in (chunk as SamplerChunk).Loops)
                 {
-                    writer.Write(System.Convert.ToInt32(loop.CuePointId));
-                    writer.Write(System.Convert.ToInt32(loop.LoopType));
-                    writer.Write(System.Convert.ToInt32(loop.LoopStart));
-                    writer.Write(System.Convert.ToInt32(loop.LoopEnd));
-                    writer.Write(System.Convert.ToInt32(loop.Fraction));
-                    writer.Write(System.Convert.ToInt32(loop.PlayCount));
+                    writer.Write(Convert.ToInt32(loop.CuePointId));
+                    writer.Write(Convert.ToInt32(loop.LoopType));
+                    writer.Write(Convert.ToInt32(loop.LoopStart));
+                    writer.Write(Convert.ToInt32(loop.LoopEnd));
+                    writer.Write(Convert.ToInt32(loop.Fraction));
+                    writer.Write(Convert.ToInt32(loop.PlayCount));
                 }
 
             }
             else if (chunk.ChunkId.ToLower() == Resources.ChunkNames.Instrument())
             {
                 writer.Write(new char[] { 'i', 'n', 's', 't' });
-                writer.Write(System.Convert.ToInt32(chunk.Size));
+                writer.Write(Convert.ToInt32(chunk.Size));
                 writer.Write((chunk as InstrumentChunk).BaseNote);
                 writer.Write((chunk as InstrumentChunk).FineTune);
                 writer.Write((chunk as InstrumentChunk).Gain);
@@ -671,13 +671,13 @@ namespace Audio
             binWriter.Write(fileLength);
             binWriter.Write(new char[] { 'W', 'A', 'V', 'E' });
             binWriter.Write(new char[] { 'f', 'm', 't', ' ' });
-            binWriter.Write(System.Convert.ToInt32(16));
-            binWriter.Write(System.Convert.ToInt16(this.Format.FormatTag));
-            binWriter.Write(System.Convert.ToInt16(this.Format.Channels));
-            binWriter.Write(System.Convert.ToInt32(this.Format.SampleRate));
-            binWriter.Write(System.Convert.ToInt32(this.Format.ByteRate));
-            binWriter.Write(System.Convert.ToInt16(this.Format.BlockAlign));
-            binWriter.Write(System.Convert.ToInt16(this.Format.BitsPerSample));
+            binWriter.Write(Convert.ToInt32(16));
+            binWriter.Write(Convert.ToInt16(this.Format.FormatTag));
+            binWriter.Write(Convert.ToInt16(this.Format.Channels));
+            binWriter.Write(Convert.ToInt32(this.Format.SampleRate));
+            binWriter.Write(Convert.ToInt32(this.Format.ByteRate));
+            binWriter.Write(Convert.ToInt16(this.Format.BlockAlign));
+            binWriter.Write(Convert.ToInt16(this.Format.BitsPerSample));
             binWriter.Write(new char[] { 'd', 'a', 't', 'a' });
             binWriter.Write(dataLength);
             binWriter.Write(SampleEncoder.Encode(this.Samples, this.Samples.Length), 0, dataLength);
