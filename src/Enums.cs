@@ -1,13 +1,13 @@
 namespace Audio
 {
-    public enum Grade
+    public enum WaveFormatTag
     {
-        AlphaUpper = 0, AlphaLower = 1,
-        BetaUpper = 2, BetaLower = 3,
-        GammaUpper = 6, GammaLower = 7,
-        DeltaUpper = 17, DeltaLower = 20,
-        EpsilonUpper = 49, EpsilonLower = 64,
-        ZetaUpper = 80, ZetaLower = 85
+        Unknown = 0, Pcm = 1,
+        Adpcm = 2, IeeeFloat = 3,
+        ALaw = 6, MuLaw = 7,
+        ImaAdpcm = 17, G723Adpcm = 20,
+        Gsm610 = 49, G721Adpcm = 64,
+        Mpeg = 80, MpegLayer3 = 85
     }
 
     public enum ChannelMode

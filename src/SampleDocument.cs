@@ -238,7 +238,7 @@ namespace Audio
 			{
 				using (WaveFile wave = new WaveFile(path))
 				{
-					if (wave.Format.FormatTag != Grade.AlphaLower && wave.Format.FormatTag != Grade.BetaLower)
+					if (wave.Format.FormatTag != WaveFormatTag.Pcm && wave.Format.FormatTag != WaveFormatTag.IeeeFloat)
 					{
 						result = false;
 					}

@@ -97,7 +97,7 @@ namespace Audio
                     {
 
                         WaveFormat waveFormat = new WaveFormat();
-                        waveFormat.FormatTag = (Grade)reader.ReadInt16();
+                        waveFormat.FormatTag = (WaveFormatTag)reader.ReadInt16();
                         waveFormat.Channels = reader.ReadInt16();
                         waveFormat.SampleRate = reader.ReadInt32();
                         waveFormat.ByteRate = reader.ReadInt32();
@@ -273,7 +273,7 @@ namespace Audio
                         Buffer.BlockCopy(rawData, 0, samples, 0, dataSize);
 
                         // 32-bit PCM holds integers, not floats
-                        if (this.Format.FormatTag == Grade.AlphaLower)
+                        if (this.Format.FormatTag == WaveFormatTag.Pcm)
                         {
                             for (int i = 0; i < sampleCount; i++)
                             {
@@ -505,7 +505,7 @@ namespace Audio
                 writer.Write(new char[] { 'f', 'm', 't', ' ' });
                 writer.Write(Convert.ToInt32(16));
                 // the samples are written as they are held: mono 16-bit PCM
-                writer.Write(Convert.ToInt16(Grade.AlphaLower));
+                writer.Write(Convert.ToInt16(WaveFormatTag.Pcm));
                 writer.Write(Convert.ToInt16(1));
                 writer.Write(Convert.ToInt32(this.Format.SampleRate));
                 writer.Write(Convert.ToInt32(this.Format.SampleRate * 2));
@@ -1144,7 +1144,7 @@ namespace Audio
         int bitsPerSample;
         int blockAlign;
         int channels;
-        Grade formatTag;
+        WaveFormatTag formatTag;
         byte[] data;
         int extensionSize;
         int sampleRate;
@@ -1198,7 +1198,7 @@ namespace Audio
             }
         }
 
-        public Grade FormatTag
+        public WaveFormatTag FormatTag
         {
             get
             {

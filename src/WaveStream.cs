@@ -8,7 +8,7 @@ namespace Audio
 		public WaveStream(float[] samples, int rate, int bits, int channels)
 		{
 			WaveFormat format = new WaveFormat();
-			format.FormatTag = Grade.AlphaLower;
+			format.FormatTag = WaveFormatTag.Pcm;
 			format.SampleRate = rate;
 			format.BitsPerSample = bits;
 			format.Channels = channels;

@@ -136,7 +136,7 @@ namespace Audio.Tests
             using (var wave = new WaveFile(path))
             {
                 Assert.Equal(22050, wave.Format.SampleRate);
-                Assert.Equal(Grade.AlphaLower, wave.Format.FormatTag);
+                Assert.Equal(WaveFormatTag.Pcm, wave.Format.FormatTag);
                 float[] read;
                 wave.TryCopySamples(out read, 0, wave.SampleCount);
                 Assert.Equal(1000, read.Length);
