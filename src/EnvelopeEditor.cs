@@ -300,11 +300,11 @@ namespace Audio
 
 				qualityComboBox.SelectedIndex = layer.Quality + 1;
 
-				loopStartSlider.SetValue(layer.LoopStart);
-				loopEndSlider.SetValue(layer.LoopEnd);
+				loopStartSlider.SetValue(layer.FilterFrequency);
+				loopEndSlider.SetValue(layer.Resonance);
 
-				depthSlider.SetValue(layer.Depth);
-				bitsSlider.SetValue(layer.Bits);
+				depthSlider.SetValue(layer.ShelfFrequency);
+				bitsSlider.SetValue(layer.ShelfGain);
 
 				loopingCheckBox.Checked = layer.IsLooping;
 				envelopeFirstSlider.SetValue(layer.Envelope.Attack);
@@ -312,7 +312,7 @@ namespace Audio
 				envelopeThirdSlider.SetValue(layer.Envelope.Sustain);
 				envelopeFourthSlider.SetValue(layer.Envelope.Release);
 
-				orderTrackBar.Value = layer.Order;
+				orderTrackBar.Value = layer.WordLength;
 
 				highKeySlider.SetValue(layer.HighKey);
 				lowKeySlider.SetValue(layer.LowKey);
@@ -615,28 +615,28 @@ namespace Audio
 
 			if (slider == loopStartSlider)
 			{
-				layer.LoopStart = slider.GetValue();
+				layer.FilterFrequency = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == loopEndSlider)
 			{
-				layer.LoopEnd = slider.GetValue();
+				layer.Resonance = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == depthSlider)
 			{
-				layer.Depth = slider.GetValue();
+				layer.ShelfFrequency = slider.GetValue();
 
 				target = EditTarget.All;
 			}
 			
 			else if (slider == bitsSlider)
 			{
-				layer.Bits = slider.GetValue();
+				layer.ShelfGain = slider.GetValue();
 
 				target = EditTarget.All;
 			}
@@ -788,7 +788,7 @@ namespace Audio
 
 			if (trackBar == orderTrackBar)
 			{
-				layer.Order = trackBar.Value;
+				layer.WordLength = trackBar.Value;
 
 				SetGraphic(EditTarget.All, true);
 			}

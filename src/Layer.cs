@@ -141,21 +141,21 @@ namespace Audio
 
 		private int end = 10;
 
-		private int loopStart = 450;
+		private int filterFrequency = 450;
 
-		private int loopEnd;
+		private int resonance;
 
 		private int quality = 3;
 
-		private int depth;
+		private int shelfFrequency;
 
-		private int bits;
+		private int shelfGain;
 
 		private bool isLooping;
 
 		public Layer.EnvelopeSettings Envelope;
 
-		private int order = 16;
+		private int wordLength = 16;
 
 		private float gain = 0.98f;
 
@@ -311,27 +311,27 @@ namespace Audio
 			}
 		}
 
-		public int LoopStart
+		public int FilterFrequency
 		{
 			get
 			{
-				return this.loopStart;
+				return this.filterFrequency;
 			}
 			set
 			{
-				this.loopStart = value;
+				this.filterFrequency = value;
 			}
 		}
 
-		public int LoopEnd
+		public int Resonance
 		{
 			get
 			{
-				return this.loopEnd;
+				return this.resonance;
 			}
 			set
 			{
-				this.loopEnd = value;
+				this.resonance = value;
 			}
 		}
 
@@ -347,27 +347,27 @@ namespace Audio
 			}
 		}
 
-		public int Depth
+		public int ShelfFrequency
 		{
 			get
 			{
-				return this.depth;
+				return this.shelfFrequency;
 			}
 			set
 			{
-				this.depth = value;
+				this.shelfFrequency = value;
 			}
 		}
 
-		public int Bits
+		public int ShelfGain
 		{
 			get
 			{
-				return this.bits;
+				return this.shelfGain;
 			}
 			set
 			{
-				this.bits = value;
+				this.shelfGain = value;
 			}
 		}
 
@@ -383,15 +383,15 @@ namespace Audio
 			}
 		}
 
-		public int Order
+		public int WordLength
 		{
 			get
 			{
-				return this.order;
+				return this.wordLength;
 			}
 			set
 			{
-				this.order = value;
+				this.wordLength = value;
 			}
 		}
 
@@ -463,10 +463,10 @@ namespace Audio
 			switch (kind)
 			{
 			case CaseMode.UpperCase:
-				this.Depth = 250;
+				this.ShelfFrequency = 250;
 				return;
 			case CaseMode.LowerCase:
-				this.Depth = 4000;
+				this.ShelfFrequency = 4000;
 				return;
 			default:
 				return;
@@ -523,15 +523,15 @@ namespace Audio
 				{
 					steps = 16;
 				}
-				float amount = this.LoopEnd / 10f;
-				shaper = new FilterCascade((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowPass : Biquad.FilterType.HighPass, (float)this.LoopStart / sampleRate, amount, steps);
+				float amount = this.Resonance / 10f;
+				shaper = new FilterCascade((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowPass : Biquad.FilterType.HighPass, (float)this.FilterFrequency / sampleRate, amount, steps);
 				delay += shaper.GetDelay();
 				shaper.Prepare();
 			}
 			Biquad filter = null;
-			if (this.Bits > 0)
+			if (this.ShelfGain > 0)
 			{
-				filter = new Biquad((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowShelf : Biquad.FilterType.HighShelf, (float)this.Depth / sampleRate, 0.707f, this.Bits);
+				filter = new Biquad((this.Kind != CaseMode.LowerCase) ? Biquad.FilterType.LowShelf : Biquad.FilterType.HighShelf, (float)this.ShelfFrequency / sampleRate, 0.707f, this.ShelfGain);
 				delay += filter.GetDelay();
 				filter.Reset();
 			}
@@ -558,11 +558,11 @@ namespace Audio
 				}
 			}
 			Quantizer quantizer = null;
-			if (this.Order != 16)
+			if (this.WordLength != 16)
 			{
 				quantizer = new Quantizer();
 				quantizer.SetRoute(Route.RouteLower);
-				quantizer.SetBits(this.Order);
+				quantizer.SetBits(this.WordLength);
 			}
 			for (int i = 0; i < length + delay; i++)
 			{

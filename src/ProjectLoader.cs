@@ -69,17 +69,17 @@ namespace Audio
 			writer.Write(layer.Tuning);
 			writer.Write(layer.Start);
 			writer.Write(layer.End);
-			writer.Write(layer.LoopStart);
-			writer.Write(layer.LoopEnd);
+			writer.Write(layer.FilterFrequency);
+			writer.Write(layer.Resonance);
 			writer.Write(layer.Quality);
-			writer.Write(layer.Depth);
-			writer.Write(layer.Bits);
+			writer.Write(layer.ShelfFrequency);
+			writer.Write(layer.ShelfGain);
 			writer.Write(layer.IsLooping);
 			writer.Write(layer.Envelope.Attack);
 			writer.Write(layer.Envelope.Decay);
 			writer.Write(layer.Envelope.Sustain);
 			writer.Write(layer.Envelope.Release);
-			writer.Write(layer.Order);
+			writer.Write(layer.WordLength);
 			writer.Write(layer.Gain);
 			writer.Write((layer.Samples == null) ? -1 : layer.Samples.Length);
 			if (layer.Samples != null)
@@ -158,17 +158,17 @@ namespace Audio
 			layer.Tuning = reader.ReadInt32();
 			layer.Start = reader.ReadInt32();
 			layer.End = reader.ReadInt32();
-			layer.LoopStart = reader.ReadInt32();
-			layer.LoopEnd = reader.ReadInt32();
+			layer.FilterFrequency = reader.ReadInt32();
+			layer.Resonance = reader.ReadInt32();
 			layer.Quality = reader.ReadInt32();
-			layer.Depth = reader.ReadInt32();
-			layer.Bits = reader.ReadInt32();
+			layer.ShelfFrequency = reader.ReadInt32();
+			layer.ShelfGain = reader.ReadInt32();
 			layer.IsLooping = reader.ReadBoolean();
 			layer.Envelope.Attack = reader.ReadInt32();
 			layer.Envelope.Decay = reader.ReadInt32();
 			layer.Envelope.Sustain = reader.ReadInt32();
 			layer.Envelope.Release = reader.ReadInt32();
-			layer.Order = reader.ReadInt32();
+			layer.WordLength = reader.ReadInt32();
 			layer.Gain = reader.ReadSingle();
 			int length = reader.ReadInt32();
 			if (length > (reader.BaseStream.Length - reader.BaseStream.Position) / 4)

@@ -53,7 +53,7 @@ namespace Audio.Tests
 
             float[] scaled = (float[])editor.Output.Clone();
             Track(Find(editor, "bitsSlider")).Value = 12;
-            Assert.Equal(12, patch.Primary.Bits);
+            Assert.Equal(12, patch.Primary.ShelfGain);
             Assert.NotEqual(scaled, editor.Output);
         }
 

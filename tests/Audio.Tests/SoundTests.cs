@@ -91,7 +91,7 @@ namespace Audio.Tests
         [Fact]
         public void RenderShowsCrossoverAndWordLength()
         {
-            var layer = new Layer(CaseMode.LowerCase) { Samples = TestWaves.Sine(8000, 50, 8000), LoopStart = 1000 };
+            var layer = new Layer(CaseMode.LowerCase) { Samples = TestWaves.Sine(8000, 50, 8000), FilterFrequency = 1000 };
             layer.Render(8000, null);
             float filtered = Rms(layer.Output, 2000, 6000);
             layer.Samples = TestWaves.Sine(8000, 3000, 8000);
@@ -104,7 +104,7 @@ namespace Audio.Tests
             Assert.InRange(plain, 0.33f, 0.36f);
             Assert.True(filtered < plain * 0.01f);
 
-            layer.Order = 3;
+            layer.WordLength = 3;
             layer.Render(8000, null);
             var levels = layer.Output.Take(8000).Select(v => v / layer.Gain * 4).ToArray();
             Assert.All(levels, v => Assert.Equal(Math.Round(v), v, 1e-4));
