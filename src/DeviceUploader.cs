@@ -19,9 +19,9 @@ namespace Audio
         const int ProductId = 41633;
 
         // Private variables
-        private BindingList<Device> devices;                        // all connected devices
-        private Device selectedDevice;                              // selected device
-        private readonly DeviceFinder<Device> deviceFinder;                    // helper to find device(s)
+        private BindingList<Device> devices;                    // all connected devices
+        private Device selectedDevice;                          // selected device
+        private readonly DeviceFinder<Device> deviceFinder;     // helper to find device(s)
         private readonly BackgroundWorker worker;               // background worker for transfers
         private ProgressChangedEventHandler progressChanged;
         private RunWorkerCompletedEventHandler workCompleted;
